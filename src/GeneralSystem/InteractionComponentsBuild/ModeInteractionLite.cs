@@ -1,0 +1,11 @@
+namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
+{
+    public enum ModeInteractionLite
+    {
+        /// <summary>
+        /// Whether a lite interaction acts globally or locally.
+        /// </summary>
+        Global,
+        Local,
+    }
+}

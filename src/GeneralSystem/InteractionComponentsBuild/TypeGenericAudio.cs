@@ -1,0 +1,11 @@
+namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
+{
+    public enum TypeGenericAudio
+    {
+        /// <summary>
+        /// Play a sound once or keep it playing.
+        /// </summary>
+        OneShot,
+        Continue,
+    }
+}

@@ -1,0 +1,57 @@
+using RaldaLor.Scripts.GeneralSystem.PlayerSystemBuild;
+using RaldaLor.Scripts.UtilsBuild;
+using UnityEngine;
+
+namespace RaldaLor.Scripts.GeneralSystem.SceneBuild.LoaderSceneBuild
+{
+    /// <summary>
+    /// Trigger zone that passes its ActionTriggerScene to whoever subscribed, which is
+    /// ScenePartialLoad. It fires either on enable or on the first matching trigger entry.
+    /// </summary>
+    [RequireComponent(typeof(BoxCollider))]
+    [ExecuteInEditMode]
+    public class SceneActions : MonoBehaviour
+    {
+        //Configurations
+
+        [SerializeField, TagSelector] private string[] interactionsObjects;
+        [SerializeField] private ActionTriggerScene actionTriggerScene;
+        [SerializeField] private MoveActiveScene modeActive;
+        /// <summary>
+        /// Set after firing so the action runs only once. ScenePartialLoad clears it after an
+        /// unload when reloading is allowed.
+        /// </summary>
+        [HideInInspector] public bool isTakeTrigger = false;
+
+        //Auto scene connect with scenePartialLoad
+        public System.Action<ActionTriggerScene> OnTriggerWhenScene;
+        private void OnEnable()
+        {
+            if(modeActive != MoveActiveScene.Enabled)
+                return;
+
+            // This is invoked without a null check, so a subscriber must be attached before this
+            // object is enabled. Because of ExecuteInEditMode, this also runs in the editor.
+            OnTriggerWhenScene(actionTriggerScene);
+            isTakeTrigger = true;
+        }
+
+        private void OnTriggerEnter(Collider other)
+        {
+            if(isTakeTrigger == true)
+                return;
+
+            if(modeActive != MoveActiveScene.TriggerEnter)
+                return;
+            
+            // Other objects are filtered by Helpers.VerifiedString against the tags in
+            // interactionsObjects.
+            if(!Helpers.VerifiedString(interactionsObjects, other.tag))
+                return;
+            
+            OnTriggerWhenScene(actionTriggerScene);
+            
+            isTakeTrigger = true;
+        }
+    }
+}

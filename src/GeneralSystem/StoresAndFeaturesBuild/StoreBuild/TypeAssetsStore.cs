@@ -1,0 +1,10 @@
+namespace RaldaLor.Scripts.GeneralSystem.StoresAndFeaturesBuild.StoreBuild
+{
+    public enum TypeAssetsStore
+    {
+        /// <summary>
+        /// Store asset categories.
+        /// </summary>
+        Ship,Esthetics
+    }
+}

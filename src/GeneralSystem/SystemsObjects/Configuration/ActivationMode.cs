@@ -1,0 +1,38 @@
+using System;
+using RaldaLor.Scripts.UtilsBuild;
+using UnityEngine;
+
+namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.Configuration
+{
+    /// <summary>
+    /// Reports when a collider with tagActivator enters or leaves this trigger. Objects with other
+    /// tags are ignored.
+    /// </summary>
+    public class ActivationMode : MonoBehaviour
+    {
+        [SerializeField] [TagSelector]
+        private string tagActivator;
+
+        /// <summary>
+        /// Public delegates, so subscribers add and remove handlers with += and -=.
+        /// </summary>
+        public Action OnEnterWithActivator;
+        public Action OnExitWithActivator;
+        private void OnTriggerEnter(Collider other)
+        {
+            if (other.gameObject.CompareTag(tagActivator))
+            {
+                OnEnterWithActivator?.Invoke();
+            }
+        
+        }
+
+        private void OnTriggerExit(Collider other)
+        {
+            if (other.gameObject.CompareTag(tagActivator))
+            {
+                OnExitWithActivator?.Invoke();
+            }
+        }
+    }
+}

@@ -1,0 +1,168 @@
+using System.Collections.Generic;
+using Unity.Burst;
+using Unity.Collections;
+using UnityEngine;
+using UnityEngine.Jobs;
+
+namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveAsync
+{
+    /// <summary>
+    /// Moves every registered object along the world positions of this GameObject's children, in
+    /// child order, by running a Burst transform job each physics step.
+    /// </summary>
+    public class MoveAsync : MonoBehaviour
+    {
+        public bool isInGameplay;
+
+        [Header("Path Configuration System")]
+        [SerializeField] [HideInInspector] public GameObject nodeParent;
+        
+        private Vector3[] _nodePositions;
+        private List<MoveFollow> _objectApplyFollow;
+        private List<Transform> _objectTransforms;
+
+        private float _spawnDelay;
+
+        private void Awake()
+        {
+            nodeParent = gameObject;
+            _objectApplyFollow = new List<MoveFollow>();
+            _objectTransforms = new List<Transform>();
+            // Node positions are taken once in Awake, so children moved or added later do not
+            // change the path.
+            _nodePositions = new Vector3[nodeParent.transform.childCount];
+            for (var x = 0; x < _nodePositions.Length; x++)
+            {
+                _nodePositions[x] = nodeParent.transform.GetChild(x).position;
+            }
+        }
+
+        private void FixedUpdate()
+        {
+            if (!isInGameplay) return;
+            if (_objectApplyFollow.Count < 0) return;
+            
+            var stopThePath = false;
+            var i = 0;
+
+            // All native containers here are TempJob allocations and are disposed within this
+            // call, after the job has completed.
+            var _objectsNodeIndexes = new NativeArray<int>(_objectApplyFollow.Count, Allocator.TempJob);
+            var _objectToRemove = new NativeList<int>(Allocator.TempJob);
+            var _nodesPositions = new NativeArray<Vector3>(_nodePositions, Allocator.TempJob);
+
+            for (var x = 0; x < _objectsNodeIndexes.Length; x++)
+                _objectsNodeIndexes[x] = _objectApplyFollow[x].nodeIndex;
+
+            var job = new MoveObjectsJob
+            {
+                TimeGame = Time.deltaTime,
+                SpeedMovement = 1,
+                SpeedRotation = 1,
+                ObjectsNodeIndexes = _objectsNodeIndexes,
+                Nodes = _nodesPositions,
+                ObjectToRemove = _objectToRemove
+            };
+            // The transforms are copied in list order, so job index x matches
+            // _objectApplyFollow[x] and _objectTransforms[x].
+            var transformAccessArray = new TransformAccessArray(_objectTransforms.ToArray(), 8);
+            var jobHandle = job.Schedule(transformAccessArray);
+            // Completes at once, so the native data can be read back in this same step.
+            jobHandle.Complete();
+
+            for (var x = 0; x < _objectsNodeIndexes.Length; x++)
+            {
+                if (_objectApplyFollow[x].stopThePath)
+                {
+                    stopThePath = true;
+                    i = x;
+                }
+                else 
+                    _objectApplyFollow[x].nodeIndex = _objectsNodeIndexes[x];
+            }
+
+            // The indexes come from job positions. Each removal shifts the later entries down, so
+            // any index still waiting in the list refers to the state before that shift.
+            foreach (var value in _objectToRemove) 
+                RemoveEnemy(value);
+         
+            _objectsNodeIndexes.Dispose();
+            _objectToRemove.Dispose();
+            transformAccessArray.Dispose();
+            _nodesPositions.Dispose();
+            
+            if (!stopThePath) return;
+            _objectApplyFollow.RemoveAt(i);
+            _objectTransforms.RemoveAt(i);
+        }
+
+        private void OnDisable()
+        {
+            _objectApplyFollow.Clear();
+            _objectTransforms.Clear();
+        }
+        
+        public void AddObjectToMove(GameObject obj)
+        {
+            // Adds a fresh MoveFollow component whose nodeIndex is 0, so every newly added object
+            // heads first to the first child.
+            _objectApplyFollow.Add(obj.gameObject.AddComponent<MoveFollow>());
+            _objectTransforms.Add(obj.transform);
+        }
+
+        private void RemoveEnemy(int enemyNodeIndex)
+        {
+            _objectTransforms.RemoveAt(enemyNodeIndex);
+            _objectApplyFollow.RemoveAt(enemyNodeIndex);
+        }
+    }
+    
+    public class MoveFollow : MonoBehaviour
+    {
+        public int nodeIndex;
+        public GameObject baseObject;
+        public bool stopThePath;
+        public MoveFollow(GameObject gameObject,int index)
+        {
+            baseObject = gameObject;
+            nodeIndex = index;
+        }
+    }
+
+    /// <summary>
+    /// A parallel transform job; each index moves one object toward its current node.
+    /// </summary>
+    [BurstCompile]
+    public struct MoveObjectsJob : IJobParallelForTransform
+    {
+        public float TimeGame;
+        public float SpeedMovement;
+        public float SpeedRotation;
+        [NativeDisableParallelForRestriction] public NativeArray<Vector3> Nodes;
+        [NativeDisableParallelForRestriction] public NativeArray<int> ObjectsNodeIndexes;
+        [NativeDisableParallelForRestriction] public NativeList<int> ObjectToRemove;
+
+        public void Execute(int index, TransformAccess transform)
+        {
+            // Moves at most SpeedMovement times TimeGame per step, for example 1 times 0.02 gives
+            // 0.02 units.
+            transform.position = Vector3.MoveTowards(transform.position, Nodes[ObjectsNodeIndexes[index]],
+                SpeedMovement * TimeGame);
+            // LookRotation is skipped on a zero direction, because a zero vector has no facing.
+            if (Nodes[ObjectsNodeIndexes[index]] - transform.position != Vector3.zero)
+                transform.rotation = Quaternion.Lerp(transform.rotation,
+                    Quaternion.LookRotation(Nodes[ObjectsNodeIndexes[index]] - transform.position),
+                    SpeedRotation * TimeGame);
+            // The next node is chosen only once the position equals the node exactly, as Vector3
+            // equality decides.
+            if (transform.position != Nodes[ObjectsNodeIndexes[index]]) return;
+
+            ObjectsNodeIndexes[index]++;
+            // After the last node the index equals Nodes.Length, and the object is queued for
+            // removal.
+            if (ObjectsNodeIndexes[index] != Nodes.Length) return;
+            
+            ObjectToRemove.Add(index);
+        }
+    }
+}

@@ -1,0 +1,256 @@
+using System;
+using System.Collections;
+using RaldaLor.Scripts.GeneralSystem.SystemsObjects.Configuration;
+using RaldaLor.Scripts.UtilsBuild;
+using UnityEngine;
+
+namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
+{
+    /// <summary>
+    /// Moves this object from its current position to toTarget, waits timeToReturn seconds, moves
+    /// back to fromTarget, waits again, and repeats for as long as the component exists.
+    /// </summary>
+    public class MoveAndReturnObjectSingle : MonoBehaviour
+    {
+        [SerializeField] private Transform fromTarget;
+
+        [SerializeField] private Transform toTarget;
+
+        /// <summary>
+        /// Distance covered per step is speedMovables times Time.deltaTime, so at 5 units per
+        /// second and 0.016 s deltaTime one step moves about 0.08 units.
+        /// </summary>
+        [SerializeField] [Range(0.01f, 20)] private float speedMovables = 5;
+
+        [SerializeField] [Range(0.1f, 20)] private float timeToReturn = 1;
+
+        [SerializeField] [Tooltip("Local Framerate?")]
+        private bool localFrameRate;
+
+        [SerializeField] [Tooltip("FrameRateOptions")]
+        private FrameRateOptions frameRateOptions;
+
+        [Header("Visualization Mode")]
+        [SerializeField]
+        private ActivationModeOption activationModeOption;
+        [SerializeField] private Renderer rendererToEvaluate;
+        [SerializeField] private ActivationMode _activationMode;
+        
+        /// <summary>
+        /// Seconds between movement steps, not frames per second; 1 means one step per second until
+        /// FrameRateAdministration sets the real value.
+        /// </summary>
+        private float _currentFrameRate = 1;
+
+        private bool _arriveToPosition;
+        private bool _isInTrigger;
+        private bool _isWaiting;
+
+        /// <summary>
+        /// Resolves the activation source before Start, so the first CustomUpdate tick already has
+        /// a renderer or trigger subscription to read.
+        /// </summary>
+        private void Awake()
+        {
+            switch (activationModeOption)
+            {
+                case ActivationModeOption.ByMeshRenderer:
+                    if (activationModeOption == ActivationModeOption.ByMeshRenderer && rendererToEvaluate == null)
+                    {
+                        rendererToEvaluate = GetComponent<Renderer>();
+                        if (rendererToEvaluate == null)
+                        {
+                            rendererToEvaluate = gameObject.GetComponentInChildren<MeshRenderer>();
+                        }
+                    }
+                    break;
+                case ActivationModeOption.ByTriggerArea:
+                    // The ActivationMode has to sit on this same GameObject; one on a child or
+                    // parent is not found, and the object then never moves in trigger mode.
+                    if (TryGetComponent<ActivationMode>(out var activationMode))
+                    {
+                        _activationMode = activationMode;
+                        _activationMode.OnEnterWithActivator += OnEnterWithActivator;
+                        _activationMode.OnExitWithActivator += OnExitWithActivator;
+                    }
+                    else
+                    {
+                        GameLog.LogError("Falta el componente de activation!!");
+                    }
+
+                    break;
+                case ActivationModeOption.ByMixerMode:
+                    break;
+                case ActivationModeOption.Disable:
+                   
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException();
+            }
+        }
+        
+        private void Start()
+        {
+            FrameRateAdministration();
+            StartCoroutine(CustomUpdate());
+        }
+
+        private void OnDestroy()
+        {
+            // Unsubscribes the handlers added in Awake so the ActivationMode delegates hold no
+            // reference to this destroyed component.
+            switch (activationModeOption)
+            {
+                case ActivationModeOption.ByMeshRenderer:
+                    
+                    break;
+                case ActivationModeOption.ByTriggerArea:
+                    if (_activationMode != null)
+                    {
+                        _activationMode.OnEnterWithActivator -= OnEnterWithActivator;
+                        _activationMode.OnExitWithActivator -= OnExitWithActivator;
+                    }
+                    else
+                    {
+                        GameLog.LogError("Falta el componente de activation!!");
+                    }
+                    break;
+                case ActivationModeOption.ByMixerMode:
+                    break;
+                case ActivationModeOption.Disable:
+                    
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException();
+            }
+        }
+       
+        private void OnExitWithActivator()
+        {
+            _isInTrigger = false;
+        }
+
+        private void OnEnterWithActivator()
+        {
+            _isInTrigger = true;
+        }
+
+        /// <summary>
+        /// Turns the chosen option into a wait in seconds; for example UpdateFrameRate30 gives
+        /// 0.0333 s, about 30 steps per second.
+        /// </summary>
+        private void FrameRateAdministration()
+        {
+            if (!localFrameRate)
+            {
+                _currentFrameRate = FrameRateByObjects.CurrentFrameRateByObjects;
+            }
+            else
+            {
+                _currentFrameRate = frameRateOptions switch
+                {
+                    FrameRateOptions.UpdateFrameUnlimited => 0.001f,
+                    FrameRateOptions.UpdateFrameRate60 => 0.0166f,
+                    FrameRateOptions.UpdateFrameRate30 => 0.0333f,
+                    FrameRateOptions.UpdateFrameRate15 => 0.0666f,
+                    FrameRateOptions.UpdateFrameRate7 => 0.1420f,
+                    FrameRateOptions.UpdateFrameRate1 => 1f,
+                    _ => throw new ArgumentOutOfRangeException()
+                };
+            }
+        }
+
+        /// <summary>
+        /// Runs once per _currentFrameRate seconds instead of once per frame. The loop only ends
+        /// when the coroutine stops, for example when the object is disabled or destroyed.
+        /// </summary>
+        private IEnumerator CustomUpdate()
+        {
+            while (true)
+            {
+                // The wait value is read on every pass, so changes to _currentFrameRate take
+                // effect on the next step.
+                yield return new WaitForSeconds(_currentFrameRate);
+                switch (activationModeOption)
+                {
+                    case ActivationModeOption.ByMeshRenderer:
+                        ActionObstacleMovable();
+                        break;
+                    case ActivationModeOption.ByTriggerArea:
+                        if (!_isInTrigger)
+                        {
+                            break;
+                        }
+                        ExecuteMovable();
+                        break;
+                    case ActivationModeOption.ByMixerMode:
+                        break;
+                    case ActivationModeOption.Disable:
+                        ExecuteMovable();
+                        break;
+                    default:
+                        throw new ArgumentOutOfRangeException();
+                }
+                
+            }
+        }
+
+        /// <summary>
+        /// Clears _isWaiting after the pause, which lets ExecuteMovable move again, now toward the
+        /// other target.
+        /// </summary>
+        private IEnumerator WaitToReturn()
+        {
+            yield return new WaitForSeconds(timeToReturn);
+            _isWaiting = false;
+        }
+        
+        private void ActionObstacleMovable()
+        {
+            // Movement is skipped while no camera renders the object, so the platform stays paused
+            // while it is off screen.
+            if (!rendererToEvaluate.isVisible &&  activationModeOption == ActivationModeOption.ByMeshRenderer) return;
+            ExecuteMovable();
+        }
+
+        /// <summary>
+        /// Each call moves one step toward toTarget or fromTarget, chosen by _arriveToPosition.
+        /// </summary>
+        private void ExecuteMovable()
+        {
+            // Steps are ignored while the pause at an end point is still running.
+            if (_isWaiting) return;
+          
+            // Time.deltaTime is the last frame's duration, not the coroutine interval, so the
+            // distance per step does not grow when steps are spaced further apart.
+            var targetHeightDash =  speedMovables * Time.deltaTime;
+           
+            if (!_arriveToPosition)
+            {
+                transform.position = Vector3.MoveTowards(transform.position,
+                    toTarget.position,targetHeightDash);
+                // Arrival uses a 0.001 tolerance rather than exact equality, so the end point
+                // still counts as reached after small float differences.
+                if (Vector3.Distance(transform.position, toTarget.position) < 0.001f)
+                {
+                    _arriveToPosition = true;
+                    _isWaiting = true;
+                    // Only one pause coroutine runs at a time, because _isWaiting blocks further
+                    // steps until it finishes.
+                    StartCoroutine(WaitToReturn());
+                }
+            }
+            else
+            {
+                transform.position = Vector3.MoveTowards(transform.position,
+                    fromTarget.position,targetHeightDash);
+                if (Vector3.Distance(transform.position, fromTarget.position) < 0.001f)
+                {
+                    _arriveToPosition = false;
+                    _isWaiting = true;
+                    StartCoroutine(WaitToReturn());
+                }
+            }
+        }
+    }
+}

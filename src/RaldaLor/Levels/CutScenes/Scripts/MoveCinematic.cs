@@ -1,0 +1,80 @@
+using System;
+using RaldaLor.Scripts.GeneralSystem.VFXBuild;
+using RaldaLor.Scripts.UtilsBuild;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.Serialization;
+
+namespace RaldaLor.Levels.CutScenes.Scripts
+{
+    /// <summary>
+    /// Tweens a transform from its position at Awake to positionToGo once enabled, optionally after
+    /// a delay, and puts it back on disable or when the tween ends.
+    /// </summary>
+    public class MoveCinematic: MonoBehaviour
+    {
+        public bool useCustomTransform;
+        [ConditionalProperty("useCustomTransform")]
+        public Transform customTransform;
+        public Transform positionToGo;
+        public bool lookToPosition = true;
+        public float timeDuration;
+        public Ease typeEase ;
+        public bool useDelay;
+        [ConditionalProperty("useDelay")]
+        [Range(0.01f, 20f)] 
+        public float timeToStart;
+        private Vector3 _originalPosition;
+        public bool disableComplete;
+        private Transform _transformToUse;
+        private void Awake()
+        {
+            // Captured once in Awake from this object, so a re-enable returns to this spot even if
+            // customTransform is the one that moved.
+            _originalPosition = transform.position;
+        }
+        private void OnEnable()
+        {
+           // With useDelay the Execute call is only scheduled, so _transformToUse stays null until
+           // it runs and Update and OnDisable do nothing before then.
+           if (useDelay)
+           {
+               Invoke(nameof(Execute),timeToStart);
+               return;
+           }
+           Execute();
+        }
+
+        private void Update()
+        {
+            if (!lookToPosition || _transformToUse == null) return;
+            // The rotation is taken from the target's world position turned into a direction, not
+            // from the vector between the two objects.
+            _transformToUse.transform.localRotation = Quaternion.LookRotation(-positionToGo.position);
+        }
+
+        private void OnDisable()
+        {
+           if (_transformToUse == null) return;
+           // Only the position is put back; a tween still running is not killed here.
+           _transformToUse.position = _originalPosition;
+        }
+
+        private void Execute()
+        {
+            // The choice is made on each Execute, so changing useCustomTransform between enables
+            // picks up the new transform.
+            _transformToUse = useCustomTransform ? customTransform : transform;
+            
+            _transformToUse.DOMove(positionToGo.position, timeDuration).SetEase(typeEase).OnComplete(AfterComplete);
+        }
+
+        private void AfterComplete()
+        {
+            // Without disableComplete the object stays at the target when the tween ends.
+            if (!disableComplete) return;
+            _transformToUse.position = _originalPosition;
+            _transformToUse.gameObject.SetActive(false);
+        }
+    }
+}
