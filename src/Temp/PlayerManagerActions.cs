@@ -104,10 +104,10 @@ namespace Temp
                     player.directionYForce = 80f;
                     break;
                 case GameplayState.Victory:
-                    feelVictory.ExecuteFeeling();
+                    feelVictory.ExecuteFeeling(true);
                     break;
                 case GameplayState.Defeat:
-                    feelDefeat.ExecuteFeeling();
+                    feelDefeat.ExecuteFeeling(true);
                     break;
                 case GameplayState.None:
                 case GameplayState.Playing:

@@ -80,7 +80,7 @@ namespace Temp
 
             factoryObjectsManage.Create(entityObjectCreate.idInInventory, factoryObjectsManage,
                 positionToCreateShoot.position);
-            feelShooting.ExecuteFeeling();
+            feelShooting.ExecuteFeeling(true);
 
             CameraPlayerManager.Instance.SetFpsShakeShooting();
 

@@ -36,33 +36,34 @@ namespace RaldaLor.Scripts.GeneralSystem.GameManagerBuild
             
             GameLog.LogMessage("GameplayState To "+ state, gameObject);
             
-            // No case does any work; the switch only throws for values outside the enum, before
-            // the state is stored.
+            // No case does any work; every declared GameplayState has a label, so the switch only
+            // throws for values outside the enum, before the state is stored.
             switch (state)
             {
                 case GameplayState.None:
                     break;
-                case GameplayState.FullGameplayTime:
+                case GameplayState.LevelStart:
                     break;
-                case GameplayState.ShootStop:
+                case GameplayState.Playing:
                     break;
-                case GameplayState.ShootRandomTime:
+                case GameplayState.Paused:
                     break;
-                case GameplayState.ShootBeginToEnd:
+                case GameplayState.Victory:
                     break;
-                case GameplayState.ByAlienTouch:
+                case GameplayState.Defeat:
                     break;
-                case GameplayState.BackToProgression:
+                case GameplayState.SpecialEvent:
                     break;
-                case GameplayState.PauseGameplay:
+                case GameplayState.BossPreparation:
                     break;
-                case GameplayState.ResumeGameplay:
+                case GameplayState.LevelTransition:
                     break;
-                case GameplayState.CompleteLevel:
+                case GameplayState.Countdown:
                     break;
-                case GameplayState.Respawn:
+                case GameplayState.Tutorial:
                     break;
-                case GameplayState.PlayerDead:
+                case GameplayState.Overtime:
+                case GameplayState.Cinematic:
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(state), state, null);
@@ -84,33 +85,36 @@ namespace RaldaLor.Scripts.GeneralSystem.GameManagerBuild
             
             switch (state)
             {
-                case GameState.InMainMenu:
+                case GameState.None:
                     break;
-                case GameState.Lobby:
+                case GameState.MainMenu:
                     break;
-                case GameState.LobbyWorldSelector:
+                case GameState.Options:
                     break;
-                case GameState.InGameplay:
+                case GameState.LevelSelection:
                     break;
-                case GameState.Respawning:
+                case GameState.InGame:
                     break;
-                case GameState.InPause:
+                case GameState.GlobalPause:
                     break;
-                case GameState.InEndGame:
+                case GameState.GameOver:
                     break;
-                case GameState.InCompleteLevel:
+                case GameState.ResultsScreen:
                     break;
-                case GameState.InSettings:
+                case GameState.Saving:
                     break;
                 case GameState.Loading:
                     break;
-                case GameState.Initialization:
+                case GameState.LoadingSave:
                     break;
-                case GameState.ForceLobby:
+                case GameState.Multiplayer:
                     break;
-                case GameState.ForceGame:
+                case GameState.ExitingGame:
                     break;
-                case GameState.ForceCloseGame:
+                case GameState.SpectatorMode:
+                case GameState.UnlockingContent:
+                case GameState.UpdatingResources:
+                case GameState.SystemTesting:
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(state), state, null);

@@ -41,7 +41,7 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild
 
         public void RestartGame()
         {
-            InterfaceManagerBk.Instance.RestartGame(plusEnergy: true);
+            InterfaceManagerBk.Instance.RestartGame(canAsk: true);
         }
     }
 }

@@ -4,7 +4,7 @@ using RaldaLor.Scripts.GeneralSystem.InterfaceBuild;
 using RaldaLor.Scripts.GeneralSystem.LevelAdministratorBuild;
 using RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Object;
 using RaldaLor.Scripts.GeneralSystem.VFXBuild;
-using RaldaLor.Scripts.GeneralSystem.SettingsModuleBuild.AudioSettingsBuild;
+using RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemAudioBuild;
 using FMODUnity;
 using RaldaLor.Scripts.UtilsBuild;
 using UnityEngine;
@@ -175,10 +175,10 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
                     case TypeGenericAudio.OneShot:
                         // A one-shot cannot be stopped, so the reverse step plays the same sound
                         // again.
-                        AudioSettingsManager.PlayOnShot(audioEffect, positionAudio.position);
+                        AudioSystemManager.PlayOnShot(audioEffect, positionAudio.position);
                         break;
                     case TypeGenericAudio.Continue:
-                        AudioSettingsManager.StopInstance(_instanceAudio);
+                        AudioSystemManager.StopInstance(_instanceAudio);
                         break;
                     // Enum values outside the listed cases throw, and the remaining steps of this
                     // call are skipped.
@@ -279,7 +279,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
             }
             if (useAudioGenericDisabled)
             {
-                AudioSettingsManager.PlayOnShot(audioGenericDisableReference,transform.position);
+                AudioSystemManager.PlayOnShot(audioGenericDisableReference,transform.position);
             }
         }
         
@@ -321,7 +321,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 
             if (useAudioGenericEnabled)
             {
-                AudioSettingsManager.PlayOnShot(audioGenericEnabledReference,transform.position);
+                AudioSystemManager.PlayOnShot(audioGenericEnabledReference,transform.position);
             }
         }
         
@@ -353,12 +353,12 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
                 switch (typeGenericAudio)
                 {
                     case TypeGenericAudio.OneShot:
-                        AudioSettingsManager.PlayOnShot(audioEffect, positionAudio.position);
+                        AudioSystemManager.PlayOnShot(audioEffect, positionAudio.position);
                         break;
                     case TypeGenericAudio.Continue:
                         // The instance is kept so NoFeelEvent can stop it. A second call before
                         // that replaces the stored handle.
-                        _instanceAudio = AudioSettingsManager.PlayInstance(audioEffect);
+                        _instanceAudio = AudioSystemManager.PlayInstance(audioEffect);
                         break;
                     default: throw new ArgumentOutOfRangeException();
                 
@@ -425,33 +425,5 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
         }
 
         #endregion
-    }
-
-    public enum ModeInteractionScript
-    {
-        Complete,
-        VFX_Sound,
-        Factory_Generic,
-        Generic
-    }
-    
-    /// <summary>
-    /// Selects the scene-wide manager FeelEvent uses when useInstantiateManagerInvokeGameObject is
-    /// true: ObjectManagerPlayer or LevelObjectsManage.
-    /// </summary>
-    public enum ModeCreateObject
-    {
-        Player,
-        Level
-    }
-    
-    /// <summary>
-    /// MonoBehaviour makes EnableAction and DisableAction also switch monoBehaviours, and only in
-    /// Multiple mode.
-    /// </summary>
-    public enum TypeGenericActions
-    {
-        Object,
-        MonoBehaviour
     }
 }

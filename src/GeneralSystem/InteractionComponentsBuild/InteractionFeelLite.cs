@@ -2,7 +2,7 @@ using System;
 using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric;
 using RaldaLor.Scripts.GeneralSystem.LevelAdministratorBuild;
 using RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Object;
-using RaldaLor.Scripts.GeneralSystem.SettingsModuleBuild.AudioSettingsBuild;
+using RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemAudioBuild;
 using RaldaLor.Scripts.GeneralSystem.VFXBuild;
 using RaldaLor.Scripts.UtilsBuild;
 using FMOD.Studio;
@@ -161,10 +161,10 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 						switch (typeGenericAudio)
 						{
 							case TypeGenericAudio.OneShot:
-								AudioSettingsManager.PlayOnShot(audioEffect,positionAudio.position);
+								AudioSystemManager.PlayOnShot(audioEffect,positionAudio.position);
 								break;
 							case TypeGenericAudio.Continue:
-								_instanceAudio = AudioSettingsManager.PlayInstance(audioEffect);
+								_instanceAudio = AudioSystemManager.PlayInstance(audioEffect);
 								break;
 							default:
 								throw new ArgumentOutOfRangeException();
@@ -174,7 +174,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 					case false:
 						// Only Continue sounds keep an instance to stop; OneShot sounds finish by
 						// themselves, so false does nothing for them.
-						if(typeGenericAudio == TypeGenericAudio.Continue) AudioSettingsManager.StopInstance(_instanceAudio);
+						if(typeGenericAudio == TypeGenericAudio.Continue) AudioSystemManager.StopInstance(_instanceAudio);
 						break;
 				}
 			}

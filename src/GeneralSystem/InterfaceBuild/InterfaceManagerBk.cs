@@ -572,10 +572,10 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
         {
             textLevelInfo.text = infoMilestoneLevel.levelInfo;
 
-            // The level is not conditional here, so the lock or unlock panel follows the saved
-            // lock status. A conditional level always shows the lock panel along with the
+            // The level is available here, so the lock or unlock panel follows the saved
+            // lock status. A level that is not available always shows the lock panel along with the
             // availability panel.
-            if (infoMilestoneLevel.modeUnlock != ModeUnlock.byConditions)
+            if (infoMilestoneLevel.modeUnlock != ModeUnlock.NotAvailable)
             {
                 isAvailableLevel.DisableAction();
 

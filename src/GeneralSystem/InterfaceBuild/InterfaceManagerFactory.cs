@@ -47,7 +47,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
 
             switch (modeEffect)
             {
-                case ModeEffect.OriginPosition:
+                case ModeEffect.InSite:
                     break;
                 case ModeEffect.Follow:
                     // Parenting makes the object move with followThisObject; with a null target it

@@ -102,7 +102,7 @@ namespace RaldaLor.Scripts.GeneralSystem.MilestoneBuild
                     return;
                 }
 
-                if (area.ModeUnlock == MilestoneAreaMode.Unlock && area.milestoneAreaInfo.state == MilestoneAreaState.Locking)
+                if (area.ModeUnlock == MilestoneAreaMode.Unlock && area.milestoneAreaInfo.state == MilestoneAreaState.NoStarted)
                 {
                     area.milestoneAreaInfo.state = MilestoneAreaState.InProgress;
                     
@@ -169,14 +169,14 @@ namespace RaldaLor.Scripts.GeneralSystem.MilestoneBuild
 
 
         /// <summary>
-        /// The next button shows only when a next area exists and it is not Locking. The prior
+        /// The next button shows only when a next area exists and it is not NoStarted. The prior
         /// button shows only past area 0.
         /// </summary>
         void CheckNextArea()
         {
             if (_currentArea < areaWorldInfo.Length - 1)
             {
-                if (areaWorldInfo[_currentArea + 1].milestoneAreaInfo.state == MilestoneAreaState.Locking)
+                if (areaWorldInfo[_currentArea + 1].milestoneAreaInfo.state == MilestoneAreaState.NoStarted)
                 {
                     nextButton.gameObject.SetActive(false);
                     nextBlockIndicatorArea.EnableAction();

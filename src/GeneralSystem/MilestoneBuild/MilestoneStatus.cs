@@ -22,7 +22,7 @@ namespace RaldaLor.Scripts.GeneralSystem.MilestoneBuild
         {
             if (Helpers.VerifiedString(tagPlayer, other.tag))
             {
-                InterfaceManagerBk.Instance.FinishPartyInterface(true);
+                InterfaceManagerBk.Instance.FinishPartyInterface(true, false);
                 // The move time and the Invoke delay are both 4 seconds; change them together so
                 // completion happens when the move ends.
                 other.transform.DOMove(toPosition.position, 4f);

@@ -79,7 +79,7 @@ namespace RaldaLor.Scripts.GeneralSystem.MilestoneBuild
             switch (modeUnlock)
             {
                 case ModeUnlock.ByLevel :
-                    if (levelData.currentLockStatus == StatusLock.Locking)
+                    if (levelData.currentLockStatus == StatusLock.Lock)
                     {
                         if (ProfileDataManager.Instance.profile.levelUser < levelToUnlock) break;
                         
@@ -89,10 +89,10 @@ namespace RaldaLor.Scripts.GeneralSystem.MilestoneBuild
                 case ModeUnlock.ByMap:
                     // milestoneStatus must be assigned and its levelData already loaded, or this
                     // reads stale or null data.
-                    levelData.currentLockStatus =  milestoneStatus.levelData.isComplete ? StatusLock.Unlock : StatusLock.Locking;
+                    levelData.currentLockStatus =  milestoneStatus.levelData.isComplete ? StatusLock.Unlock : StatusLock.Lock;
                     break;
                 case ModeUnlock.Unlock:
-                    if (levelData.currentLockStatus != StatusLock.Locking) break;
+                    if (levelData.currentLockStatus != StatusLock.Lock) break;
                     
                     levelData.currentLockStatus = StatusLock.Unlock;
                     break;

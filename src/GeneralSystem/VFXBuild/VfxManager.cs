@@ -31,10 +31,10 @@ namespace RaldaLor.Scripts.GeneralSystem.VFXBuild
                     // scene root.
                     pooledObject.ObjectPool.transform.SetParent(followThisObject);
                     break;
-                case ModeEffect.Stay:
+                case ModeEffect.InSite:
                     break;
                 default:
-                    // Any mode other than Follow or Stay throws after the object has already been
+                    // Any mode other than Follow or InSite throws after the object has already been
                     // taken from the pool.
                     throw new ArgumentOutOfRangeException(nameof(modeEffect), modeEffect, null);
             }

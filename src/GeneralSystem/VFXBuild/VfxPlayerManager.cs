@@ -47,10 +47,10 @@ namespace RaldaLor.Scripts.GeneralSystem.VFXBuild
                     // spawned and then moves with the target.
                     pooledObject.ObjectPool.transform.SetParent(followThisObject);
                     break;
-                case ModeEffect.Stay:
+                case ModeEffect.InSite:
                     break;
                 default:
-                    // Modes other than Follow or Stay throw after the object has been pulled from
+                    // Modes other than Follow or InSite throw after the object has been pulled from
                     // the pool.
                     throw new ArgumentOutOfRangeException(nameof(modeEffect), modeEffect, null);
             }

@@ -1,5 +1,4 @@
 using System;
-using RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic.AttackBulletPatern;
 using RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic.AttackSequenceUnderwater;
 using RaldaLor.Scripts.GeneralSystem.DamageManager;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild;

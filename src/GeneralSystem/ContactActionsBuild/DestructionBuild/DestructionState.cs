@@ -37,9 +37,9 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
         [SerializeField] private DestructionCondition destructionCondition;
         [ConditionalHide("destructionCondition", (int)DestructionCondition.Automatic)]
         [SerializeField] private bool automaticRecycle;
-        [ConditionalHide("destructionCondition", (int)DestructionCondition.MaxDamage)]
+        [ConditionalHide("destructionCondition", (int)DestructionCondition.ByDamage)]
         [SerializeField, Range(1, 1000)] private float health;
-        [ConditionalHide("destructionCondition", (int)DestructionCondition.MaxDamage)]
+        [ConditionalHide("destructionCondition", (int)DestructionCondition.ByDamage)]
         public float _currentHealth;
         public List<GameObject> objectChildren;
         [Header("After Destruction")]
@@ -55,7 +55,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
         [SerializeField] private InteractionFeelComponent _interactionFeelComponentWithPlayer;
 
         /// <summary>
-        /// Setup runs before health is filled, so an object in Simple mode breaks on its first
+        /// Setup runs before health is filled, so an object in Break mode breaks on its first
         /// frame before _currentHealth is ever set from health.
         /// </summary>
         private void Start()
@@ -77,7 +77,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
                     CrashWithPlayer();
                 }
 
-                if (destructionCondition == DestructionCondition.MaxDamage)
+                if (destructionCondition == DestructionCondition.ByDamage)
                 {
                     DamageVerified(other.gameObject);
                 }
@@ -90,7 +90,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
                     ManageDestruction();
                 }
 
-                if (destructionCondition == DestructionCondition.MaxDamage)
+                if (destructionCondition == DestructionCondition.ByDamage)
                 {
                     DamageVerified(other.gameObject);
                 }
@@ -110,7 +110,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
                     CrashWithPlayer();
                 }
 
-                if (destructionCondition == DestructionCondition.MaxDamage)
+                if (destructionCondition == DestructionCondition.ByDamage)
                 {
                     DamageVerified(other.gameObject);
                 }
@@ -122,7 +122,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
                     ManageDestruction();
                 }
 
-                if (destructionCondition == DestructionCondition.MaxDamage)
+                if (destructionCondition == DestructionCondition.ByDamage)
                 {
                     DamageVerified(other.gameObject);
                 }
@@ -136,11 +136,11 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
         }
 
         /// <summary>
-        /// In Simple mode the object breaks as soon as it starts, without any contact.
+        /// In Break mode the object breaks as soon as it starts, without any contact.
         /// </summary>
         private void SetupState()
         {
-            if (_destructionModeInitial == DestructionModeInitial.Simple)
+            if (_destructionModeInitial == DestructionModeInitial.Break)
             {
                 ManageDestruction();
             }

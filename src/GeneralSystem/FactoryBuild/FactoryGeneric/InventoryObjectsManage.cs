@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RaldaLor.Scripts.UtilsBuild;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
 
 namespace RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric

@@ -103,7 +103,7 @@ namespace RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactorySpecially
                     }                
                 }
             }
-            else if (typeFactoryComponent == TypeFactoryComponent.Single)
+            else if (typeFactoryComponent == TypeFactoryComponent.Individual)
             {
                 RecycleFactory();
 
@@ -139,7 +139,7 @@ namespace RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactorySpecially
             
             switch (modeEffect)
             {
-                case VFXBuild.ModeEffect.Static:
+                case VFXBuild.ModeEffect.InSite:
                     break;
                 case VFXBuild.ModeEffect.Follow:
                     

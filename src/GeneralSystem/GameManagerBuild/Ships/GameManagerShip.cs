@@ -1,11 +1,9 @@
 using System;
-using RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Save;
 using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
 using RaldaLor.Scripts.GeneralSystem.InterfaceBuild;
 using RaldaLor.Scripts.GeneralSystem.MilestoneBuild;
 using RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Object;
 using RaldaLor.Scripts.GeneralSystem.PersistenceBuild.DataFlow;
-using RaldaLor.Scripts.GeneralSystem.PersistenceBuild.SaveSYM.RootBuild;
 using RaldaLor.Scripts.GeneralSystem.SceneBuild;
 using RaldaLor.Scripts.UtilsBuild;
 using UnityEngine;

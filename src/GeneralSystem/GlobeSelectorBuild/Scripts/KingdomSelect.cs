@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Achievements;
 using RaldaLor.Scripts.GeneralSystem.AchievementBuild;
 using RaldaLor.Scripts.GeneralSystem.InterfaceBuild;
 using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
@@ -12,7 +11,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 namespace RaldaLor.Scripts.GeneralSystem.GlobeSelectorBuild.Scripts
 {
@@ -155,7 +153,7 @@ namespace RaldaLor.Scripts.GeneralSystem.GlobeSelectorBuild.Scripts
             for (int i = 0; i < _imageIsReady.Count; i++)
             {
                 // levelData must be set by now, or this throws.
-                if (kingdoms[i].configLevel.levelData.currentLockStatus == LockedStatus.Locked)
+                if (kingdoms[i].configLevel.levelData.currentLockStatus == StatusLock.Lock)
                 {
                     _imageIsLock[i].SetActive(true);
                     _imageIsPerfect[i].SetActive(false);

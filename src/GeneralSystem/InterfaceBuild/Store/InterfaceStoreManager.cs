@@ -1,11 +1,8 @@
 using System;
 using RaldaLor.Scripts.GeneralSystem.CameraBuild;
 using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
-using RaldaLor.Scripts.GeneralSystem.MilestoneAndCollectableBuild.MilestoneBuild;
 using RaldaLor.Scripts.GeneralSystem.StoresAndFeaturesBuild.StoreBuild;
-using RaldaLor.Scripts.GeneralSystem.StoresAndFeaturesBuild.StoreBuild.StoreUiComponents;
 using RaldaLor.Scripts.UtilsBuild;
-using RaldaLor.Scripts.UtilsBuild.ChestBuild.GeneralChestBuild;
 using TMPro;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using RaldaLor.Scripts.UtilsBuild;
 using Unity.Collections;
 using Unity.Jobs;
-using Unity.Jobs.LowLevel.Unsafe;
 using UnityEngine;
 using UnityEngine.Jobs;
 using Debug = UnityEngine.Debug;

@@ -5,6 +5,6 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
         /// <summary>
         /// Job movement mode, stored as a byte.
         /// </summary>
-        Normal, Return, Restore
+        Normal, Return, Restore, ExitFromScene
     }
 }

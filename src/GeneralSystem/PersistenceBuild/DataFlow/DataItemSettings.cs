@@ -1,5 +1,6 @@
 using RaldaLor.Scripts.GeneralSystem.PersistenceBuild.Persistence.JsonUtilityData;
 using RaldaLor.Scripts.GeneralSystem.RuleSystemBuild;
+using Goal = RaldaLor.Scripts.GeneralSystem.RuleSystemBuild.Goal;
 using UnityEngine;
 using RaldaLor.Scripts.UtilsBuild;
 using System;

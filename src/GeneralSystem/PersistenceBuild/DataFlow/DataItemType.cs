@@ -6,6 +6,6 @@ namespace RaldaLor.Scripts.GeneralSystem.PersistenceBuild.DataFlow
         /// <summary>
         /// Value type of a saved data item.
         /// </summary>
-        Integer, Floating, String, Vector
+        Integer, Floating, String, Vector, Protocoin
     }
 }

@@ -1,4 +1,3 @@
-using RaldaLor.Scripts.GeneralSystem.PlayerSystemBuild;
 using RaldaLor.Scripts.UtilsBuild;
 using UnityEngine;
 
@@ -41,7 +40,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SceneBuild.LoaderSceneBuild
             if(isTakeTrigger == true)
                 return;
 
-            if(modeActive != MoveActiveScene.TriggerEnter)
+            if(modeActive != MoveActiveScene.Trigger)
                 return;
             
             // Other objects are filtered by Helpers.VerifiedString against the tags in

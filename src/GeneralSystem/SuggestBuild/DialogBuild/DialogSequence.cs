@@ -84,7 +84,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.DialogBuild
                 StopCoroutine(_typingCoroutine);
             }
 
-            if (mode == TypeMode.ByLetter)
+            if (mode == TypeMode.ByChar)
             {
                 _typingCoroutine = StartCoroutine(TypeSentence(sentence.message, sentence.typingSpeed));
             }

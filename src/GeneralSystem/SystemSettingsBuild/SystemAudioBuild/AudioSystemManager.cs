@@ -265,6 +265,24 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemAudioBuild
             RuntimeManager.PlayOneShot(sound, worldPos);
         }
 
+        /// <summary>
+        /// Starts a sound that keeps playing until StopInstance; it is created through the
+        /// instance's CreateInstance, so CleanUp also stops it.
+        /// </summary>
+        public static EventInstance PlayInstance(EventReference sound)
+        {
+            var eventInstance = Instance.CreateInstance(sound);
+            eventInstance.start();
+
+            return eventInstance;
+        }
+
+        public static void StopInstance(EventInstance eventInstance)
+        {
+            eventInstance.stop(STOP_MODE.ALLOWFADEOUT);
+            eventInstance.release();
+        }
+
         public EventInstance CreateInstance(EventReference eventReference)
         {
             var eventInstance = RuntimeManager.CreateInstance(eventReference);

@@ -5,15 +5,6 @@ using UnityEngine;
 namespace RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemGraphicsBuild
 {
     /// <summary>
-    /// The order matters: enum values 0 to 3 match the stored quality index and the arrays in
-    /// GraphicsComponent.
-    /// </summary>
-    public enum GraphicsTier
-    {
-        Low, Medium, High, Ultra
-    }
-    
-    /// <summary>
     /// Singleton that owns the graphics settings, saves them to preferences and raises change
     /// events for listeners.
     /// </summary>

@@ -35,4 +35,17 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.Configuration
             }
         }
     }
+
+    // ReSharper disable InconsistentNaming
+    /// <summary>
+    /// Activations Mode Option: this mode is for to check options of configuration to script Activation Mode
+    /// </summary>
+    public enum ActivationModeOption
+    {
+        /// <summary>
+        /// What decides whether an object is active.
+        /// </summary>
+        ByMeshRenderer, ByTriggerArea,
+        ByMixerMode , Disable
+    }
 }

@@ -122,13 +122,13 @@ namespace RaldaLor.Scripts.GeneralSystem.ToolsBuild.Android
             switch (_ageSelected)
             {
                 case >= 0 and <= 18:
-                    interactionFeelWhenSelected[0].ExecuteFeeling();
+                    interactionFeelWhenSelected[0].ExecuteFeeling(true);
                     break;
                 case > 18 and <= 40:
-                    interactionFeelWhenSelected[1].ExecuteFeeling();
+                    interactionFeelWhenSelected[1].ExecuteFeeling(true);
                     break;
                 case > 40 and <= 66:
-                    interactionFeelWhenSelected[2].ExecuteFeeling();
+                    interactionFeelWhenSelected[2].ExecuteFeeling(true);
                     break;
             }
         }

@@ -17,7 +17,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild.Store.MonetizationBuild
             // call.
             switch (adNetwork)
             {
-                case AdNetwork.Admob:
+                case AdNetwork.AdMob:
                     _adManager = new AdMobManager();
                     return;
             }

@@ -4,7 +4,6 @@ using RaldaLor.Scripts.UtilsBuild;
 using Unity.Burst;
 using Unity.Collections;
 using Unity.Jobs;
-using Unity.Jobs.LowLevel.Unsafe;
 using UnityEngine;
 using UnityEngine.Jobs;
 using Random = UnityEngine.Random;

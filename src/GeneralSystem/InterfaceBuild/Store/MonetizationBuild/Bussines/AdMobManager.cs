@@ -3,7 +3,7 @@ using RaldaLor.Scripts.GeneralSystem.InterfaceBuild.Store.MonetizationBuild.Adap
 namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild.Store.MonetizationBuild.Bussines
 {
     /// <summary>
-    /// IAdManager implementation that AdsManager creates for AdNetwork.Admob.
+    /// IAdManager implementation that AdsManager creates for AdNetwork.AdMob.
     /// </summary>
     public class AdMobManager : IAdManager
     {
