@@ -117,6 +117,7 @@ namespace UnityEngine
             GameObject.ClearLifecycleState();
             ((LoopContext)Context).Clear();
             Time.Reset();
+            Input.Reset();
             _fixedAccumulator = 0;
             BeforeEndOfFrame = false;
         }

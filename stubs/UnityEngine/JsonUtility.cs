@@ -42,7 +42,7 @@ namespace UnityEngine
                 throw new ArgumentException("JSON must represent an object type.");
 
             JObject data = JObject.Parse(json);
-            object target = Activator.CreateInstance(type, true);
+            object target = NewInstance(type);
             return ReadObject(target, type, data, 0);
         }
 
@@ -90,7 +90,7 @@ namespace UnityEngine
 
             // a [Serializable] class or struct
             if (value == null)
-                value = Activator.CreateInstance(type, true);
+                value = NewInstance(type);
             return WriteObject(value, type, depth + 1);
         }
 
@@ -151,11 +151,18 @@ namespace UnityEngine
             }
 
             // a [Serializable] class or struct: filled in place (a struct through its boxed copy)
-            object target = current ?? Activator.CreateInstance(type, true);
+            object target = current ?? NewInstance(type);
             if (token is JObject data)
                 return ReadObject(target, type, data, depth + 1);
             return target;
         }
+
+        // Like the engine, a class with no parameterless constructor is still created (without running a constructor).
+        private static object NewInstance(Type type) =>
+            type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
+                null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(type, true)
+                : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 
         // ---- Unity's field rules ----
 

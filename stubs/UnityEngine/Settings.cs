@@ -49,6 +49,14 @@ namespace UnityEngine
         // Stand-in only: the value an axis reads, from -1 to 1.
         public static void SetAxis(string axisName, float value) => Axes[axisName] = Mathf.Clamp(value, -1f, 1f);
 
+        // Stand-in only (EngineLoop.Reset): nothing held, no axis value.
+        internal static void Reset()
+        {
+            Keys.Clear();
+            MouseButtons.Clear();
+            Axes.Clear();
+        }
+
         private class ButtonStates<T>
         {
             private readonly HashSet<T> _held = new HashSet<T>();
@@ -60,6 +68,13 @@ namespace UnityEngine
             public bool Down(T button) => _downFrame.TryGetValue(button, out int frame) && frame == Time.frameCount;
 
             public bool Up(T button) => _upFrame.TryGetValue(button, out int frame) && frame == Time.frameCount;
+
+            public void Clear()
+            {
+                _held.Clear();
+                _downFrame.Clear();
+                _upFrame.Clear();
+            }
 
             public void Set(T button, bool pressed)
             {

@@ -492,6 +492,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
 
         public void StartTravel()
         {
+            LevelSystemManager.Instance.StartTravel();
         }
 
         /// <summary>

@@ -197,17 +197,16 @@ namespace RaldaLor.Scripts.GeneralSystem.MilestoneBuild
 
 
         /// <summary>
-        /// Wraps from the last area back to the first. Setting -1 first makes the next lines
-        /// deactivate index -1, which throws.
+        /// Wraps from the last area back to the first.
         /// </summary>
         public void NextArea()
         {
+            areaWorldSelector[_currentArea].SetActive(false);
             if (_currentArea == areaWorldSelector.Length - 1)
             {
                 _currentArea = -1;
             }
 
-            areaWorldSelector[_currentArea].SetActive(false);
             _currentArea++;
             areaWorldSelector[_currentArea].SetActive(true);
             SetLevelInInterface();
@@ -215,17 +214,16 @@ namespace RaldaLor.Scripts.GeneralSystem.MilestoneBuild
         }
 
         /// <summary>
-        /// Stepping back from 0 moves the index to the last area before deactivating, so area 0
-        /// stays active.
+        /// Stepping back from 0 wraps to the last area.
         /// </summary>
         public void PriorArea()
         {
+            areaWorldSelector[_currentArea].SetActive(false);
             if (_currentArea == 0)
             {
-                _currentArea = areaWorldSelector.Length - 1;
+                _currentArea = areaWorldSelector.Length;
             }
 
-            areaWorldSelector[_currentArea].SetActive(false);
             _currentArea--;
             areaWorldSelector[_currentArea].SetActive(true);
             SetLevelInInterface();

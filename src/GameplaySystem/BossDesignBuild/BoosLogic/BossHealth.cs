@@ -50,10 +50,10 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic
         
             Debug.Log("Boss Take damage => " + damage);
         
-            // Death fires OnBossDeath before Die, so a listener must be attached or Invoke throws.
+            // Death fires OnBossDeath (for any listener) before Die.
             if (currentHealth <= 0)
             {
-                OnBossDeath.Invoke();
+                OnBossDeath?.Invoke();
                 Die();
             }
 

@@ -93,7 +93,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Generator
         void OnDisable()
         {
             _objectsCreate.Clear();
-            CancelInvoke(nameof(GenerateObject));
+            CancelInvoke(nameof(ByTimeLogic));
         }
 
         void ByTimeLogic()
@@ -145,7 +145,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Generator
             }
             else
             {
-                CancelInvoke(nameof(GenerateObject));
+                CancelInvoke(nameof(ByTimeLogic));
                 GameLog.LogMessage("The Generator Object is finished!", gameObject);
             }
         }

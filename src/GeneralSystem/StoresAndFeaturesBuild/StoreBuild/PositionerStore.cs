@@ -34,6 +34,11 @@ namespace RaldaLor.Scripts.GeneralSystem.StoresAndFeaturesBuild.StoreBuild
             GameLog.LogError("Duplicate instance, please fix it", gameObject);
         }
 
+        private void OnEnable()
+        {
+            StoreManager.Instance.OnChangeStore += ChangeStore;
+        }
+
         private void OnDisable()
         {
             StoreManager.Instance.OnChangeStore -= ChangeStore;

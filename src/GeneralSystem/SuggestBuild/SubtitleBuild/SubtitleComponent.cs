@@ -24,18 +24,17 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.SubtitleBuild
             
             // All Invokes are scheduled in the same frame, each with its own timeExecuteNext
             // measured from enable, not from the previous subtitle.
+            _currentSubtitleIndex = -1;
             for (var i = 0; i < subtitleInfos.Length; i++)
             {
-                // The index is left at the last element when the loop ends, and ExecuteSpeech
-                // reads this shared field when each Invoke fires.
-                _currentSubtitleIndex = i;
-
                 Invoke(nameof(ExecuteSpeech), subtitleInfos[i].timeExecuteNext);
             }
         }
 
         private void ExecuteSpeech()
         {
+            // Each Invoke that fires moves on to the next line, in the order of timeExecuteNext.
+            _currentSubtitleIndex++;
             var message = $"<b><color=#FFFF00>{subtitleInfos[_currentSubtitleIndex].data.author}</color></b>: {subtitleInfos[_currentSubtitleIndex].data.subtitle}";
             SubtitleManager.Instance.AddSubtitle(message);
             

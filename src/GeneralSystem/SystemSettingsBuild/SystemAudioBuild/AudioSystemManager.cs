@@ -121,12 +121,12 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemAudioBuild
             // A stored "0" means not muted, so this call mutes the bus and records "1".
             if (muteState == "0")
             {
-                mute = false;
+                mute = true;
                 muteState = "1";
             }
             else
             {
-                mute = true;
+                mute = false;
                 muteState = "0";
             }
             

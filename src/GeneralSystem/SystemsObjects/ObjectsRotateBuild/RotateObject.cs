@@ -57,6 +57,12 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild
             {
                 meshRenderer = GetComponent<MeshRenderer>();
             }
+            
+            Validation();
+            
+            // The speed is fixed once at Awake, before the first enable can register the job;
+            // changing the speed fields afterwards has no effect on the registered job.
+            _currentSpeed = useRandomSpeed ? Helpers.RandomValuePositiveFloat(minRandomSpeed, maxRandomSpeed) : speedRotation;
         }
 
         private void Start()
@@ -66,12 +72,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild
                 rotateObjectsManage = RotateObjectsManage.Instance;
             }
             
-            Validation();
-            
-            // The speed is fixed once at Start; changing the speed fields afterwards has no effect
-            // on the registered job.
-            _currentSpeed = useRandomSpeed ? Helpers.RandomValuePositiveFloat(minRandomSpeed, maxRandomSpeed) : speedRotation;
-            AddToRotateManage();
+            if (idObject == -1) AddToRotateManage();
         }
 
         private void OnEnable()

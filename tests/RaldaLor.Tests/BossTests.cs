@@ -1,0 +1,182 @@
+using RaldaLor.Scripts.GameplaySystem.BossDesignBuild;
+using RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic;
+using RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic.AttackSequenceUnderwater;
+using RaldaLor.Scripts.GameplaySystem.PlayerBuild.Interface;
+using RaldaLor.Scripts.GeneralSystem.DamageManager;
+using RaldaLor.Scripts.GeneralSystem.GameManagerBuild;
+using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
+using RaldaLor.Scripts.GeneralSystem.InterfaceBuild;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace RaldaLor.Tests
+{
+    /// <summary>
+    /// Boss fight: health and phases, the attack sequences each phase runs, victory.
+    /// </summary>
+    public class BossTests : GameTest
+    {
+        /// <summary>A feel that switches the given object on (true) and off (false), as an attack step uses.</summary>
+        private static InteractionFeelLite MakeSwitchFeel(GameObject target)
+        {
+            return Make<InteractionFeelLite>(feel =>
+            {
+                Set(feel, "modeScript", ModeInteractionScript.Generic);
+                Set(feel, "hasInvokeGameObjectGenericInteraction", true);
+                Set(feel, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
+                Set(feel, "gameObjectGeneric", target);
+            });
+        }
+
+        /// <summary>A step whose attack object comes on timeExecute seconds after the sequence starts.</summary>
+        private static SequenceComponent MakeStep(float timeExecute, out GameObject attack, bool skip = false,
+            GameObject warning = null)
+        {
+            attack = new GameObject("attack");
+            attack.SetActive(false);
+            var enabled = MakeSwitchFeel(attack);
+            var step = Make<StepSequence>(s =>
+            {
+                s.enabledSequence = enabled;
+                s.disableSequence = warning == null ? null : MakeSwitchFeel(warning);
+            });
+            return new SequenceComponent { step = step, timeExecute = timeExecute, skip = skip };
+        }
+
+        private static BossAttackSequence MakeSequence(bool autoEnable, params SequenceComponent[] steps)
+        {
+            return Make<BossAttackSequence>(s =>
+            {
+                Set(s, "autoEnable", autoEnable);
+                Set(s, "component", steps);
+            });
+        }
+
+        private sealed class Fight
+        {
+            public BossControllerManager Controller;
+            public BossHealth Health;
+            public Image LifeBar;
+            public GameObject VictoryScreen;
+            public GameObject Phase1Attack;
+            public GameObject Phase2Attack;
+        }
+
+        /// <summary>The boss scene: game manager, interfaces, player health, the boss and its phase sequences.</summary>
+        private static Fight MakeFight()
+        {
+            var fight = new Fight();
+            Make<GameGeneralManager>();
+            fight.LifeBar = Make<Image>();
+            Make<BossInterfaceManager>(ui => Set(ui, "bossLifeIndicator", new[] { fight.LifeBar }));
+            Make<PlayerInterfaceManager>(ui =>
+            {
+                ui.imageHealth = new Image[0];
+                Set(ui, "bossLifeText", new TMPro.TextMeshProUGUI[0]);
+            });
+            Make<DamageManager>();
+            fight.VictoryScreen = new GameObject("bossVictory");
+            fight.VictoryScreen.SetActive(false);
+            Make<InterfaceManager>(ui => Set(ui, "bossVictoryScreen", fight.VictoryScreen));
+
+            fight.Health = Make<BossHealth>();
+            var phase1 = MakeSequence(true, MakeStep(3f, out fight.Phase1Attack));
+            var phase2 = MakeSequence(false, MakeStep(0.5f, out fight.Phase2Attack));
+            var phase3 = MakeSequence(false);
+            fight.Controller = Make<BossControllerManager>(c =>
+            {
+                Set(c, "bossHealth", fight.Health);
+                Set(c, "phase1Sequence", phase1);
+                Set(c, "phase2Sequence", phase2);
+                Set(c, "phase3Sequence", phase3);
+            });
+            EngineLoop.Run(1.1f); // the controller wires itself up one second after Start
+            return fight;
+        }
+
+        [Fact]
+        public void DamageScalesByDurabilityMovesTheLifeBarAndSwapsThePhaseSequence()
+        {
+            var fight = MakeFight();
+            var notified = 0;
+            fight.Controller.OnChangeBossPhaseNotify += () => notified++;
+
+            fight.Controller.TakeDamage(8000f); // durability 0.5: 10000 - 4000 = 6000
+            EngineLoop.Run(0.6f);
+            Assert.Equal(0.6f, fight.LifeBar.fillAmount, 3);
+            Assert.Equal(BossState.Phase1, fight.Health.currentBossState);
+
+            fight.Controller.TakeDamage(2000f); // 6000 - 1000 = 5000, the phase 2 threshold
+            Assert.Equal(BossState.Phase2, fight.Health.currentBossState);
+            Assert.Equal(1, notified);
+
+            EngineLoop.Run(2.5f);
+            Assert.True(fight.Phase2Attack.activeSelf);
+            Assert.False(fight.Phase1Attack.activeSelf); // the phase 1 step pending at 3 s was stopped
+
+            fight.Controller.TakeDamage(1000f);
+            Assert.Equal(4300f, fight.Health.currentHealth); // phase 2 durability 0.7
+        }
+
+        [Fact]
+        public void KillingTheBossShowsTheVictoryScreenAndRemovesIt()
+        {
+            var fight = MakeFight();
+
+            fight.Controller.TakeDamage(20000f);
+            EngineLoop.Step(1f / 60f);
+
+            Assert.True(fight.VictoryScreen.activeSelf);
+            Assert.True(fight.Health == null);
+        }
+
+        [Fact]
+        public void AttackSequenceRunsEachStepAfterItsOwnDelayAndSkipsMarkedSteps()
+        {
+            var warning = new GameObject("warning");
+            var first = MakeStep(1f, out var firstAttack, warning: warning);
+            var skipped = MakeStep(0.5f, out var skippedAttack, skip: true);
+            var second = MakeStep(2f, out var secondAttack);
+            MakeSequence(true, first, skipped, second);
+
+            EngineLoop.Run(1.05f);
+            Assert.True(firstAttack.activeSelf);
+            Assert.False(warning.activeSelf);
+            Assert.False(secondAttack.activeSelf);
+
+            EngineLoop.Run(1f);
+            Assert.True(secondAttack.activeSelf);
+            Assert.False(skippedAttack.activeSelf);
+        }
+
+        [Fact]
+        public void BlackHoleBubblePullsThePlayerAndSlowsHimUntilHeLeaves()
+        {
+            var diver = PlayerMovementTests.MakeDiver();
+            Make<NotificationBubbleManager>(n => n.player = diver);
+            diver.gameObject.tag = "Player";
+            var collider = diver.gameObject.AddComponent<Collider>();
+            diver.transform.position = new Vector3(0f, 0f, -2f);
+            var bubble = Make<BubbleComponent>(b =>
+            {
+                Set(b, "entitiesTag", new[] { "Player" });
+                Set(b, "typeBubble", TypeBubble.BlackHole);
+            });
+            var body = diver.GetComponent<Rigidbody>();
+
+            bubble.SendMessage("OnTriggerEnter", collider);
+            bubble.SendMessage("OnTriggerStay", collider);
+
+            Assert.True(body.linearVelocity.z > 0f); // towards the bubble at the origin
+            Assert.Equal(2f, diver._moveSpeed);
+            Assert.False(diver.CanModifiedSpeed);
+
+            bubble.SendMessage("OnTriggerExit", collider);
+
+            Assert.Equal(Vector3.zero, body.linearVelocity);
+            Assert.Equal(diver.originalMoveSpeed, diver._moveSpeed);
+            Assert.True(diver.CanModifiedSpeed);
+        }
+    }
+}

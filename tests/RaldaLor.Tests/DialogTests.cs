@@ -1,0 +1,309 @@
+using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric;
+using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
+using RaldaLor.Scripts.GeneralSystem.InterfaceBuild.PopupMessage;
+using RaldaLor.Scripts.GeneralSystem.InterfaceBuild.UpgradesShip;
+using RaldaLor.Scripts.GeneralSystem.MessagesBuild;
+using RaldaLor.Scripts.GeneralSystem.PersistenceBuild;
+using RaldaLor.Scripts.GeneralSystem.SuggestBuild.DialogBuild;
+using RaldaLor.Scripts.GeneralSystem.SuggestBuild.SubtitleBuild;
+using RaldaLor.Scripts.GeneralSystem.SuggestBuild.Tutorial;
+using RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemLocalizationBuild;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace RaldaLor.Tests
+{
+    /// <summary>Dialog, tutorial, subtitles and on-screen messages (SuggestBuild, MessagesBuild, popups).</summary>
+    public class DialogTests : GameTest
+    {
+        private static TextMeshProUGUI Text() => Make<TextMeshProUGUI>();
+
+        internal static GameObject Inactive(string name)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            return go;
+        }
+
+        /// <summary>A lite feel that switches one object on/off with ExecuteFeeling(state), as the scenes wire it.</summary>
+        internal static InteractionFeelLite Switch(GameObject target) => Make<InteractionFeelLite>(f =>
+        {
+            Set(f, "modeScript", ModeInteractionScript.Generic);
+            Set(f, "hasInvokeGameObjectGenericInteraction", true);
+            Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
+            Set(f, "gameObjectGeneric", target);
+        });
+
+        private static DialogStruct Line(string actor, string message, TypeMode mode, bool autoSkip = false) =>
+            new DialogStruct { actor = actor, message = message, modeType = mode, typingSpeed = 0.1f, totalTime = 0.4f, autoSkip = autoSkip };
+
+        private static (DialogSequence seq, TextMeshProUGUI actor, TextMeshProUGUI text) Dialog(
+            InteractionFeelLite finish, params DialogStruct[] lines)
+        {
+            var actor = Text();
+            var text = Text();
+            var seq = Make<DialogSequence>(s =>
+            {
+                s.actorText = actor;
+                s.dialogueText = text;
+                Set(s, "actionFinishDialog", finish);
+            });
+            var data = ScriptableObject.CreateInstance<DialogDataSo>();
+            Set(data, "listMessage", lines);
+            Make<DialogComponent>(c =>
+            {
+                c.dialog = seq;
+                c.dataDialog = data;
+            });
+            return (seq, actor, text);
+        }
+
+        [Fact]
+        public void DialogTypesEachLineByCharAndRunsTheFinishActionAfterTheLast()
+        {
+            var finishPanel = Inactive("finish");
+            var (seq, actor, text) = Dialog(Switch(finishPanel),
+                Line("Ann", "Hi", TypeMode.ByChar), Line("Bob", "Go", TypeMode.ByChar));
+
+            Assert.Equal("Ann", actor.text);
+            Assert.Equal("H", text.text);
+            EngineLoop.Run(0.15f);
+            Assert.Equal("Hi", text.text);
+
+            seq.NextDialog();
+            Assert.Equal("Bob", actor.text);
+            EngineLoop.Run(0.15f);
+            Assert.Equal("Go", text.text);
+            Assert.False(finishPanel.activeSelf);
+
+            EngineLoop.Run(0.1f);
+            Assert.True(finishPanel.activeSelf);
+            Assert.Equal("", actor.text);
+            Assert.Equal("", text.text);
+
+            seq.NextDialog();
+            Assert.Equal("", text.text);
+        }
+
+        [Fact]
+        public void ByTimeLineTypesOnRealTimeWhilePausedAndAutoSkipsToAByCharLineThatWaitsForGameTime()
+        {
+            var (_, actor, text) = Dialog(null,
+                Line("Ann", "abcd", TypeMode.ByTime, autoSkip: true), Line("Bob", "xy", TypeMode.ByChar));
+
+            Time.timeScale = 0f;
+            EngineLoop.Run(1f);
+            Assert.Equal("Bob", actor.text);
+            Assert.Equal("x", text.text);
+
+            Time.timeScale = 1f;
+            EngineLoop.Run(0.15f);
+            Assert.Equal("xy", text.text);
+        }
+
+        private static InteractionFeelMinimal Step(GameObject shown) => Make<InteractionFeelMinimal>(m =>
+        {
+            Set(m, "typeInteraction", InteractionFeelMinimal.TypeInteraction.Generic);
+            Set(m, "hasInvokeGameObjectGenericInteraction", true);
+            Set(m, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Multiple);
+            m.gameObjectsGeneric = new[] { shown };
+        });
+
+        [Fact]
+        public void TutorialShowsOneStepAtATimeInSlowMotionAndRestoresTimeAtTheEnd()
+        {
+            var first = new GameObject("step0");
+            var second = new GameObject("step1");
+            var tutorial = Make<TutorialSequence>(t =>
+            {
+                Set(t, "listSteps", new[]
+                {
+                    new TutorialSequenceComponent { delayNext = 2f, sequenceMinimal = Step(first) },
+                    new TutorialSequenceComponent { delayNext = 2f, sequenceMinimal = Step(second) },
+                });
+                Set(t, "autoStart", true);
+                Set(t, "useDelay", true);
+                Set(t, "useSlowMotionBetween", true);
+                Set(t, "levelSlowMotion", 0.5f);
+            });
+
+            Assert.True(first.activeSelf);
+            Assert.False(second.activeSelf);
+            Assert.Equal(0.5f, Time.timeScale);
+
+            tutorial.NextStep();
+            Assert.False(first.activeSelf);
+            // 2 game seconds of delay at half speed take about 4 real seconds.
+            EngineLoop.Run(3f);
+            Assert.False(second.activeSelf);
+            EngineLoop.Run(1.2f);
+            Assert.True(second.activeSelf);
+
+            tutorial.NextStep();
+            Assert.False(second.activeSelf);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        private sealed class Subtitles
+        {
+            public SubtitleManager Manager;
+            public GameObject Panel;
+            public ScrollRect Scroll;
+            public LocalizationSystemManager Localization;
+        }
+
+        private static Subtitles SubtitleScene()
+        {
+            Make<InitializationGame>();
+            var scene = new Subtitles { Localization = Make<LocalizationSystemManager>(), Panel = Inactive("scroll") };
+            var holder = Inactive("prefabs");
+            var row = new GameObject("row");
+            row.transform.SetParent(holder.transform);
+            row.AddComponent<TextMeshProUGUI>();
+            scene.Scroll = Make<ScrollRect>();
+            scene.Scroll.normalizedPosition = new Vector2(1, 1);
+            scene.Manager = Make<SubtitleManager>(m =>
+            {
+                m.subtitlePrefab = row;
+                m.content = new GameObject("content").transform;
+                m.scrollRect = scene.Scroll;
+                m.scrollComponent = scene.Panel;
+            });
+            return scene;
+        }
+
+        private static SubtitleInfo Info(string author, string line, GameObject speaker, bool cinematic = false, float at = 0f)
+        {
+            var data = ScriptableObject.CreateInstance<SubtitleData>();
+            data.author = author;
+            data.subtitle = line;
+            return new SubtitleInfo { isCinematic = cinematic, data = data, eventAudio = Switch(speaker), timeExecuteNext = at };
+        }
+
+        [Fact]
+        public void SubtitleRowIsShownScrolledToAndRemovedAfterFiveSeconds()
+        {
+            var scene = SubtitleScene();
+            var speaker = Inactive("speaker");
+            var component = Make<SubtitleComponent>(c => Set(c, "subtitleInfos", new[] { Info("Cap", "Dive", speaker) }));
+
+            component.Execute();
+            Assert.True(scene.Panel.activeSelf);
+            Assert.True(speaker.activeSelf);
+            var content = scene.Manager.content;
+            Assert.Equal(1, content.childCount);
+            Assert.Equal("<b><color=#FFFF00>Cap</color></b>: Dive", content.GetChild(0).GetComponent<TMP_Text>().text);
+
+            EngineLoop.Step(0.1f);
+            Assert.Equal(new Vector2(0, 0), scene.Scroll.normalizedPosition);
+
+            EngineLoop.Run(5f);
+            Assert.Equal(0, content.childCount);
+            Assert.False(scene.Panel.activeSelf);
+        }
+
+        [Fact]
+        public void SubtitlesOffDropTheRowAndSpeechOffSilencesOnlyNonCinematicLines()
+        {
+            var scene = SubtitleScene();
+            scene.Localization.SetSubtitle(false);
+            scene.Localization.SetSpeech(false);
+            var cinematicSpeaker = Inactive("cinematic");
+            var normalSpeaker = Inactive("normal");
+            var cinematic = Make<SubtitleComponent>(c => Set(c, "subtitleInfos", new[] { Info("A", "a", cinematicSpeaker, cinematic: true) }));
+            var normal = Make<SubtitleComponent>(c => Set(c, "subtitleInfos", new[] { Info("B", "b", normalSpeaker) }));
+
+            cinematic.Execute();
+            normal.Execute();
+
+            Assert.Equal(0, scene.Manager.content.childCount);
+            Assert.False(scene.Panel.activeSelf);
+            Assert.True(cinematicSpeaker.activeSelf);
+            Assert.False(normalSpeaker.activeSelf);
+        }
+
+        [Fact]
+        public void SelfAdministeredSubtitlesShowEachLineAtItsOwnTime()
+        {
+            var scene = SubtitleScene();
+            var speaker = Inactive("speaker");
+            Make<SubtitleComponent>(c =>
+            {
+                Set(c, "selfAdministered", true);
+                Set(c, "subtitleInfos", new[] { Info("A", "one", speaker, at: 1f), Info("B", "two", speaker, at: 2f) });
+            });
+
+            EngineLoop.Run(1.1f);
+            Assert.Equal(1, scene.Manager.content.childCount);
+            Assert.EndsWith(": one", scene.Manager.content.GetChild(0).GetComponent<TMP_Text>().text);
+            EngineLoop.Run(1f);
+            Assert.Equal(2, scene.Manager.content.childCount);
+            Assert.EndsWith(": two", scene.Manager.content.GetChild(1).GetComponent<TMP_Text>().text);
+        }
+
+        /// <summary>Stands in for the popup panel's own script: counts how often the panel is (re)opened.</summary>
+        private sealed class PanelProbe : MonoBehaviour
+        {
+            public int Opened;
+            private void OnEnable() => Opened++;
+        }
+
+        [Fact]
+        public void RefusedUpgradesShowTheirMessageOnPopupPanelsUsedInTurn()
+        {
+            var panels = new[] { new GameObject("popup0"), new GameObject("popup1") };
+            var probes = new[] { panels[0].AddComponent<PanelProbe>(), panels[1].AddComponent<PanelProbe>() };
+            var popups = Make<PopupMessageManager>(p => Set(p, "objectsPopup", panels));
+            var upgrade = Make<UpgradeComponentInterface>();
+
+            upgrade.UpgradePart();
+            Assert.Equal("Can't upgrade", popups.ReadContainerMessage().TextData);
+            upgrade.UpgradeWithAds();
+            Assert.Equal("Can't upgrade with ads", popups.ReadContainerMessage().TextData);
+            upgrade.UpgradePart();
+
+            Assert.Equal(3, probes[0].Opened);
+            Assert.Equal(2, probes[1].Opened);
+            Assert.True(panels[0].activeSelf && panels[1].activeSelf);
+        }
+
+        [Fact]
+        public void EnabledMessageDirectoryShowsItsTextOnAPooledMessage()
+        {
+            var holder = Inactive("prefabs");
+            var prefab = new GameObject("message");
+            prefab.transform.SetParent(holder.transform);
+            prefab.AddComponent<RecycleObject>();
+            var label = new GameObject("label");
+            label.transform.SetParent(prefab.transform);
+            var text = label.AddComponent<TextMeshProUGUI>();
+            var message = label.AddComponent<MessageComponent>();
+            Set(message, "textMesh", text);
+            prefab.SetActive(false);
+            prefab.transform.SetParent(null);
+
+            var pool = ScriptableObject.CreateInstance<ObjectScriptableObject>();
+            pool.quantityPoolObjets = 2;
+            pool.objectIdentifier = new ObjectIdentifier { objectEntity = prefab };
+            var factoryObject = Inactive("factory");
+            Set(factoryObject.AddComponent<InventoryObjectsManage>(), "ObjectsTypePlayerInitial", new[] { pool });
+            var factory = factoryObject.AddComponent<FactoryObjectsManage>();
+            factoryObject.SetActive(true);
+            Make<MessageManager>(m => m.factory = factory);
+            GameObject created = null;
+            factory.OnActionObjectCreated += go => created = go;
+
+            Make<MessageDirectory>(d =>
+            {
+                d.textArea = "Oxygen low";
+                Set(d, "pool", pool);
+            });
+
+            Assert.True(created.activeInHierarchy);
+            Assert.Equal("Oxygen low", created.GetComponentInChildren<TextMeshProUGUI>().text);
+            Assert.Equal(1, pool.objectsAvailable);
+        }
+    }
+}

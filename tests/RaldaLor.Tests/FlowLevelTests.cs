@@ -1,0 +1,237 @@
+using System.Collections.Generic;
+using RaldaLor.Scripts.GameplaySystem.BossDesignBuild;
+using RaldaLor.Scripts.GeneralSystem.CameraBuild.CameraZone.CameraLobby;
+using RaldaLor.Scripts.GeneralSystem.CinematicBuild;
+using RaldaLor.Scripts.GeneralSystem.CreditsBuild;
+using RaldaLor.Scripts.GeneralSystem.CutSceneBuild;
+using RaldaLor.Scripts.GeneralSystem.GameManagerBuild;
+using RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild;
+using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
+using RaldaLor.Scripts.GeneralSystem.LobbyBuild;
+using RaldaLor.Scripts.GeneralSystem.MilestoneBuild;
+using RaldaLor.Scripts.GeneralSystem.RuleSystemBuild;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace RaldaLor.Tests
+{
+    /// <summary>The level clock and countdown, rules, pause/start actions, lobby reactions, cinematics and credits.</summary>
+    public class FlowLevelTests : GameTest
+    {
+        private static InteractionFeelLite LiteSwitch(GameObject target) => Make<InteractionFeelLite>(f =>
+        {
+            Set(f, "modeScript", ModeInteractionScript.Generic);
+            Set(f, "hasInvokeGameObjectGenericInteraction", true);
+            Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
+            Set(f, "gameObjectGeneric", target);
+        });
+
+        private static GameObject Hidden(string name)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            return go;
+        }
+
+        [Fact]
+        public void TimedPartyCountsDownWholeSecondsOnTheLevelText()
+        {
+            var level = Make<LevelSystemManager>();
+            var text = Make<TextMeshProUGUI>();
+            level.SetPartyByTime(text, 90);
+            level.StartTravel();
+            float clock = level.secondsTime;
+
+            EngineLoop.Run(3.5f);
+
+            Assert.Equal("01:27", text.text);
+            Assert.InRange(level.secondsTime - clock, 3.4f, 3.6f);
+        }
+
+        [Theory]
+        [InlineData(GameManagerStateGameplay.Pause, "01:27")] // Resume carries the countdown on
+        [InlineData(GameManagerStateGameplay.End, "01:29")] // the countdown is over for good
+        public void PauseHoldsTheCountdownWhileEndStopsIt(GameManagerStateGameplay stop, string shown)
+        {
+            var level = Make<LevelSystemManager>();
+            var text = Make<TextMeshProUGUI>();
+            level.SetPartyByTime(text, 90);
+            level.StartTravel();
+            EngineLoop.Run(1.5f);
+
+            level.ChangeState(stop);
+            float clock = level.secondsTime;
+            EngineLoop.Run(2f);
+            Assert.Equal(clock, level.secondsTime);
+            Assert.Equal("01:29", text.text);
+
+            level.ChangeState(GameManagerStateGameplay.Resume);
+            EngineLoop.Run(2.2f);
+            Assert.Equal(shown, text.text);
+            Assert.True(level.secondsTime > clock + 2f);
+        }
+
+        [Fact]
+        public void RuleManagerClearsCompletedRulesOfAnEarlierLevel()
+        {
+            var rule = ScriptableObject.CreateInstance<RuleComponentSettings>();
+            rule.isRuleComplete = true;
+
+            Make<RuleManager>(m => m.ruleComponents = new List<RuleComponentSettings> { rule });
+
+            Assert.False(rule.isRuleComplete);
+        }
+
+        [Fact]
+        public void PauseManagerFreezesTimeAndShowsItsPanelUntilDisabled()
+        {
+            var panel = FlowKit.Feel("pause", out GameObject pausePanel);
+            var pause = Make<PauseManager>(p => p.interactionFeelComponent = panel);
+
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(pausePanel.activeSelf);
+
+            pause.gameObject.SetActive(false);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(pausePanel.activeSelf);
+        }
+
+        [Fact]
+        public void StartGameActionStartsThePlayerAndLeavesTheLobbyCameraOnlyOnce()
+        {
+            var player = Make<GeneralManagerPlayer>();
+            var lobbyCamera = new GameObject("LobbyCamera");
+            Make<CameraLobby>(c => c.cameraStartGame = lobbyCamera.transform);
+            var feel = FlowKit.Feel("start", out GameObject startPanel);
+            var action = Make<StartGameAction>(a => a.interactionFeelComponent = feel);
+
+            Assert.True(player.gameIsStart);
+            Assert.False(lobbyCamera.activeSelf);
+            Assert.True(startPanel.activeSelf);
+
+            action.gameObject.SetActive(false);
+            action.gameObject.SetActive(true);
+            Assert.True(startPanel.activeSelf);
+        }
+
+        [Theory]
+        [InlineData(TypeActionGame.Gameplay)]
+        [InlineData(TypeActionGame.Game)]
+        public void LobbyReactionRunsOnlyOnItsConfiguredState(TypeActionGame watched)
+        {
+            var manager = Make<GameGeneralManager>();
+            var banner = Hidden("Banner");
+            var minimal = Make<InteractionFeelMinimal>(f =>
+            {
+                Set(f, "typeInteraction", InteractionFeelMinimal.TypeInteraction.Generic);
+                Set(f, "hasInvokeGameObjectGenericInteraction", true);
+                Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Multiple);
+                f.gameObjectsGeneric = new[] { banner };
+            });
+            Make<ActionGameplayComponent>(a =>
+            {
+                a.typeActionGame = watched;
+                Set(a, "gameplayState", GameplayState.Victory);
+                Set(a, "gameState", GameState.GameOver);
+                Set(a, "interactionFeelMinimal", minimal);
+            });
+
+            manager.ChangeGameplayState(GameplayState.Defeat);
+            manager.ChangeGameState(GameState.InGame);
+            Assert.False(banner.activeSelf);
+
+            // A ChangeStateGame object pushes the watched state when it is enabled.
+            Make<ChangeStateGame>(c =>
+            {
+                Set(c, "typeChangeState", watched == TypeActionGame.Game ? TypeChangeState.Game : TypeChangeState.Gameplay);
+                Set(c, "gameplayState", GameplayState.Victory);
+                Set(c, "gameState", GameState.GameOver);
+            });
+            Assert.True(banner.activeSelf);
+        }
+
+        [Fact]
+        public void CinematicStepsRunOnTheirOwnTimersAndAllStopOnDisable()
+        {
+            var first = Hidden("First");
+            var skipped = Hidden("Skipped");
+            var intro = new GameObject("Intro");
+            SequenceComponent Step(float at, GameObject shows, GameObject hides, bool skip) => new SequenceComponent
+            {
+                timeExecute = at,
+                skip = skip,
+                step = Make<StepSequence>(s =>
+                {
+                    s.enabledSequence = LiteSwitch(shows);
+                    s.disableSequence = hides == null ? null : LiteSwitch(hides);
+                })
+            };
+            var cinematic = Make<SequenceCinematicManager>(m => m.component = new[]
+            {
+                Step(1f, first, intro, false),
+                Step(0.5f, skipped, null, true)
+            });
+
+            EngineLoop.Run(0.9f);
+            Assert.False(first.activeSelf);
+            EngineLoop.Run(0.3f);
+            Assert.True(first.activeSelf);
+            Assert.False(intro.activeSelf);
+            Assert.False(skipped.activeSelf);
+
+            cinematic.gameObject.SetActive(false);
+            Assert.False(first.activeSelf);
+        }
+
+        [Fact]
+        public void TimedCutsceneLoadsTheNextPartAlone()
+        {
+            SceneManager.RegisterSceneBuilder("Part 2 - cutscene", () => new GameObject("Part2Stage"));
+            var part1 = Make<SeqTemp>(s => s.time = 2f);
+
+            EngineLoop.Run(1.9f);
+            Assert.Equal("Untitled", SceneManager.GetActiveScene().name);
+            EngineLoop.Run(0.3f);
+
+            Assert.Equal("Part 2 - cutscene", SceneManager.GetActiveScene().name);
+            Assert.Equal("Part2Stage", Assert.Single(SceneManager.GetActiveScene().GetRootGameObjects()).name);
+            Assert.True(part1 == null);
+        }
+
+        [Fact]
+        public void EndOfCinematicIsRememberedAndBootsTheGameAgain()
+        {
+            SceneManager.RegisterSceneBuilder("BootUp", () => new GameObject("BootManagers"));
+
+            Make<EndCinematicActions>();
+            EngineLoop.Step(0.1f);
+
+            Assert.Equal(1, PlayerPrefs.GetInt("hasCinematic", 0));
+            Assert.Equal("BootUp", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void CreditsScrollAfterTheDelayStopAtTheEndAndRestartTenSecondsLater()
+        {
+            var text = (RectTransform)new GameObject("Credits", typeof(RectTransform)).transform;
+            Make<CreditsScroll>(c =>
+            {
+                c.creditsText = text;
+                c.scrollSpeed = 1000f;
+            });
+
+            EngineLoop.Run(1.9f);
+            Assert.Equal(0f, text.anchoredPosition.y);
+            EngineLoop.Run(3.5f); // scrolling from 2 s, the end (2800) is reached near 4.8 s
+            float end = text.anchoredPosition.y;
+            Assert.True(end >= 2800f);
+            EngineLoop.Run(9f);
+            Assert.Equal(end, text.anchoredPosition.y);
+
+            EngineLoop.Run(1f); // the reset comes 10 s after the end and the scroll starts again from 0
+            Assert.InRange(text.anchoredPosition.y, 1f, 1000f);
+        }
+    }
+}

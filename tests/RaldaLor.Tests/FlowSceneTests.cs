@@ -1,0 +1,205 @@
+using System.Linq;
+using RaldaLor.Scripts.GeneralSystem.GameManagerBuild;
+using RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships;
+using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
+using RaldaLor.Scripts.GeneralSystem.SceneBuild;
+using RaldaLor.Scripts.GeneralSystem.SceneBuild.Loading;
+using RaldaLor.Scripts.GeneralSystem.SceneBuild.LoaderSceneBuild;
+using RaldaLor.Scripts.GeneralSystem.SceneBuild.WorldSelector;
+using UnityEngine;
+using UnityEngine.AddressableAssets;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace RaldaLor.Tests
+{
+    /// <summary>Scene loading: SceneLoader, the Addressables partial load with its loading screen and triggers, the world selector.</summary>
+    public class FlowSceneTests : GameTest
+    {
+        private GameManagerShip _ship;
+        private GameObject _loadingScreen;
+
+        private static string[] Roots(string scene) =>
+            SceneManager.GetSceneByName(scene).GetRootGameObjects().Select(g => g.name).ToArray();
+
+        /// <summary>The boot objects the partial load talks to: the ship manager and the loading screen.</summary>
+        private void BootObjects()
+        {
+            _ship = FlowKit.Ship(out _);
+            var screen = new GameObject("LoadingScreen");
+            screen.SetActive(false);
+            _loadingScreen = screen;
+            var feel = Make<InteractionFeelLite>(f =>
+            {
+                Set(f, "modeScript", ModeInteractionScript.Generic);
+                Set(f, "hasInvokeGameObjectGenericInteraction", true);
+                Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
+                Set(f, "gameObjectGeneric", screen);
+            });
+            Make<LoadingManager>(m => m.loadingAction = feel);
+            EngineLoop.Step(0.1f);
+        }
+
+        private static ScenePartialLoad PartialLoad(string key, string scene, bool canReloaded, params SceneActions[] zones)
+        {
+            Addressables.RegisterScene(key, scene);
+            SceneManager.RegisterSceneBuilder(scene, () => new GameObject(scene + "Rock"));
+            return Make<ScenePartialLoad>(p =>
+            {
+                p.sceneAssetReference = new AssetReference(key);
+                p.sceneActionList = zones;
+                Set(p, "canReloaded", canReloaded);
+            });
+        }
+
+        private static SceneActions Zone(ActionTriggerScene action) => Make<SceneActions>(z =>
+        {
+            Set(z, "interactionsObjects", new[] { "Player" });
+            Set(z, "actionTriggerScene", action);
+            Set(z, "modeActive", MoveActiveScene.Trigger);
+        });
+
+        private readonly System.Collections.Generic.Dictionary<string, Collider> _bodies =
+            new System.Collections.Generic.Dictionary<string, Collider>();
+
+        /// <summary>Plays the physics engine's part: a body with the tag enters the zone.</summary>
+        private void Enter(SceneActions zone, string tag)
+        {
+            if (!_bodies.TryGetValue(tag, out Collider body))
+                _bodies[tag] = body = new GameObject(tag) { tag = tag }.AddComponent<BoxCollider>();
+            zone.gameObject.SendMessage("OnTriggerEnter", body);
+        }
+
+        [Fact]
+        public void SceneLoaderLoadsActivatesAndUnloadsTheOldScene()
+        {
+            SceneManager.RegisterSceneBuilder("Arena", () => new GameObject("ArenaFloor"));
+            SceneManager.LoadScene("Menu", LoadSceneMode.Additive);
+            EngineLoop.Step(0.1f);
+
+            Make<SceneLoader>(l =>
+            {
+                Set(l, "nameScene", "Arena");
+                Set(l, "autoLoad", true);
+                Set(l, "modeLoad", LoadSceneMode.Additive);
+                Set(l, "unloadSceneCondition", true);
+                Set(l, "nameSceneUnload", "Menu");
+            });
+            EngineLoop.Run(0.1f);
+
+            Assert.Equal("Arena", SceneManager.GetActiveScene().name);
+            Assert.Equal(new[] { "ArenaFloor" }, Roots("Arena"));
+            Assert.False(SceneManager.GetSceneByName("Menu").IsValid());
+        }
+
+        [Fact]
+        public void AutoLoadShowsTheLoadingScreenUntilTheLevelSceneHasStarted()
+        {
+            BootObjects();
+            var partial = PartialLoad("flow-reef", "Reef", true);
+
+            var auto = Make<AutoSceneLoadAndActive>(a => a.elementsScene = partial);
+
+            Assert.True(_loadingScreen.activeSelf);
+            Assert.Equal(GameManagerStateGeneral.Loading, _ship.stateGeneralGame);
+            Assert.False(auto.enabled);
+
+            EngineLoop.Run(0.2f);
+
+            Assert.Equal("Reef", SceneManager.GetActiveScene().name);
+            Assert.Equal(new[] { "ReefRock" }, Roots("Reef"));
+            Assert.Equal(GameManagerStateGameplay.Start, _ship.stateGameplayGame);
+            Assert.Equal(GameManagerStateGeneral.Gameplay, _ship.stateGeneralGame);
+            Assert.False(_loadingScreen.activeSelf);
+        }
+
+        [Fact]
+        public void TriggerZonesLoadOnceForThePlayerUnloadAndRearm()
+        {
+            BootObjects();
+            var load = Zone(ActionTriggerScene.Load);
+            var unload = Zone(ActionTriggerScene.UnloadAndDeactivate);
+            PartialLoad("flow-cave", "Cave", true, load, unload);
+
+            Enter(load, "Rock");
+            EngineLoop.Run(0.2f);
+            Assert.False(SceneManager.GetSceneByName("Cave").IsValid());
+
+            Enter(load, "Player");
+            EngineLoop.Run(0.2f);
+            Enter(load, "Player");
+            EngineLoop.Run(0.2f);
+            Assert.Equal("Cave", SceneManager.GetActiveScene().name);
+            Assert.Equal(new[] { "CaveRock" }, Roots("Cave"));
+
+            Enter(unload, "Player");
+            EngineLoop.Run(0.2f);
+            Assert.False(SceneManager.GetSceneByName("Cave").IsValid());
+            Assert.False(load.isTakeTrigger);
+
+            Enter(load, "Player");
+            EngineLoop.Run(0.2f);
+            Assert.Equal(new[] { "CaveRock" }, Roots("Cave"));
+        }
+
+        [Fact]
+        public void APartialLoadThatCannotReloadRemovesItselfAfterUnloading()
+        {
+            BootObjects();
+            var load = Zone(ActionTriggerScene.Load);
+            var unload = Zone(ActionTriggerScene.UnloadAndDeactivate);
+            var partial = PartialLoad("flow-wreck", "Wreck", false, load, unload);
+
+            Enter(load, "Player");
+            EngineLoop.Run(0.2f);
+            Enter(unload, "Player");
+            EngineLoop.Run(0.2f);
+
+            Assert.False(SceneManager.GetSceneByName("Wreck").IsValid());
+            Assert.True(partial == null);
+            Assert.True(load.isTakeTrigger);
+        }
+
+        [Fact]
+        public void WorldSelectorWrapsAndConfirmSwapsTheActiveWorldLoader()
+        {
+            var loaders = new GameObject[3];
+            var worlds = new System.Collections.Generic.List<WorldSelectorComponent>();
+            for (int i = 0; i < 3; i++)
+            {
+                var loader = new GameObject("World" + i + "Loader");
+                loader.SetActive(false);
+                loaders[i] = loader;
+                worlds.Add(Make<WorldSelectorComponent>(w => w.objectWorldLoader = loader));
+            }
+            var focus = new GameObject("Focus");
+            focus.SetActive(false);
+            var selector = Make<SceneWorldSelected>(s =>
+            {
+                s.listWorldComponents = worlds;
+                s.focusCamera = focus;
+            });
+            EngineLoop.Step(0.1f);
+
+            Press(KeyCode.J); // 0 wraps back to the last world
+            Press(KeyCode.K);
+            Assert.Equal(2, selector.currentWorldSelected);
+            Assert.True(loaders[2].activeSelf);
+            Assert.True(focus.activeSelf);
+
+            Press(KeyCode.L); // the last world wraps forward to 0
+            Press(KeyCode.K);
+            Assert.False(loaders[2].activeSelf);
+            Assert.True(loaders[0].activeSelf);
+            Assert.Equal(0, selector.lastWorldSelected);
+        }
+
+        private static void Press(KeyCode key)
+        {
+            Input.SetKey(key, true);
+            EngineLoop.Step(0.1f);
+            Input.SetKey(key, false);
+            EngineLoop.Step(0.1f);
+        }
+    }
+}

@@ -1,0 +1,335 @@
+using FMOD.Studio;
+using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric;
+using RaldaLor.Scripts.GeneralSystem.GameManagerBuild;
+using RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships;
+using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
+using RaldaLor.Scripts.GeneralSystem.InterfaceBuild;
+using RaldaLor.Scripts.GeneralSystem.InterfaceBuild.CollectingAnimation;
+using RaldaLor.Scripts.GeneralSystem.ProfileDataBuild;
+using RaldaLor.Scripts.GeneralSystem.SceneBuild;
+using RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemAudioBuild;
+using RaldaLor.Scripts.GeneralSystem.VFXBuild;
+using FMODUnity;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace RaldaLor.Tests
+{
+    /// <summary>Interface panels, energy bar, coin animation, feel components and VFX.</summary>
+    public class InterfaceTests : GameTest
+    {
+        /// <summary>A feel component whose Enable/DisableAction switch one panel, as the interface scenes wire them.</summary>
+        private static InteractionFeelComponent Panel(GameObject target) => Make<InteractionFeelComponent>(f =>
+        {
+            Set(f, "hasInvokeGameObjectGenericInteraction", true);
+            Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
+            Set(f, "gameObjectGeneric", target);
+        });
+
+        private static GameManagerShip Ship()
+        {
+            var none = Make<InteractionFeelComponent>();
+            return Make<GameManagerShip>(s =>
+            {
+                s.startGameComponents = s.restartGameComponents = s.pauseGameComponents = none;
+                s.resumeGameComponents = s.endGameComponents = s.completeLevelGameComponents = none;
+                s.settingsGameComponents = s.lobbyWorldGameComponents = s.lobbyGameComponents = none;
+                s.closeGameComponents = s.loadingComponents = none;
+            });
+        }
+
+        private sealed class Hud
+        {
+            public InterfaceManagerBk Bk;
+            public GameObject Start = new GameObject("start"), Pause = new GameObject("pause"),
+                Resume = new GameObject("resume"), Restart = new GameObject("restart"),
+                Gameplay = new GameObject("gameplay"), ReturnZone = new GameObject("returnZone");
+        }
+
+        /// <summary>The boot objects: the ship manager hands its state changes to the interface after its 1 s delay.</summary>
+        private static Hud HudScene()
+        {
+            var hud = new Hud();
+            Make<SceneActionsManager>(s => s.useTutorial = true);
+            hud.Bk = Make<InterfaceManagerBk>(b =>
+            {
+                Set(b, "startGameComponents", Panel(hud.Start));
+                Set(b, "pauseGameComponents", Panel(hud.Pause));
+                Set(b, "resumeGameComponents", Panel(hud.Resume));
+                Set(b, "restartGameComponents", Panel(hud.Restart));
+                Set(b, "gameplayGameComponents", Panel(hud.Gameplay));
+                Set(b, "returnToSecureZone", new[] { hud.ReturnZone });
+            });
+            Ship();
+            EngineLoop.Run(1.1f);
+            return hud;
+        }
+
+        [Fact]
+        public void GameplayStatesSwitchTheInterfacePanels()
+        {
+            var hud = HudScene();
+            Assert.False(hud.Start.activeSelf);
+
+            hud.Bk.StartGame();
+            Assert.True(hud.Start.activeSelf);
+            Assert.True(hud.Gameplay.activeSelf);
+            Assert.False(hud.ReturnZone.activeSelf);
+
+            hud.Bk.PauseGame();
+            Assert.False(hud.Start.activeSelf);
+            Assert.True(hud.Pause.activeSelf);
+
+            hud.Bk.ResumeGame();
+            Assert.False(hud.Pause.activeSelf);
+            Assert.True(hud.Resume.activeSelf);
+            Assert.True(hud.Gameplay.activeSelf);
+            Assert.Equal(GameManagerStateGameplay.Resume, hud.Bk.currentStateGameplay);
+            Assert.Equal(GameManagerStateGeneral.Gameplay, hud.Bk.currentStateGeneral);
+        }
+
+        [Fact]
+        public void RestartAsksForConfirmationAndOnlyYesRestarts()
+        {
+            var hud = HudScene();
+            var dialogPanel = new GameObject("dialog");
+            var dialog = Make<ConfirmationDialog>(d =>
+            {
+                d.dialogPanel = dialogPanel;
+                d.headerText = Make<TextMeshProUGUI>();
+                d.questionInfoText = Make<TextMeshProUGUI>();
+                d.yesButton = Make<Button>();
+                d.noButton = Make<Button>();
+            });
+            EngineLoop.Step(0.02f);
+            hud.Bk.StartGame();
+
+            hud.Bk.RestartGame(true);
+            Assert.True(dialogPanel.activeSelf);
+            Assert.Equal("Do you want to restart?", dialog.questionInfoText.text);
+            dialog.noButton.onClick.Invoke();
+            Assert.False(dialogPanel.activeSelf);
+            Assert.Equal(GameManagerStateGameplay.Start, hud.Bk.currentStateGameplay);
+
+            hud.Bk.RestartGame(true);
+            dialog.yesButton.onClick.Invoke();
+            Assert.Equal(GameManagerStateGameplay.Restart, hud.Bk.currentStateGameplay);
+            Assert.True(hud.Restart.activeSelf);
+            Assert.False(hud.Start.activeSelf);
+        }
+
+        [Theory]
+        [InlineData(45, true, "45/100", 0.45f, false)]
+        [InlineData(45, false, "45/100", 0.45f, false)]
+        [InlineData(120, true, "100/100", 1f, true)]
+        public void EnergyIndicatorCountsToTheProfileEnergyAndFillsTheBar(int energy, bool soft, string text, float fill, bool max)
+        {
+            var profile = Make<ProfileDataManager>();
+            profile.profile.energyPower = energy;
+            var label = Make<TextMeshProUGUI>();
+            var bar = Make<Image>();
+            bar.fillAmount = 0f;
+            var maxObject = new GameObject("max");
+            var enough = new GameObject("enough");
+            var bk = Make<InterfaceManagerBk>(b =>
+            {
+                Set(b, "indicatorEnergy", new[] { label });
+                Set(b, "percentageEnergy", new[] { bar });
+                Set(b, "maxEnergy", maxObject);
+                Set(b, "enoughEnergy", enough);
+            });
+
+            bk.UpdateEnergyIndicator(soft);
+            EngineLoop.Run(0.2f);
+            Assert.InRange(bar.fillAmount, 0.01f, fill - 0.01f);
+
+            EngineLoop.Run(0.4f);
+            Assert.Equal(text, label.text);
+            Assert.Equal(fill, bar.fillAmount, 3);
+            Assert.Equal(max, maxObject.activeSelf);
+            Assert.Equal(!max, enough.activeSelf);
+            Assert.Equal(max ? 100 : energy, profile.profile.energyPower);
+        }
+
+        [Fact]
+        public void RewardedAdFliesCoinsToTheWalletCountsTheTextUpAndGrantsThem()
+        {
+            var profile = Make<ProfileDataManager>();
+            var coinsBefore = profile.profile.protoCoins;
+            var holder = DialogTests.Inactive("prefabs");
+            var coinPrefab = new GameObject("coin");
+            coinPrefab.transform.SetParent(holder.transform);
+            var start = new GameObject("start").transform;
+            var end = new GameObject("wallet").transform;
+            end.position = new Vector3(10, 0, 0);
+            var counter = Make<TextMeshProUGUI>();
+            var animation = DialogTests.Inactive("collect");
+            var collecting = animation.AddComponent<CollectingEntities>();
+            Set(collecting, "coinPrefab", coinPrefab);
+            Set(collecting, "startLocation", start);
+            var bk = Make<InterfaceManagerBk>(b =>
+            {
+                Set(b, "componentCollectAnimation", animation);
+                Set(b, "locationEnd", end);
+                Set(b, "textCollect", counter);
+            });
+
+            bk.GainProToCoins(true);
+            Assert.True(animation.activeSelf);
+            Assert.Equal(10, animation.transform.childCount);
+            Assert.Equal(coinsBefore + 50, profile.profile.protoCoins);
+
+            EngineLoop.Run(0.5f);
+            var firstCoin = animation.transform.GetChild(0).position.x;
+            Assert.InRange(firstCoin, 1f, 9.9f);
+            Assert.Equal("0", counter.text);
+
+            EngineLoop.Run(0.6f);
+            Assert.InRange(int.Parse(counter.text), 5, 45);
+
+            EngineLoop.Run(1f);
+            Assert.Equal("50", counter.text);
+            Assert.Equal(0, animation.transform.childCount);
+            Assert.False(animation.activeSelf);
+        }
+
+        [Fact]
+        public void FeelComponentEnableAndDisableSwitchItsObjectsAndScripts()
+        {
+            var objects = new[] { new GameObject("a"), new GameObject("b") };
+            var script = Make<HoverManager>();
+            var feel = Make<InteractionFeelComponent>(f =>
+            {
+                Set(f, "hasInvokeGameObjectGenericInteraction", true);
+                Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Multiple);
+                Set(f, "typeGenericActions", TypeGenericActions.MonoBehaviour);
+                f.gameObjectsGeneric = objects;
+                f.monoBehaviours = new MonoBehaviour[] { script };
+            });
+            Assert.False(objects[0].activeSelf || objects[1].activeSelf || script.enabled);
+
+            feel.EnableAction();
+            Assert.True(objects[0].activeSelf && objects[1].activeSelf && script.enabled);
+
+            feel.DisableAction();
+            Assert.False(objects[0].activeSelf || objects[1].activeSelf || script.enabled);
+        }
+
+        private static PLAYBACK_STATE Playback(object feel)
+        {
+            var instance = (EventInstance)Get(feel, "_instanceAudio");
+            instance.getPlaybackState(out var state);
+            return state;
+        }
+
+        [Fact]
+        public void FeelEventStartsAContinuousSoundAndTogglesObjectsThatNoFeelEventUndoes()
+        {
+            Make<AudioSystemManager>();
+            var shown = new GameObject("shown");
+            var hidden = DialogTests.Inactive("hidden");
+            var feel = Make<InteractionFeelComponent>(f =>
+            {
+                Set(f, "hasSound", true);
+                f.typeGenericAudio = TypeGenericAudio.Continue;
+                f.audioEffect = new EventReference { Path = "event:/engine" };
+                f.useFeelGenericObject = true;
+                f.FeelGameObjectGenericType = FeelGameObjectGeneric.Multiple;
+                f.feelGenericObjects = new[] { shown, hidden };
+            });
+
+            feel.FeelEvent();
+            Assert.Equal(PLAYBACK_STATE.PLAYING, Playback(feel));
+            Assert.False(shown.activeSelf);
+            Assert.True(hidden.activeSelf);
+
+            feel.NoFeelEvent();
+            Assert.False(((EventInstance)Get(feel, "_instanceAudio")).isValid());
+            Assert.True(shown.activeSelf);
+            Assert.False(hidden.activeSelf);
+        }
+
+        [Fact]
+        public void AutoEnabledLiteFeelFollowsItsObjectsActiveState()
+        {
+            Make<AudioSystemManager>();
+            var generic = DialogTests.Inactive("generic");
+            var toggled = DialogTests.Inactive("toggled");
+            var host = DialogTests.Inactive("host");
+            var lite = host.AddComponent<InteractionFeelLite>();
+            Set(lite, "modeScript", ModeInteractionScript.Both);
+            Set(lite, "autoEnable", true);
+            Set(lite, "hasInvokeGameObjectGenericInteraction", true);
+            Set(lite, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
+            Set(lite, "gameObjectGeneric", generic);
+            Set(lite, "hasSound", true);
+            lite.typeGenericAudio = TypeGenericAudio.Continue;
+            lite.useFeelGenericObject = true;
+            lite.feelGenericObject = toggled;
+
+            host.SetActive(true);
+            Assert.True(generic.activeSelf);
+            Assert.True(toggled.activeSelf);
+            Assert.Equal(PLAYBACK_STATE.PLAYING, Playback(lite));
+
+            host.SetActive(false);
+            Assert.False(generic.activeSelf);
+            Assert.False(toggled.activeSelf);
+            Assert.False(((EventInstance)Get(lite, "_instanceAudio")).isValid());
+        }
+
+        private static ObjectScriptableObject VfxPool()
+        {
+            var prefab = DialogTests.Inactive("vfx");
+            prefab.AddComponent<RecycleObject>();
+            var particles = new GameObject("particles");
+            particles.transform.SetParent(prefab.transform);
+            particles.SetActive(false);
+            var action = prefab.AddComponent<VfxAction>();
+            Set(action, "vfxEffect", particles);
+            Set(action, "timeEffect", 1f);
+
+            var pool = ScriptableObject.CreateInstance<ObjectScriptableObject>();
+            pool.quantityPoolObjets = 1;
+            pool.objectIdentifier = new ObjectIdentifier { objectEntity = prefab };
+            var factoryObject = DialogTests.Inactive("vfxFactory");
+            Set(factoryObject.AddComponent<InventoryObjectsManage>(), "ObjectsTypePlayerInitial", new[] { pool });
+            var factory = factoryObject.AddComponent<FactoryObjectsManage>();
+            factoryObject.SetActive(true);
+            Make<VfxPlayerManager>(v => v.factoryVfxScriptableObject = factory);
+            return pool;
+        }
+
+        [Theory]
+        [InlineData(ModeEffect.InSite)]
+        [InlineData(ModeEffect.Follow)]
+        public void FeelEventPlacesAPooledEffectThatReturnsToThePoolAfterItsTime(ModeEffect mode)
+        {
+            var pool = VfxPool();
+            var site = new GameObject("site").transform;
+            site.position = new Vector3(3, 1, 0);
+            var feel = Make<InteractionFeelComponent>(f =>
+            {
+                Set(f, "hasEffect", true);
+                Set(f, "effectPool", pool);
+                Set(f, "positionEffect", site);
+                Set(f, "modeEffect", mode);
+            });
+
+            feel.FeelEvent();
+            var effect = (GameObject)Get(feel, "_objectVfxCreate");
+            Assert.True(effect.activeSelf);
+            Assert.True(effect.transform.GetChild(0).gameObject.activeSelf);
+            Assert.Equal(new Vector3(3, 1, 0), effect.transform.position);
+            Assert.Equal(mode == ModeEffect.Follow ? site : null, effect.transform.parent);
+            Assert.Equal(0, pool.objectsAvailable);
+
+            EngineLoop.Run(1.1f);
+            Assert.False(effect.activeSelf);
+            Assert.Null(effect.transform.parent);
+            Assert.Equal(1, pool.objectsAvailable);
+        }
+    }
+}

@@ -1,0 +1,194 @@
+using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric;
+using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric.Targets;
+using RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Object;
+using RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement;
+using RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMovement;
+using RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild;
+using RaldaLor.Scripts.GeneralSystem.SystemsObjects.Configuration;
+using RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime;
+using RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild;
+using UnityEngine;
+using Xunit;
+using ModeRotateJob = RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild.ModeRotate;
+
+namespace RaldaLor.Tests
+{
+    public class ObjectsMovementTests : ObjectsTest
+    {
+        private static readonly Vector3 Target = new Vector3(0, 0, 2);
+
+        [Fact]
+        public void ScheduledJobMovesTheTransformToItsTarget()
+        {
+            var manager = JobManager();
+            var mover = Mover(manager, TypeModeJob.Normal, Vector3.zero, new Vector3(0, 0, 10));
+
+            EngineLoop.Step(0.1f); // speed 10 for 0.1 s
+            Assert.Equal(new Vector3(0, 0, 1), mover.transform.position);
+
+            EngineLoop.Run(2f);
+            Assert.Equal(new Vector3(0, 0, 10), mover.transform.position);
+            Assert.Same(mover.transform, Assert.Single(manager.objetsTransforms));
+        }
+
+        [Fact]
+        public void ExitFromSceneLeavesTheJobOnArrivalAndJoinsAgainWhenReused()
+        {
+            var manager = JobManager();
+            var mover = Mover(manager, TypeModeJob.ExitFromScene, Vector3.zero, Target,
+                m => m.disableRendererWhenArrive = true);
+            var renderer = mover.GetComponent<MeshRenderer>();
+
+            EngineLoop.Run(0.5f);
+            Assert.Empty(manager.objetsTransforms);
+            Assert.Empty(manager.MoveObjectJobs);
+            Assert.False(renderer.enabled);
+            var stopped = mover.transform.position;
+            Assert.True(Vector3.Distance(stopped, Target) < 0.2f);
+            EngineLoop.Run(0.5f);
+            Assert.Equal(stopped, mover.transform.position);
+
+            mover.gameObject.SetActive(false);
+            mover.gameObject.SetActive(true);
+            Assert.Same(mover.transform, Assert.Single(manager.objetsTransforms));
+            Assert.True(renderer.enabled);
+        }
+
+        [Fact]
+        public void ReturnModeWaitsAtTheTargetThenMovesBackToTheOrigin()
+        {
+            var manager = JobManager();
+            var mover = Mover(manager, TypeModeJob.Return, Vector3.zero, Target);
+
+            EngineLoop.Run(0.6f); // arrived at about 0.18 s, waiting 0.5 s
+            Assert.True(mover.transform.position.z > 1.8f);
+            EngineLoop.Run(0.15f); // moving back step by step
+            Assert.InRange(mover.transform.position.z, 1f, 1.8f);
+            EngineLoop.Run(0.3f);
+            Assert.True(mover.transform.position.z < 0.2f);
+        }
+
+        [Fact]
+        public void RestoreModeJumpsBackToTheOriginAndRunsTheSamePathAgain()
+        {
+            var manager = JobManager();
+            var mover = Mover(manager, TypeModeJob.Restore, Vector3.zero, Target);
+
+            EngineLoop.Run(0.6f);
+            Assert.True(mover.transform.position.z > 1.8f);
+            EngineLoop.Run(0.1f); // the wait ends at about 0.68 s
+            Assert.True(mover.transform.position.z < 0.5f);
+            EngineLoop.Run(0.2f);
+            Assert.True(mover.transform.position.z > 1.8f);
+        }
+
+        [Fact]
+        public void BezierObjectFollowsTheCurveToThePlayerAndGoesBackToThePool()
+        {
+            var player = new GameObject("Player") { transform = { position = new Vector3(0, 0, 10) } };
+            Make<ObjectTargetPlayerManager>(m => m.playerTransform = player.transform);
+            var curves = Make<CurvedMovementManager>(m => EmptyLists(m));
+            var pool = PoolOf(Prefab("Torpedo", p =>
+            {
+                p.AddComponent<RecycleObject>();
+                var curve = p.AddComponent<CurveObjects>();
+                curve.typeCurve = TypeCurve.Bezier;
+                curve.timeToArrived = 1f;
+                Set(curve, "offset", new Vector3(5, 0, 5)); // the control point
+            }), 1);
+            var torpedo = PoolManager<ObjectManagerPlayer>(pool).Request(pool, Vector3.zero).ObjectPool;
+
+            EngineLoop.Run(0.5f);
+            // t = 0.5: 0.25 * start + 0.5 * control + 0.25 * end
+            Assert.True(Vector3.Distance(new Vector3(2.5f, 0, 5), torpedo.transform.position) < 0.05f);
+            Assert.True(torpedo.activeSelf);
+
+            EngineLoop.Run(0.6f);
+            Assert.False(torpedo.activeSelf);
+            Assert.False(curves.canExecuteBezier[0]);
+            Assert.Equal(1, pool.objectsAvailable);
+        }
+
+        [Fact]
+        public void RotatorTurnsOnlyWhileTheActivatorIsInsideItsArea()
+        {
+            var rotator = Make<RotateObjectsAsync>(r =>
+            {
+                EmptyLists(r);
+                Set(r.gameObject.AddComponent<ActivationMode>(), "tagActivator", "Player");
+                Set(r, "modeRotate", ModeRotateJob.Single);
+                Set(r, "activationModeOption", ActivationModeOption.ByTriggerArea);
+                Set(r, "speedRotation", 1f);
+                Set(r, "directionRotation", Vector3.up); // radians per second about Y
+            });
+            var player = Body("Player");
+
+            rotator.SendMessage("OnTriggerEnter", Body("Enemy"));
+            EngineLoop.Run(0.5f);
+            Assert.InRange(HeadingOff(rotator.transform, 0f), 0f, 0.01f);
+
+            rotator.SendMessage("OnTriggerEnter", player);
+            EngineLoop.Run(1f);
+            Assert.InRange(HeadingOff(rotator.transform, 57.3f), 0f, 2f);
+
+            rotator.SendMessage("OnTriggerExit", player);
+            EngineLoop.Run(1f);
+            Assert.InRange(HeadingOff(rotator.transform, 57.3f), 0f, 2f);
+        }
+
+        [Fact]
+        public void RotateManagerKeepsTheOthersTurningAndTakesBackAReenabledObject()
+        {
+            var manager = Make<RotateObjectsManage>(m =>
+            {
+                EmptyLists(m);
+                m.individualRotation = true;
+                Set(m, "activationModeOption", ActivationModeOption.Disable);
+            });
+            RotateObject Spinner() => Make<RotateObject>(r =>
+            {
+                r.gameObject.AddComponent<MeshRenderer>();
+                Set(r, "rotateObjectsManage", manager);
+                Set(r, "rotateType", RotateType.Global);
+                Set(r, "direction", new Vector3(0, 90, 0)); // degrees per second about Y
+                Set(r, "speedRotation", 1f);
+            });
+            var first = Spinner();
+            var second = Spinner();
+
+            EngineLoop.Run(1f);
+            Assert.InRange(HeadingOff(first.transform, 90f), 0f, 3f);
+
+            first.gameObject.SetActive(false);
+            Assert.Equal(0, second.idObject);
+            EngineLoop.Run(0.5f);
+            first.gameObject.SetActive(true);
+            EngineLoop.Run(0.5f);
+
+            Assert.InRange(HeadingOff(second.transform, 180f), 0f, 3f);
+            Assert.InRange(HeadingOff(first.transform, 45f), 0f, 3f);
+            Assert.Equal(2, manager._speedRotations.Count);
+        }
+
+        [Fact]
+        public void MoveAndReturnGoesToTheTargetWaitsAndComesBack()
+        {
+            var from = new GameObject("From").transform;
+            var to = new GameObject("To") { transform = { position = Target } }.transform;
+            var platform = Make<MoveAndReturnObjectSingle>(m =>
+            {
+                Set(m, "fromTarget", from);
+                Set(m, "toTarget", to);
+                Set(m, "localFrameRate", true); // one step a frame
+                Set(m, "activationModeOption", ActivationModeOption.Disable);
+            });
+
+            EngineLoop.Run(0.5f); // 5 units a second: there at 0.4 s
+            Assert.Equal(Target, platform.transform.position);
+            EngineLoop.Run(0.8f); // waiting 1 s
+            Assert.Equal(Target, platform.transform.position);
+            EngineLoop.Run(0.6f);
+            Assert.Equal(Vector3.zero, platform.transform.position);
+        }
+    }
+}
