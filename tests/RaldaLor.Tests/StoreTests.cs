@@ -29,17 +29,12 @@ namespace RaldaLor.Tests
         private Transform _spotA;
         private Transform _spotB;
 
-        private static InteractionFeelComponent Feel(out GameObject panel)
+        private static InteractionFeelComponent Feel(GameObject panel) => Make<InteractionFeelComponent>(feel =>
         {
-            var target = new GameObject("panel");
-            panel = target;
-            return Make<InteractionFeelComponent>(feel =>
-            {
-                Set(feel, "hasInvokeGameObjectGenericInteraction", true);
-                Set(feel, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
-                Set(feel, "gameObjectGeneric", target);
-            });
-        }
+            Set(feel, "hasInvokeGameObjectGenericInteraction", true);
+            Set(feel, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
+            Set(feel, "gameObjectGeneric", panel);
+        });
 
         private static StoreItemSo Item(string name, int index, int price, TypeBuy typeBuy)
         {
@@ -60,8 +55,8 @@ namespace RaldaLor.Tests
             return store;
         }
 
-        /// <summary>Builds the store scene with the given coins; the stores are the ones PositionerStore places.</summary>
-        private StoreManager Scene(int coins, params StoreComponentSo[] stores)
+        /// <summary>The store scene with the player's coins; PositionerStore places the stores' items.</summary>
+        private void Scene(int coins, params StoreComponentSo[] stores)
         {
             _profile = Make<ProfileDataManager>();
             _profile.AddProtoCoins(coins, "start");
@@ -85,7 +80,7 @@ namespace RaldaLor.Tests
             var storeAssets = ScriptableObject.CreateInstance<StoreAssetsSo>();
             Set(storeAssets, "assetForStores", new[] { asset });
 
-            var manager = Make<StoreManager>();
+            Make<StoreManager>();
             _spotA = new GameObject("spotA").transform;
             _spotA.position = new Vector3(5, 0, 0);
             _spotB = new GameObject("spotB").transform;
@@ -103,12 +98,11 @@ namespace RaldaLor.Tests
                 ui.nameItemLabel = Make<TextMeshProUGUI>();
                 ui.descriptionItemLabel = Make<TextMeshProUGUI>();
                 ui.priceItemLabel = Make<TextMeshProUGUI>();
-                ui.availableState = Feel(out _buyable);
+                ui.availableState = Feel(_buyable = new GameObject("buyable"));
                 ui.notAvailableState = Make<InteractionFeelComponent>();
                 ui.statsShip = Make<InteractionFeelComponent>();
                 ui.statsShipInterface = Make<StatsShipInterface>();
             });
-            return manager;
         }
 
         /// <summary>A store button: its OpenStore enters the store, as the button's click would call it.</summary>
@@ -129,9 +123,9 @@ namespace RaldaLor.Tests
             EngineLoop.Run(0.1f);
         }
 
-        /// <summary>The item models loaded into the scene (clones of the registered prefabs).</summary>
+        /// <summary>The item models loaded into the scene.</summary>
         private static GameObject[] Models() => Array.FindAll(SceneManager.GetActiveScene().GetRootGameObjects(),
-            go => go != null && go.name.StartsWith("model") && go.name.EndsWith("(Clone)"));
+            go => go != null && go.name.EndsWith("(Clone)"));
 
         private static GameObject ShownModel() => Array.Find(Models(), go => go.activeInHierarchy);
 
@@ -191,8 +185,7 @@ namespace RaldaLor.Tests
 
             Assert.Equal(20, _profile.profile.protoCoins);
             Assert.Empty(_profile.profile.TransactionsByPlayers);
-            Assert.Empty(Helpers.LoadData<IdentifierAssetsPlayer>("InfoPlayerAsset")?.IdentifierObjectsList ??
-                         new System.Collections.Generic.List<IdentifierObjects>());
+            Assert.Empty(_assets.elementsGetsByPlayer.IdentifierObjectsList);
         }
 
         [Fact]
