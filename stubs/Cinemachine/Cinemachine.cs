@@ -69,15 +69,11 @@ namespace Unity.Cinemachine
 
     public class CinemachineImpulseSource : MonoBehaviour
     {
-        /// <summary>Stand-in only: the velocity of the last impulse generated (no listener shakes a camera here).</summary>
-        public Vector3 LastImpulseVelocity { get; private set; }
-
         /// <summary>Stand-in only: how many impulses this source has generated.</summary>
         public int ImpulseCount { get; private set; }
 
         public void GenerateImpulse(Vector3 velocity)
         {
-            LastImpulseVelocity = velocity;
             ImpulseCount++;
         }
     }

@@ -80,12 +80,6 @@ namespace FMOD.Studio
             _state.Paused = paused;
             return RESULT.OK;
         }
-
-        public RESULT getPaused(out bool paused)
-        {
-            paused = _state != null && _state.Paused;
-            return _state == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
-        }
     }
 
     /// <summary>A handle to one playable instance of an event. The default handle is invalid.</summary>
@@ -143,14 +137,6 @@ namespace FMOD.Studio
         {
             if (!Live) return RESULT.ERR_INVALID_HANDLE;
             _state.Parameters[name] = value;
-            return RESULT.OK;
-        }
-
-        public RESULT getParameterByName(string name, out float value)
-        {
-            value = 0f;
-            if (!Live) return RESULT.ERR_INVALID_HANDLE;
-            _state.Parameters.TryGetValue(name, out value);
             return RESULT.OK;
         }
     }

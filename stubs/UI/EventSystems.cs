@@ -117,12 +117,6 @@ namespace UnityEngine.EventSystems
 
         public static EventFunction<IDeselectHandler> deselectHandler { get; } = (h, d) => h.OnDeselect(d);
 
-        public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } =
-            (h, d) => h.OnPointerEnter((PointerEventData)d);
-
-        public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } =
-            (h, d) => h.OnPointerExit((PointerEventData)d);
-
         public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } =
             (h, d) => h.OnPointerDown((PointerEventData)d);
 

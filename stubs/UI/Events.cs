@@ -24,8 +24,6 @@ namespace UnityEngine.Events
 
         protected void Remove(Delegate call) => Calls.Remove(call);
 
-        public void RemoveAllListeners() => Calls.Clear();
-
         // A snapshot, so listeners that add or remove listeners while firing don't disturb this call.
         protected Delegate[] Snapshot() => Calls.ToArray();
     }

@@ -64,24 +64,6 @@ namespace UnityEngine
                 return Current().strings.TryGetValue(key, out string value) ? value : defaultValue;
         }
 
-        public static bool HasKey(string key)
-        {
-            lock (Gate)
-            {
-                Store s = Current();
-                return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
-            }
-        }
-
-        public static void DeleteKey(string key) => Change(s => Remove(s, key));
-
-        public static void DeleteAll() => Change(s =>
-        {
-            s.ints.Clear();
-            s.floats.Clear();
-            s.strings.Clear();
-        });
-
         public static void Save()
         {
             lock (Gate)

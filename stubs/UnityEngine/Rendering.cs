@@ -1,6 +1,6 @@
 // Stand-in for Unity's rendering and animation components (plain, nothing is drawn): Renderer, MeshRenderer, Material,
 // Sprite, Camera and Animator keep the state the game sets on them.
-// Stand-in only: Renderer.SetVisible(bool) says whether a camera "sees" the renderer (it does by default).
+// A renderer counts as seen by a camera while it is enabled and its object is active.
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         private bool _enabled = true;
-        private bool _seenByCamera = true;
 
         public bool enabled
         {
@@ -20,11 +19,8 @@ namespace UnityEngine
         // World-space box around the renderer; zero-sized at the origin until set.
         public Bounds bounds { get; set; }
 
-        // Seen by a camera: enabled, on an active object, and not hidden with SetVisible(false).
-        public bool isVisible => _enabled && _seenByCamera && gameObject != null && gameObject.activeInHierarchy;
-
-        // Stand-in only: whether a camera sees this renderer.
-        public void SetVisible(bool visible) => _seenByCamera = visible;
+        // Seen by a camera: enabled and on an active object.
+        public bool isVisible => _enabled && gameObject != null && gameObject.activeInHierarchy;
     }
 
     public class MeshRenderer : Renderer
