@@ -4,7 +4,6 @@ using RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic.AttackSequenceUn
 using RaldaLor.Scripts.GameplaySystem.PlayerBuild.Interface;
 using RaldaLor.Scripts.GeneralSystem.DamageManager;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild;
-using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
 using RaldaLor.Scripts.GeneralSystem.InterfaceBuild;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,31 +16,12 @@ namespace RaldaLor.Tests
     /// </summary>
     public class BossTests : GameTest
     {
-        /// <summary>A feel that switches the given object on (true) and off (false), as an attack step uses.</summary>
-        private static InteractionFeelLite MakeSwitchFeel(GameObject target)
-        {
-            return Make<InteractionFeelLite>(feel =>
-            {
-                Set(feel, "modeScript", ModeInteractionScript.Generic);
-                Set(feel, "hasInvokeGameObjectGenericInteraction", true);
-                Set(feel, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
-                Set(feel, "gameObjectGeneric", target);
-            });
-        }
-
         /// <summary>A step whose attack object comes on timeExecute seconds after the sequence starts.</summary>
         private static SequenceComponent MakeStep(float timeExecute, out GameObject attack, bool skip = false,
             GameObject warning = null)
         {
-            attack = new GameObject("attack");
-            attack.SetActive(false);
-            var enabled = MakeSwitchFeel(attack);
-            var step = Make<StepSequence>(s =>
-            {
-                s.enabledSequence = enabled;
-                s.disableSequence = warning == null ? null : MakeSwitchFeel(warning);
-            });
-            return new SequenceComponent { step = step, timeExecute = timeExecute, skip = skip };
+            attack = Inactive("attack");
+            return SwitchStep(timeExecute, attack, warning, skip);
         }
 
         private static BossAttackSequence MakeSequence(bool autoEnable, params SequenceComponent[] steps)
@@ -76,8 +56,7 @@ namespace RaldaLor.Tests
                 Set(ui, "bossLifeText", new TMPro.TextMeshProUGUI[0]);
             });
             Make<DamageManager>();
-            fight.VictoryScreen = new GameObject("bossVictory");
-            fight.VictoryScreen.SetActive(false);
+            fight.VictoryScreen = Inactive("bossVictory");
             Make<InterfaceManager>(ui => Set(ui, "bossVictoryScreen", fight.VictoryScreen));
 
             fight.Health = Make<BossHealth>();

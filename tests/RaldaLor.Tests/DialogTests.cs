@@ -20,22 +20,6 @@ namespace RaldaLor.Tests
     {
         private static TextMeshProUGUI Text() => Make<TextMeshProUGUI>();
 
-        internal static GameObject Inactive(string name)
-        {
-            var go = new GameObject(name);
-            go.SetActive(false);
-            return go;
-        }
-
-        /// <summary>A lite feel that switches one object on/off with ExecuteFeeling(state), as the scenes wire it.</summary>
-        internal static InteractionFeelLite Switch(GameObject target) => Make<InteractionFeelLite>(f =>
-        {
-            Set(f, "modeScript", ModeInteractionScript.Generic);
-            Set(f, "hasInvokeGameObjectGenericInteraction", true);
-            Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
-            Set(f, "gameObjectGeneric", target);
-        });
-
         private static DialogStruct Line(string actor, string message, TypeMode mode, bool autoSkip = false) =>
             new DialogStruct { actor = actor, message = message, modeType = mode, typingSpeed = 0.1f, totalTime = 0.4f, autoSkip = autoSkip };
 
@@ -64,7 +48,7 @@ namespace RaldaLor.Tests
         public void DialogTypesEachLineByCharAndRunsTheFinishActionAfterTheLast()
         {
             var finishPanel = Inactive("finish");
-            var (seq, actor, text) = Dialog(Switch(finishPanel),
+            var (seq, actor, text) = Dialog(FeelLite(finishPanel),
                 Line("Ann", "Hi", TypeMode.ByChar), Line("Bob", "Go", TypeMode.ByChar));
 
             Assert.Equal("Ann", actor.text);
@@ -103,14 +87,6 @@ namespace RaldaLor.Tests
             Assert.Equal("xy", text.text);
         }
 
-        private static InteractionFeelMinimal Step(GameObject shown) => Make<InteractionFeelMinimal>(m =>
-        {
-            Set(m, "typeInteraction", InteractionFeelMinimal.TypeInteraction.Generic);
-            Set(m, "hasInvokeGameObjectGenericInteraction", true);
-            Set(m, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Multiple);
-            m.gameObjectsGeneric = new[] { shown };
-        });
-
         [Fact]
         public void TutorialShowsOneStepAtATimeInSlowMotionAndRestoresTimeAtTheEnd()
         {
@@ -120,8 +96,8 @@ namespace RaldaLor.Tests
             {
                 Set(t, "listSteps", new[]
                 {
-                    new TutorialSequenceComponent { delayNext = 2f, sequenceMinimal = Step(first) },
-                    new TutorialSequenceComponent { delayNext = 2f, sequenceMinimal = Step(second) },
+                    new TutorialSequenceComponent { delayNext = 2f, sequenceMinimal = FeelMinimal(first) },
+                    new TutorialSequenceComponent { delayNext = 2f, sequenceMinimal = FeelMinimal(second) },
                 });
                 Set(t, "autoStart", true);
                 Set(t, "useDelay", true);
@@ -158,9 +134,7 @@ namespace RaldaLor.Tests
         {
             Make<InitializationGame>();
             var scene = new Subtitles { Localization = Make<LocalizationSystemManager>(), Panel = Inactive("scroll") };
-            var holder = Inactive("prefabs");
-            var row = new GameObject("row");
-            row.transform.SetParent(holder.transform);
+            var row = NewChild(Inactive("prefabs"), "row");
             row.AddComponent<TextMeshProUGUI>();
             scene.Scroll = Make<ScrollRect>();
             scene.Scroll.normalizedPosition = new Vector2(1, 1);
@@ -179,7 +153,7 @@ namespace RaldaLor.Tests
             var data = ScriptableObject.CreateInstance<SubtitleData>();
             data.author = author;
             data.subtitle = line;
-            return new SubtitleInfo { isCinematic = cinematic, data = data, eventAudio = Switch(speaker), timeExecuteNext = at };
+            return new SubtitleInfo { isCinematic = cinematic, data = data, eventAudio = FeelLite(speaker), timeExecuteNext = at };
         }
 
         [Fact]
@@ -272,25 +246,17 @@ namespace RaldaLor.Tests
         [Fact]
         public void EnabledMessageDirectoryShowsItsTextOnAPooledMessage()
         {
-            var holder = Inactive("prefabs");
-            var prefab = new GameObject("message");
-            prefab.transform.SetParent(holder.transform);
+            var prefab = NewChild(Inactive("prefabs"), "message");
             prefab.AddComponent<RecycleObject>();
-            var label = new GameObject("label");
-            label.transform.SetParent(prefab.transform);
+            var label = NewChild(prefab, "label");
             var text = label.AddComponent<TextMeshProUGUI>();
             var message = label.AddComponent<MessageComponent>();
             Set(message, "textMesh", text);
             prefab.SetActive(false);
             prefab.transform.SetParent(null);
 
-            var pool = ScriptableObject.CreateInstance<ObjectScriptableObject>();
-            pool.quantityPoolObjets = 2;
-            pool.objectIdentifier = new ObjectIdentifier { objectEntity = prefab };
-            var factoryObject = Inactive("factory");
-            Set(factoryObject.AddComponent<InventoryObjectsManage>(), "ObjectsTypePlayerInitial", new[] { pool });
-            var factory = factoryObject.AddComponent<FactoryObjectsManage>();
-            factoryObject.SetActive(true);
+            var pool = PoolOf(prefab, 2);
+            var factory = Factory("factory", pool);
             Make<MessageManager>(m => m.factory = factory);
             GameObject created = null;
             factory.OnActionObjectCreated += go => created = go;

@@ -14,14 +14,8 @@ namespace RaldaLor.Tests
         /// <summary>A feel component whose generic action switches the single panel it returns.</summary>
         public static InteractionFeelComponent Feel(string name, out GameObject panel)
         {
-            var target = new GameObject(name + "Panel");
-            panel = target;
-            return GameTest.Make<InteractionFeelComponent>(feel =>
-            {
-                GameTest.Set(feel, "hasInvokeGameObjectGenericInteraction", true);
-                GameTest.Set(feel, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
-                GameTest.Set(feel, "gameObjectGeneric", target);
-            });
+            panel = new GameObject(name + "Panel");
+            return GameTest.Feel(panel);
         }
 
         public static readonly string[] Actions =

@@ -6,7 +6,6 @@ using RaldaLor.Scripts.GeneralSystem.CreditsBuild;
 using RaldaLor.Scripts.GeneralSystem.CutSceneBuild;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild;
 using RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild;
-using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
 using RaldaLor.Scripts.GeneralSystem.LobbyBuild;
 using RaldaLor.Scripts.GeneralSystem.MilestoneBuild;
 using RaldaLor.Scripts.GeneralSystem.RuleSystemBuild;
@@ -20,21 +19,6 @@ namespace RaldaLor.Tests
     /// <summary>The level clock and countdown, rules, pause/start actions, lobby reactions, cinematics and credits.</summary>
     public class FlowLevelTests : GameTest
     {
-        private static InteractionFeelLite LiteSwitch(GameObject target) => Make<InteractionFeelLite>(f =>
-        {
-            Set(f, "modeScript", ModeInteractionScript.Generic);
-            Set(f, "hasInvokeGameObjectGenericInteraction", true);
-            Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
-            Set(f, "gameObjectGeneric", target);
-        });
-
-        private static GameObject Hidden(string name)
-        {
-            var go = new GameObject(name);
-            go.SetActive(false);
-            return go;
-        }
-
         [Fact]
         public void TimedPartyCountsDownWholeSecondsOnTheLevelText()
         {
@@ -122,14 +106,8 @@ namespace RaldaLor.Tests
         public void LobbyReactionRunsOnlyOnItsConfiguredState(TypeActionGame watched)
         {
             var manager = Make<GameGeneralManager>();
-            var banner = Hidden("Banner");
-            var minimal = Make<InteractionFeelMinimal>(f =>
-            {
-                Set(f, "typeInteraction", InteractionFeelMinimal.TypeInteraction.Generic);
-                Set(f, "hasInvokeGameObjectGenericInteraction", true);
-                Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Multiple);
-                f.gameObjectsGeneric = new[] { banner };
-            });
+            var banner = Inactive("Banner");
+            var minimal = FeelMinimal(banner);
             Make<ActionGameplayComponent>(a =>
             {
                 a.typeActionGame = watched;
@@ -155,23 +133,13 @@ namespace RaldaLor.Tests
         [Fact]
         public void CinematicStepsRunOnTheirOwnTimersAndAllStopOnDisable()
         {
-            var first = Hidden("First");
-            var skipped = Hidden("Skipped");
+            var first = Inactive("First");
+            var skipped = Inactive("Skipped");
             var intro = new GameObject("Intro");
-            SequenceComponent Step(float at, GameObject shows, GameObject hides, bool skip) => new SequenceComponent
-            {
-                timeExecute = at,
-                skip = skip,
-                step = Make<StepSequence>(s =>
-                {
-                    s.enabledSequence = LiteSwitch(shows);
-                    s.disableSequence = hides == null ? null : LiteSwitch(hides);
-                })
-            };
             var cinematic = Make<SequenceCinematicManager>(m => m.component = new[]
             {
-                Step(1f, first, intro, false),
-                Step(0.5f, skipped, null, true)
+                SwitchStep(1f, first, intro),
+                SwitchStep(0.5f, skipped, skip: true)
             });
 
             EngineLoop.Run(0.9f);

@@ -1,7 +1,6 @@
 using System.Linq;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships;
-using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
 using RaldaLor.Scripts.GeneralSystem.SceneBuild;
 using RaldaLor.Scripts.GeneralSystem.SceneBuild.Loading;
 using RaldaLor.Scripts.GeneralSystem.SceneBuild.LoaderSceneBuild;
@@ -26,16 +25,8 @@ namespace RaldaLor.Tests
         private void BootObjects()
         {
             _ship = FlowKit.Ship(out _);
-            var screen = new GameObject("LoadingScreen");
-            screen.SetActive(false);
-            _loadingScreen = screen;
-            var feel = Make<InteractionFeelLite>(f =>
-            {
-                Set(f, "modeScript", ModeInteractionScript.Generic);
-                Set(f, "hasInvokeGameObjectGenericInteraction", true);
-                Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
-                Set(f, "gameObjectGeneric", screen);
-            });
+            _loadingScreen = Inactive("LoadingScreen");
+            var feel = FeelLite(_loadingScreen);
             Make<LoadingManager>(m => m.loadingAction = feel);
             EngineLoop.Step(0.1f);
         }
@@ -167,13 +158,11 @@ namespace RaldaLor.Tests
             var worlds = new System.Collections.Generic.List<WorldSelectorComponent>();
             for (int i = 0; i < 3; i++)
             {
-                var loader = new GameObject("World" + i + "Loader");
-                loader.SetActive(false);
+                var loader = Inactive("World" + i + "Loader");
                 loaders[i] = loader;
                 worlds.Add(Make<WorldSelectorComponent>(w => w.objectWorldLoader = loader));
             }
-            var focus = new GameObject("Focus");
-            focus.SetActive(false);
+            var focus = Inactive("Focus");
             var selector = Make<SceneWorldSelected>(s =>
             {
                 s.listWorldComponents = worlds;

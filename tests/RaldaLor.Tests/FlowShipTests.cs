@@ -126,8 +126,7 @@ namespace RaldaLor.Tests
         {
             var ship = FlowKit.Ship(out _);
             Make<SceneActionsManager>(s => s.useTutorial = useTutorial);
-            var rewards = new GameObject("Rewards");
-            rewards.SetActive(false);
+            var rewards = Inactive("Rewards");
             Make<InterfaceManagerBk>(ui =>
             {
                 foreach (string field in new[] { "startGameComponents", "pauseGameComponents", "lobbyGameComponents", "feelWithArrived", "feelWithComplete" })

@@ -20,14 +20,6 @@ namespace RaldaLor.Tests
     /// <summary>Interface panels, energy bar, coin animation, feel components and VFX.</summary>
     public class InterfaceTests : GameTest
     {
-        /// <summary>A feel component whose Enable/DisableAction switch one panel, as the interface scenes wire them.</summary>
-        private static InteractionFeelComponent Panel(GameObject target) => Make<InteractionFeelComponent>(f =>
-        {
-            Set(f, "hasInvokeGameObjectGenericInteraction", true);
-            Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
-            Set(f, "gameObjectGeneric", target);
-        });
-
         private static GameManagerShip Ship()
         {
             var none = Make<InteractionFeelComponent>();
@@ -55,11 +47,11 @@ namespace RaldaLor.Tests
             Make<SceneActionsManager>(s => s.useTutorial = true);
             hud.Bk = Make<InterfaceManagerBk>(b =>
             {
-                Set(b, "startGameComponents", Panel(hud.Start));
-                Set(b, "pauseGameComponents", Panel(hud.Pause));
-                Set(b, "resumeGameComponents", Panel(hud.Resume));
-                Set(b, "restartGameComponents", Panel(hud.Restart));
-                Set(b, "gameplayGameComponents", Panel(hud.Gameplay));
+                Set(b, "startGameComponents", Feel(hud.Start));
+                Set(b, "pauseGameComponents", Feel(hud.Pause));
+                Set(b, "resumeGameComponents", Feel(hud.Resume));
+                Set(b, "restartGameComponents", Feel(hud.Restart));
+                Set(b, "gameplayGameComponents", Feel(hud.Gameplay));
                 Set(b, "returnToSecureZone", new[] { hud.ReturnZone });
             });
             Ship();
@@ -158,14 +150,12 @@ namespace RaldaLor.Tests
         {
             var profile = Make<ProfileDataManager>();
             var coinsBefore = profile.profile.protoCoins;
-            var holder = DialogTests.Inactive("prefabs");
-            var coinPrefab = new GameObject("coin");
-            coinPrefab.transform.SetParent(holder.transform);
+            var coinPrefab = NewChild(Inactive("prefabs"), "coin");
             var start = new GameObject("start").transform;
             var end = new GameObject("wallet").transform;
             end.position = new Vector3(10, 0, 0);
             var counter = Make<TextMeshProUGUI>();
-            var animation = DialogTests.Inactive("collect");
+            var animation = Inactive("collect");
             var collecting = animation.AddComponent<CollectingEntities>();
             Set(collecting, "coinPrefab", coinPrefab);
             Set(collecting, "startLocation", start);
@@ -229,7 +219,7 @@ namespace RaldaLor.Tests
         {
             Make<AudioSystemManager>();
             var shown = new GameObject("shown");
-            var hidden = DialogTests.Inactive("hidden");
+            var hidden = Inactive("hidden");
             var feel = Make<InteractionFeelComponent>(f =>
             {
                 Set(f, "hasSound", true);
@@ -255,15 +245,13 @@ namespace RaldaLor.Tests
         public void AutoEnabledLiteFeelFollowsItsObjectsActiveState()
         {
             Make<AudioSystemManager>();
-            var generic = DialogTests.Inactive("generic");
-            var toggled = DialogTests.Inactive("toggled");
-            var host = DialogTests.Inactive("host");
+            var generic = Inactive("generic");
+            var toggled = Inactive("toggled");
+            var host = Inactive("host");
             var lite = host.AddComponent<InteractionFeelLite>();
             Set(lite, "modeScript", ModeInteractionScript.Both);
             Set(lite, "autoEnable", true);
-            Set(lite, "hasInvokeGameObjectGenericInteraction", true);
-            Set(lite, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
-            Set(lite, "gameObjectGeneric", generic);
+            SwitchOneObject(lite, generic);
             Set(lite, "hasSound", true);
             lite.typeGenericAudio = TypeGenericAudio.Continue;
             lite.useFeelGenericObject = true;
@@ -282,22 +270,16 @@ namespace RaldaLor.Tests
 
         private static ObjectScriptableObject VfxPool()
         {
-            var prefab = DialogTests.Inactive("vfx");
+            var prefab = Inactive("vfx");
             prefab.AddComponent<RecycleObject>();
-            var particles = new GameObject("particles");
-            particles.transform.SetParent(prefab.transform);
+            var particles = NewChild(prefab, "particles");
             particles.SetActive(false);
             var action = prefab.AddComponent<VfxAction>();
             Set(action, "vfxEffect", particles);
             Set(action, "timeEffect", 1f);
 
-            var pool = ScriptableObject.CreateInstance<ObjectScriptableObject>();
-            pool.quantityPoolObjets = 1;
-            pool.objectIdentifier = new ObjectIdentifier { objectEntity = prefab };
-            var factoryObject = DialogTests.Inactive("vfxFactory");
-            Set(factoryObject.AddComponent<InventoryObjectsManage>(), "ObjectsTypePlayerInitial", new[] { pool });
-            var factory = factoryObject.AddComponent<FactoryObjectsManage>();
-            factoryObject.SetActive(true);
+            var pool = PoolOf(prefab, 1);
+            var factory = Factory("vfxFactory", pool);
             Make<VfxPlayerManager>(v => v.factoryVfxScriptableObject = factory);
             return pool;
         }

@@ -3,7 +3,6 @@ using RaldaLor.Scripts.GeneralSystem.ActivatorBuild;
 using RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild;
 using RaldaLor.Scripts.GeneralSystem.DamageManager;
 using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric;
-using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
 using RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Object;
 using RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMovement;
 using UnityEngine;
@@ -87,15 +86,8 @@ namespace RaldaLor.Tests
         [Fact]
         public void ActivatorSwitchesItsObjectWithTheListedTagOnly()
         {
-            var door = new GameObject("Door");
-            door.SetActive(false);
-            var feel = Make<InteractionFeelLite>(f =>
-            {
-                Set(f, "modeScript", ModeInteractionScript.Generic);
-                Set(f, "hasInvokeGameObjectGenericInteraction", true);
-                Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
-                Set(f, "gameObjectGeneric", door);
-            });
+            var door = Inactive("Door");
+            var feel = FeelLite(door);
             var activator = Make<ActivatorEnableGeneric>(a =>
             {
                 Set(a, "activatorEntities", new[] { "Player" });
@@ -141,15 +133,8 @@ namespace RaldaLor.Tests
         [Fact]
         public void DamageComponentsHurtThePlayerUntilDeathAndNotAfter()
         {
-            var gameOver = new GameObject("GameOver");
-            gameOver.SetActive(false);
-            var dieFeel = Make<InteractionFeelMinimal>(f =>
-            {
-                Set(f, "typeInteraction", InteractionFeelMinimal.TypeInteraction.Generic);
-                Set(f, "hasInvokeGameObjectGenericInteraction", true);
-                Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Multiple);
-                f.gameObjectsGeneric = new[] { gameOver };
-            });
+            var gameOver = Inactive("GameOver");
+            var dieFeel = FeelMinimal(gameOver);
             var player = Make<DamageManager>(d =>
             {
                 d.maxHealth = 30;

@@ -128,10 +128,7 @@ namespace RaldaLor.Tests
         {
             var pool = PoolOf(Prefab("Mine", p => p.AddComponent<RecycleObject>()), 4);
             var spawns = new[] { new Vector3(1, 0, 0), new Vector3(2, 0, 0) };
-            var go = new GameObject("Generator");
-            go.SetActive(false);
-            Set(go.AddComponent<InventoryObjectsManage>(), "ObjectsTypePlayerInitial", new[] { pool });
-            go.AddComponent<FactoryObjectsManage>();
+            var go = PoolObject("Generator", pool);
             var generator = go.AddComponent<ObjectGeneratorInstance>();
             Set(generator, "typeSpawnObjects", TypeSpawnObjects.ByTime);
             Set(generator, "waveQuantity", 1);

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Reflection;
 using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric;
-using RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Object;
 using RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMovement;
 using UnityEngine;
 
@@ -17,28 +16,15 @@ namespace RaldaLor.Tests
         /// <summary>An inactive prefab (as a pooled asset is); build adds its components.</summary>
         protected static GameObject Prefab(string name, Action<GameObject> build = null)
         {
-            var prefab = new GameObject(name);
-            prefab.SetActive(false);
+            var prefab = Inactive(name);
             build?.Invoke(prefab);
             return prefab;
-        }
-
-        protected static ObjectScriptableObject PoolOf(GameObject prefab, int size)
-        {
-            var pool = ScriptableObject.CreateInstance<ObjectScriptableObject>();
-            pool.name = prefab.name;
-            pool.quantityPoolObjets = size;
-            pool.objectIdentifier = new ObjectIdentifier { objectEntity = prefab };
-            return pool;
         }
 
         /// <summary>Inventory, factory and a manager component T on one object, as the pool objects are set up in a scene.</summary>
         protected static T PoolManager<T>(params ObjectScriptableObject[] pools) where T : Component
         {
-            var go = new GameObject("Pool " + typeof(T).Name);
-            go.SetActive(false);
-            Set(go.AddComponent<InventoryObjectsManage>(), "ObjectsTypePlayerInitial", pools);
-            go.AddComponent<FactoryObjectsManage>();
+            var go = PoolObject("Pool " + typeof(T).Name, pools);
             var manager = go.AddComponent<T>();
             go.SetActive(true);
             return manager;
@@ -70,8 +56,7 @@ namespace RaldaLor.Tests
             settings.speedMovement = 10f;
             settings.timeToRevertAction = 0.5f;
             settings.typeModeJob = mode;
-            var go = new GameObject("Mover");
-            go.SetActive(false);
+            var go = Inactive("Mover");
             go.transform.position = from;
             go.AddComponent<MeshRenderer>();
             var mover = go.AddComponent<MoveObjectJob>();

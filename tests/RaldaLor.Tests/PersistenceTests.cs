@@ -20,16 +20,6 @@ namespace RaldaLor.Tests
         private string SaveFile(string folder, string id, bool recovery = false) =>
             Path.Combine(DataFolder, "Data Game", folder, recovery ? "Recovery" : "", id + ".json");
 
-        private static DataItemSettings Item(string id, ContainerTypeData container, DataItemType type, int valueToCount)
-        {
-            var item = ScriptableObject.CreateInstance<DataItemSettings>();
-            item.IdData = id;
-            item.typeDataContainer = container;
-            item.dataItemType = type;
-            item.valueToCount = valueToCount;
-            return item;
-        }
-
         [Fact]
         public void SavedDataIsEncryptedOnDiskAndReadBack()
         {
@@ -77,12 +67,12 @@ namespace RaldaLor.Tests
         [Fact]
         public void ContainerItemAddsItsCountSavesAndIsLoadedBackByAnotherAsset()
         {
-            var item = Item("fuel", ContainerTypeData.Container, DataItemType.Integer, 3);
+            var item = DataItem("fuel", ContainerTypeData.Container, DataItemType.Integer, 3);
             item.SaveData("5");
             Assert.Equal("8", item.dataSave);
 
             EngineLoop.Reset();
-            var again = Item("fuel", ContainerTypeData.Container, DataItemType.Integer, 0);
+            var again = DataItem("fuel", ContainerTypeData.Container, DataItemType.Integer, 0);
             var heard = new List<string>();
             again.OnValueChange += heard.Add;
 
@@ -93,7 +83,7 @@ namespace RaldaLor.Tests
         [Fact]
         public void BridgeItemKeepsItsInitialValueAndWritesNothing()
         {
-            var item = Item("bridge", ContainerTypeData.Bridge, DataItemType.String, 0);
+            var item = DataItem("bridge", ContainerTypeData.Bridge, DataItemType.String, 0);
             item.iniValue = "start";
 
             item.SaveData("ignored");
@@ -108,7 +98,7 @@ namespace RaldaLor.Tests
         public void CoinOperationPaysTheRunAndCompletesAQuantityGoalOnlyWhenReached(int counted, bool complete)
         {
             var flow = Make<DataFlowInterface>();
-            var counter = Item("kills", ContainerTypeData.Container, DataItemType.Integer, counted);
+            var counter = DataItem("kills", ContainerTypeData.Container, DataItemType.Integer, counted);
             var rule = ScriptableObject.CreateInstance<RuleComponentSettings>();
             rule.typeRule = TypeRule.Goal;
             rule.goalRule = new GoalRule
@@ -116,7 +106,7 @@ namespace RaldaLor.Tests
                 typeGoal = TypeGoal.Quantity,
                 quantityGoalOptions = new QuantityGoalOptions { dataItemSettings = counter, goalEndQuantity = 5 }
             };
-            var coins = Item("coins", ContainerTypeData.Container, DataItemType.Protocoin, 0);
+            var coins = DataItem("coins", ContainerTypeData.Container, DataItemType.Protocoin, 0);
             coins.ruleComponentSettings = rule;
 
             coins.ExecuteOperation("12");

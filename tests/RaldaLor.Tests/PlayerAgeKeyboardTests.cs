@@ -38,13 +38,7 @@ namespace RaldaLor.Tests
             {
                 var group = picker.Groups[i];
                 group.SetActive(false);
-                feels[i] = Make<InteractionFeelMinimal>(f =>
-                {
-                    Set(f, "typeInteraction", InteractionFeelMinimal.TypeInteraction.Generic);
-                    Set(f, "hasInvokeGameObjectGenericInteraction", true);
-                    Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Multiple);
-                    f.gameObjectsGeneric = new[] { group };
-                });
+                feels[i] = FeelMinimal(group);
             }
 
             picker.Age = Make<KeyboardAndroidAge>(k =>

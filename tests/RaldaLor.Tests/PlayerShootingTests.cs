@@ -34,19 +34,10 @@ namespace RaldaLor.Tests
             });
             var animation = Make<AnimationPlayer>(a => Set(a, "animator", a.gameObject.AddComponent<Animator>()));
 
-            var prefabs = new GameObject("prefabs");
-            prefabs.SetActive(false);
-            var bullet = new GameObject("bullet");
-            bullet.transform.SetParent(prefabs.transform);
+            var bullet = NewChild(Inactive("prefabs"), "bullet");
             bullet.AddComponent<RecycleObject>();
-            var bullets = ScriptableObject.CreateInstance<ObjectScriptableObject>();
-            bullets.quantityPoolObjets = 5;
-            bullets.objectIdentifier = new ObjectIdentifier { objectEntity = bullet };
-            var factoryObject = new GameObject("factory");
-            factoryObject.SetActive(false);
-            Set(factoryObject.AddComponent<InventoryObjectsManage>(), "ObjectsTypePlayerInitial", new[] { bullets });
-            var factory = factoryObject.AddComponent<FactoryObjectsManage>();
-            factoryObject.SetActive(true);
+            var bullets = PoolOf(bullet, 5);
+            var factory = Factory("factory", bullets);
             factory.OnActionObjectCreated += rig.Shots.Add;
 
             var diver = PlayerMovementTests.MakeDiver();

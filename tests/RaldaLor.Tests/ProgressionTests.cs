@@ -26,13 +26,6 @@ namespace RaldaLor.Tests
     /// </summary>
     public class ProgressionTests : GameTest
     {
-        private static InteractionFeelComponent Feel(GameObject panel) => Make<InteractionFeelComponent>(feel =>
-        {
-            Set(feel, "hasInvokeGameObjectGenericInteraction", true);
-            Set(feel, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
-            Set(feel, "gameObjectGeneric", panel);
-        });
-
         /// <summary>
         /// A component as a scene file holds it: its panels, texts and images set to plain objects of their own, then
         /// the fields the test names.
@@ -103,20 +96,16 @@ namespace RaldaLor.Tests
             Make<Camera>().tag = "MainCamera";
             Wired<InterfaceManagerBk>();
 
-            var prefabs = new GameObject("prefabs");
-            prefabs.SetActive(false);
-            var point = new GameObject("point");
-            point.transform.SetParent(prefabs.transform);
-            new GameObject("marker").transform.SetParent(point.transform);
-            var button = new GameObject("levelButton");
-            button.transform.SetParent(prefabs.transform);
+            var prefabs = Inactive("prefabs");
+            var point = NewChild(prefabs, "point");
+            NewChild(point, "marker");
+            var button = NewChild(prefabs, "levelButton");
             button.AddComponent<Button>();
             var marks = button.AddComponent<KingdomButton>();
             marks.textLevel = button.AddComponent<TextMeshProUGUI>();
             foreach (var mark in new[] { "isReady", "isNotReady", "isPerfect", "isLock" })
             {
-                var go = new GameObject(mark);
-                go.transform.SetParent(button.transform);
+                var go = NewChild(button, mark);
                 go.SetActive(false);
                 Set(marks, mark, go);
             }
@@ -329,12 +318,8 @@ namespace RaldaLor.Tests
         {
             UnlockComponentSo Door()
             {
-                var data = ScriptableObject.CreateInstance<DataItemSettings>();
-                data.IdData = "door-7";
-                data.typeDataContainer = ContainerTypeData.Container;
-                data.dataItemType = DataItemType.String;
                 var door = ScriptableObject.CreateInstance<UnlockComponentSo>();
-                door.dataUnlockComponent = data;
+                door.dataUnlockComponent = DataItem("door-7", ContainerTypeData.Container, DataItemType.String, 0);
                 return door;
             }
 

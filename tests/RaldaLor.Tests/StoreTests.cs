@@ -29,13 +29,6 @@ namespace RaldaLor.Tests
         private Transform _spotA;
         private Transform _spotB;
 
-        private static InteractionFeelComponent Feel(GameObject panel) => Make<InteractionFeelComponent>(feel =>
-        {
-            Set(feel, "hasInvokeGameObjectGenericInteraction", true);
-            Set(feel, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Single);
-            Set(feel, "gameObjectGeneric", panel);
-        });
-
         private static StoreItemSo Item(string name, int index, int price, TypeBuy typeBuy)
         {
             var item = ScriptableObject.CreateInstance<StoreItemSo>();
@@ -62,13 +55,11 @@ namespace RaldaLor.Tests
             _profile.AddProtoCoins(coins, "start");
             _assets = Make<InfoPlayerAsset>();
 
-            var prefabs = new GameObject("prefabs");
-            prefabs.SetActive(false);
+            var prefabs = Inactive("prefabs");
             var references = new AssetReference[3];
             for (int i = 0; i < references.Length; i++)
             {
-                var model = new GameObject("model" + i);
-                model.transform.SetParent(prefabs.transform);
+                var model = NewChild(prefabs, "model" + i);
                 references[i] = new AssetReference(_key + i);
                 Addressables.RegisterAsset(references[i], model);
             }
