@@ -4,7 +4,7 @@
 // stand-in-only RegisterAsset(key, asset) or RegisterScene(key, sceneName); the scene's content comes from the
 // stand-in SceneManager's RegisterSceneBuilder. Scenes load through SceneManager.LoadSceneAsync, instances through
 // Object.Instantiate. Handles complete on the next EngineLoop.Step (a scene load: when its AsyncOperation finishes);
-// an unknown key fails the handle (Status Failed, OperationException) instead of inventing content.
+// an unknown key fails the handle (the exception is logged, Result stays default) instead of inventing content.
 // An AssetReference key resolves through its RuntimeKey (the asset GUID); a registered scene's address is its name.
 using System;
 using System.Collections.Generic;

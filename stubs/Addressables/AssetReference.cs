@@ -10,10 +10,6 @@ namespace UnityEngine.AddressableAssets
     {
         [SerializeField] private string m_AssetGUID = "";
 
-        public AssetReference()
-        {
-        }
-
         public AssetReference(string guid)
         {
             m_AssetGUID = guid;

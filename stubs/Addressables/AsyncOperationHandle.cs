@@ -1,5 +1,5 @@
 // Stand-in for the Addressables package's UnityEngine.ResourceManagement.AsyncOperations: AsyncOperationHandle<T>
-// (Result, Task, IsDone, IsValid, Status, OperationException, the Completed event) and AsyncOperationStatus.
+// (Result, Task, IsDone, IsValid, the Completed event) and AsyncOperationStatus.
 // A handle is a struct over a shared operation; the default handle is invalid, and a released one becomes invalid.
 // Operations are finished by the Addressables stand-in on a later EngineLoop.Step; Completed then fires, and a
 // handler added after completion is called on the next Step, as the package defers it to its next update.
@@ -24,7 +24,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 
         public T Result;
         public AsyncOperationStatus Status = AsyncOperationStatus.None;
-        public Exception OperationException;
         public bool Released;
 
         public bool IsDone => Status != AsyncOperationStatus.None;
@@ -40,7 +39,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         /// <summary>Fails the operation; the package logs the exception, and the Task still completes (with default).</summary>
         public void Fail(Exception exception)
         {
-            OperationException = exception;
             Debug.LogException(exception);
             Finish(AsyncOperationStatus.Failed);
         }
@@ -98,10 +96,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         public bool IsDone => Op.IsDone;
 
         public TObject Result => Op.Result;
-
-        public AsyncOperationStatus Status => Op.Status;
-
-        public Exception OperationException => Op.OperationException;
 
         /// <summary>Completes with Result once the operation is done (also when it failed).</summary>
         public Task<TObject> Task => Op.Task;

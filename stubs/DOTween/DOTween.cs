@@ -1,6 +1,6 @@
 // Stand-in for DOTween (DG.Tweening): DOTween.Sequence/KillAll, DOVirtual.Float/Int, the shortcut tweens src calls
 // (Transform.DOMove/DOScale, RectTransform.DOSizeDelta, Graphic.DOFade), the chained settings (SetEase, SetDelay,
-// SetLoops, OnComplete), Play/Pause/Kill, and the Ease curves. The tweens run on the frame loop (see Core.cs).
+// SetLoops, OnComplete), Play/Pause, and the Ease curves. The tweens run on the frame loop (see Core.cs).
 using System;
 using DG.Tweening.Core;
 using UnityEngine;
@@ -12,17 +12,10 @@ namespace DG.Tweening
     {
         public static Sequence Sequence() => new Sequence();
 
-        // Kills every tween (the stand-in's engine reset uses it too); returns how many were killed.
-        public static int KillAll(bool complete = false)
+        // Kills every tween (used by the stand-in's engine reset).
+        public static void KillAll()
         {
-            int n = 0;
-            foreach (Tween t in TweenManager.All())
-            {
-                if (!t.active) continue;
-                t.KillNow(complete);
-                n++;
-            }
-            return n;
+            foreach (Tween t in TweenManager.All()) t.KillNow();
         }
     }
 
@@ -112,8 +105,6 @@ namespace DG.Tweening
             t.isPlaying = false;
             return t;
         }
-
-        public static void Kill(this Tween t, bool complete = false) => t.KillNow(complete);
     }
 
     public enum Ease

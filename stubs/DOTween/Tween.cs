@@ -1,6 +1,6 @@
 // Stand-in for DOTween's tween types (DG.Tweening): Tween, Tweener (a value tweened from a start to an end through
 // a getter/setter), Sequence (Append/Join of nested tweens), Ease and LoopType, the callbacks, and the settings
-// that src chains (SetEase, SetDelay, SetLoops, OnComplete) plus Play/Pause/Kill. Tweens start on their own at the
+// that src chains (SetEase, SetDelay, SetLoops, OnComplete) plus Play/Pause. Tweens start on their own at the
 // next frame, run over scaled frame time, loop (-1 = forever), fire OnComplete, and stop when their target object
 // is destroyed.
 using System;
@@ -73,7 +73,7 @@ namespace DG.Tweening
             if (!active) return;
             if (TargetGone())
             {
-                KillNow(false);
+                KillNow();
                 return;
             }
             _position = position;
@@ -119,7 +119,7 @@ namespace DG.Tweening
                 _completeFired = true;
                 if (parent == null) isPlaying = false;
                 onComplete?.Invoke();
-                if (autoKill && parent == null) KillNow(false);
+                if (autoKill && parent == null) KillNow();
             }
         }
 
@@ -150,10 +150,8 @@ namespace DG.Tweening
         {
         }
 
-        internal void KillNow(bool complete)
+        internal void KillNow()
         {
-            if (!active) return;
-            if (complete && loops >= 0) Goto(Span(parent != null));
             if (!active) return;
             active = false;
             isPlaying = false;
@@ -258,7 +256,7 @@ namespace DG.Tweening
 
         internal override void KillNested()
         {
-            foreach (Tween t in _children) t.KillNow(false);
+            foreach (Tween t in _children) t.KillNow();
         }
     }
 }

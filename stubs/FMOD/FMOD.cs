@@ -18,10 +18,7 @@ namespace FMOD.Studio
     public enum PLAYBACK_STATE
     {
         PLAYING,
-        SUSTAINING,
-        STOPPED,
-        STARTING,
-        STOPPING
+        STOPPED
     }
 
     public enum STOP_MODE

@@ -11,7 +11,6 @@ namespace FMODUnity
     [Serializable]
     public struct EventReference
     {
-        public Guid Guid;
         public string Path;
     }
 
@@ -51,25 +50,9 @@ namespace FMODUnity
     {
         public EventReference EventReference;
 
-        [NonSerialized] private EventInstance _instance;
-
-        public EventInstance EventInstance => _instance;
-
-        public void Play()
-        {
-            if (!_instance.isValid())
-            {
-                _instance = RuntimeManager.CreateInstance(EventReference);
-            }
-            _instance.start();
-        }
-
+        // Nothing here starts an emitter (no Play), so there is never an instance to stop.
         public void Stop()
         {
-            if (!_instance.isValid()) return;
-            _instance.stop(STOP_MODE.ALLOWFADEOUT);
-            _instance.release();
-            _instance = new EventInstance();
         }
     }
 }

@@ -31,8 +31,6 @@ namespace UnityEngine.InputSystem
 
         public bool enabled => _phase != InputActionPhase.Disabled;
 
-        public InputActionPhase phase => _phase;
-
         public void Enable()
         {
             if (enabled) return;
@@ -73,7 +71,7 @@ namespace UnityEngine.InputSystem
                     throw new ArgumentOutOfRangeException(nameof(phase), phase, "Only Started, Performed or Canceled can be raised");
             }
             _phase = phase;
-            listeners?.Invoke(new CallbackContext(this, phase, value));
+            listeners?.Invoke(new CallbackContext(phase, value));
             if (phase == InputActionPhase.Canceled && _phase == InputActionPhase.Canceled)
             {
                 _phase = InputActionPhase.Waiting;
@@ -84,14 +82,11 @@ namespace UnityEngine.InputSystem
         {
             private readonly object _value;
 
-            internal CallbackContext(InputAction action, InputActionPhase phase, object value)
+            internal CallbackContext(InputActionPhase phase, object value)
             {
-                this.action = action;
                 this.phase = phase;
                 _value = value;
             }
-
-            public InputAction action { get; }
 
             public InputActionPhase phase { get; }
 

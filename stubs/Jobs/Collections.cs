@@ -10,11 +10,7 @@ namespace Unity.Collections
 {
     public enum Allocator
     {
-        Invalid,
-        None,
-        Temp,
-        TempJob,
-        Persistent
+        TempJob
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Parameter)]

@@ -4,8 +4,6 @@
 // for every transform index in order (IJobParallelForTransform), and the returned handle is already complete.
 // TransformAccess reads and writes its Transform directly, so jobs move real transforms.
 using System;
-using UnityEngine;
-using UnityEngine.Jobs;
 
 namespace Unity.Burst
 {

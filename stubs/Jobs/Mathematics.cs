@@ -1,6 +1,6 @@
 // Stand-in for Unity.Mathematics: the float3 and quaternion types and quaternion.Euler (radians, Unity's default
-// ZXY order: rotate about Z, then X, then Y), with the implicit conversions to and from UnityEngine.Vector3 and
-// UnityEngine.Quaternion that the scripts rely on.
+// ZXY order: rotate about Z, then X, then Y), with the implicit conversions the scripts rely on (Vector3 to float3,
+// quaternion to and from UnityEngine.Quaternion).
 using System;
 
 #pragma warning disable CS8981 // the package's own lower-case type names (float3, quaternion)
@@ -22,8 +22,6 @@ namespace Unity.Mathematics
         }
 
         public static implicit operator float3(UnityEngine.Vector3 v) => new float3(v.x, v.y, v.z);
-
-        public static implicit operator UnityEngine.Vector3(float3 v) => new UnityEngine.Vector3(v.x, v.y, v.z);
     }
 
     [Serializable]
@@ -45,25 +43,9 @@ namespace Unity.Mathematics
         /// <summary>
         /// The rotation by xyz radians about each axis, applied Z first, then X, then Y (q = qY * qX * qZ).
         /// </summary>
-        public static quaternion Euler(float3 xyz)
-        {
-            float sx = MathF.Sin(xyz.x * 0.5f), cx = MathF.Cos(xyz.x * 0.5f);
-            float sy = MathF.Sin(xyz.y * 0.5f), cy = MathF.Cos(xyz.y * 0.5f);
-            float sz = MathF.Sin(xyz.z * 0.5f), cz = MathF.Cos(xyz.z * 0.5f);
-
-            // qY * qX
-            float yxX = cy * sx;
-            float yxY = sy * cx;
-            float yxZ = -sy * sx;
-            float yxW = cy * cx;
-
-            // (qY * qX) * qZ
-            return new quaternion(
-                yxX * cz + yxY * sz,
-                yxY * cz - yxX * sz,
-                yxZ * cz + yxW * sz,
-                yxW * cz - yxZ * sz);
-        }
+        public static quaternion Euler(float3 xyz) =>
+            UnityEngine.Quaternion.Euler(xyz.x * UnityEngine.Mathf.Rad2Deg, xyz.y * UnityEngine.Mathf.Rad2Deg,
+                xyz.z * UnityEngine.Mathf.Rad2Deg);
 
         public static implicit operator UnityEngine.Quaternion(quaternion q) => new UnityEngine.Quaternion(q.x, q.y, q.z, q.w);
 

@@ -1,10 +1,9 @@
 // Stand-in for the TextMesh Pro package (TMPro): TMP_Text / TextMeshProUGUI (text and the Graphic colour),
-// TMP_Dropdown (options of OptionData, value, ClearOptions, onValueChanged) and TMP_InputField (text,
-// onValueChanged). No text is laid out or drawn; the components keep their state and fire their events.
+// TMP_Dropdown (options of OptionData, value, ClearOptions) and TMP_InputField (text). No text is laid out or drawn;
+// the components keep their state.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace TMPro
@@ -31,10 +30,6 @@ namespace TMPro
         {
             [SerializeField] private string m_Text;
 
-            public OptionData()
-            {
-            }
-
             public OptionData(string text)
             {
                 m_Text = text;
@@ -47,14 +42,8 @@ namespace TMPro
             }
         }
 
-        [Serializable]
-        public class DropdownEvent : UnityEvent<int>
-        {
-        }
-
         [SerializeField] private List<OptionData> m_Options = new List<OptionData>();
         [SerializeField] private int m_Value;
-        [SerializeField] private DropdownEvent m_OnValueChanged = new DropdownEvent();
 
         public List<OptionData> options
         {
@@ -62,22 +51,15 @@ namespace TMPro
             set => m_Options = value;
         }
 
-        // Setting a different index (clamped to the options) fires onValueChanged; with no options it is ignored.
+        // An index is clamped to the options; with no options it is ignored.
         public int value
         {
             get => m_Value;
             set
             {
-                if (value == m_Value || m_Options.Count == 0) return;
+                if (m_Options.Count == 0) return;
                 m_Value = Mathf.Clamp(value, 0, m_Options.Count - 1);
-                m_OnValueChanged.Invoke(m_Value);
             }
-        }
-
-        public DropdownEvent onValueChanged
-        {
-            get => m_OnValueChanged;
-            set => m_OnValueChanged = value;
         }
 
         public void ClearOptions()
@@ -89,31 +71,12 @@ namespace TMPro
 
     public class TMP_InputField : Selectable
     {
-        [Serializable]
-        public class OnChangeEvent : UnityEvent<string>
-        {
-        }
-
         [SerializeField] private string m_Text = "";
-        [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
-        // Setting a different text fires onValueChanged (as typing does).
         public string text
         {
             get => m_Text;
-            set
-            {
-                value = value ?? "";
-                if (m_Text == value) return;
-                m_Text = value;
-                m_OnValueChanged.Invoke(value);
-            }
-        }
-
-        public OnChangeEvent onValueChanged
-        {
-            get => m_OnValueChanged;
-            set => m_OnValueChanged = value;
+            set => m_Text = value ?? "";
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.UI (Unity UI package): Graphic/MaskableGraphic (colour), Image (sprite,
 // fillAmount), Selectable (Select through the EventSystem), Button (onClick), Slider (value clamped to
-// min/max, onValueChanged), Toggle (isOn, onValueChanged) and ScrollRect (content, normalizedPosition).
+// 0..maxValue), Toggle (isOn, onValueChanged) and ScrollRect (normalizedPosition).
 // Nothing is drawn and there is no layout: the components keep their state and fire their events; a click is
 // button.onClick.Invoke().
 using System;
@@ -71,26 +71,8 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [Serializable]
-        public class SliderEvent : UnityEvent<float>
-        {
-        }
-
-        [SerializeField] private float m_MinValue;
         [SerializeField] private float m_MaxValue = 1f;
-        [SerializeField] private bool m_WholeNumbers;
         [SerializeField] private float m_Value;
-        [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
-
-        public float minValue
-        {
-            get => m_MinValue;
-            set
-            {
-                m_MinValue = value;
-                Set(m_Value);
-            }
-        }
 
         public float maxValue
         {
@@ -108,20 +90,7 @@ namespace UnityEngine.UI
             set => Set(value);
         }
 
-        public SliderEvent onValueChanged
-        {
-            get => m_OnValueChanged;
-            set => m_OnValueChanged = value;
-        }
-
-        private void Set(float input)
-        {
-            float next = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_WholeNumbers) next = Mathf.RoundToInt(next);
-            if (m_Value == next) return;
-            m_Value = next;
-            m_OnValueChanged.Invoke(next);
-        }
+        private void Set(float input) => m_Value = Mathf.Clamp(input, 0f, m_MaxValue);
     }
 
     public class Toggle : Selectable
@@ -149,14 +118,7 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        [SerializeField] private RectTransform m_Content;
         [SerializeField] private Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
-
-        public RectTransform content
-        {
-            get => m_Content;
-            set => m_Content = value;
-        }
 
         // (0,0) is the bottom-left end of the content, (0,1) the top; kept as state (no layout here).
         public Vector2 normalizedPosition

@@ -1,5 +1,5 @@
 // Stand-in for Unity's AsyncOperation (engine core module): an operation (a scene load or unload) that finishes on
-// the next EngineLoop.Step — isDone, progress, allowSceneActivation (false holds it at 0.9), the completed event —
+// the next EngineLoop.Step — isDone, allowSceneActivation (false holds it back), the completed event —
 // and that can be awaited (GetAwaiter) or yielded from a coroutine.
 using System;
 using System.Collections.Generic;
@@ -10,7 +10,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         private readonly Action _work;
-        private bool _reached;
         private Action<AsyncOperation> _completed;
         private readonly List<Action> _continuations = new List<Action>();
 
@@ -21,8 +20,6 @@ namespace UnityEngine
         }
 
         public bool isDone { get; private set; }
-
-        public float progress => isDone ? 1f : _reached ? 0.9f : 0f;
 
         public bool allowSceneActivation { get; set; } = true;
 
@@ -42,7 +39,6 @@ namespace UnityEngine
         // Called by the frame loop; false while activation is held back.
         internal bool TryComplete()
         {
-            _reached = true;
             if (!allowSceneActivation) return false;
             try
             {

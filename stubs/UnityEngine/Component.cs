@@ -1,7 +1,6 @@
 // Stand-in for Unity's Component and Behaviour (engine core module): the link to the owning GameObject and
 // Transform, the GetComponent family and messages forwarded to it, and Behaviour.enabled (toggling a
 // MonoBehaviour runs OnEnable/OnDisable).
-using System;
 
 namespace UnityEngine
 {
@@ -32,8 +31,6 @@ namespace UnityEngine
         public bool CompareTag(string tag) => go.CompareTag(tag);
 
         public T GetComponent<T>() => go.GetComponent<T>();
-
-        public T[] GetComponents<T>() => go.GetComponents<T>();
 
         public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
 

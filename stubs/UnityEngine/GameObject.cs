@@ -20,10 +20,6 @@ namespace UnityEngine
         internal bool activeSelfRaw = true;
         internal SceneData sceneData; // only meaningful on root objects
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, Type.EmptyTypes)
         {
         }
@@ -105,16 +101,6 @@ namespace UnityEngine
             return default;
         }
 
-        public T[] GetComponents<T>()
-        {
-            var found = new List<T>();
-            foreach (Component c in components)
-            {
-                if (c is T t) found.Add(t);
-            }
-            return found.ToArray();
-        }
-
         public bool TryGetComponent<T>(out T component)
         {
             component = GetComponent<T>();
@@ -137,8 +123,6 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
         public void SendMessage(string methodName, object value = null,
             SendMessageOptions options = SendMessageOptions.RequireReceiver)

@@ -23,9 +23,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 
-        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
-        public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-
         public bool Equals(Vector2 other) => x.Equals(other.x) && y.Equals(other.y);
         public override bool Equals(object obj) => obj is Vector2 other && Equals(other);
         public override int GetHashCode() => HashCode.Combine(x, y);
@@ -140,8 +137,6 @@ namespace UnityEngine
     [Serializable]
     public struct Quaternion : IEquatable<Quaternion>
     {
-        public const float kEpsilon = 0.000001f;
-
         public float x;
         public float y;
         public float z;
@@ -271,9 +266,6 @@ namespace UnityEngine
             Vector3 t = 2f * Vector3.Cross(u, v);
             return v + q.w * t + Vector3.Cross(u, t);
         }
-
-        public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 1f - kEpsilon;
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 
         public bool Equals(Quaternion other) =>
             x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
@@ -407,9 +399,6 @@ namespace UnityEngine
 
         public static int Max(int a, int b) => a > b ? a : b;
 
-        // Unity rounds halves to the even neighbour.
-        public static float Round(float f) => (float)Math.Round(f);
-
         public static int RoundToInt(float f) => (int)Math.Round(f);
 
         // Shortest signed difference between two angles in degrees, in [-180, 180].
@@ -458,16 +447,12 @@ namespace UnityEngine
     [Serializable]
     public struct Rect
     {
-        public float x;
-        public float y;
-        public float width;
         public float height;
     }
 
     [Serializable]
     public struct Bounds
     {
-        public Vector3 center;
         public Vector3 size;
     }
 }

@@ -77,8 +77,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
 
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-
         public Coroutine StartCoroutine(string methodName, object value)
         {
             MethodInfo m = FindMethod(GetType(), methodName, value != null);
@@ -122,8 +120,6 @@ namespace UnityEngine
             if (repeatRate <= 0f) throw new UnityException("Invoke repeat rate has to be larger than 0.00001F");
             EngineLoop.AddInvoke(this, methodName, time, repeatRate);
         }
-
-        public void CancelInvoke() => EngineLoop.CancelInvokes(this, null);
 
         public void CancelInvoke(string methodName) => EngineLoop.CancelInvokes(this, methodName);
 

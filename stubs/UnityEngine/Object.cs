@@ -1,12 +1,11 @@
 // Stand-in for Unity's UnityEngine.Object (engine core module): names, instance ids, Unity's null rule
 // (a destroyed object equals null and converts to false), Instantiate (copies a GameObject hierarchy with its
-// components and field values, or a ScriptableObject) and Destroy/DestroyImmediate/DontDestroyOnLoad.
+// components and field values, or a ScriptableObject) and Destroy/DestroyImmediate.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -50,8 +49,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
 
         // ---- Instantiate ----
-
-        public static T Instantiate<T>(T original) where T : Object => Clone(original, null, false, null);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object =>
             Clone(original, parent, false, null);
@@ -243,13 +240,6 @@ namespace UnityEngine
         {
             if (IsNull(obj)) return;
             DestroyNow(obj);
-        }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (IsNull(go)) return;
-            SceneManager.MoveToDontDestroyOnLoad(go.transform.root.gameObject);
         }
 
         internal static void DestroyNow(Object obj)

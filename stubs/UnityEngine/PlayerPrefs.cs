@@ -42,8 +42,6 @@ namespace UnityEngine
             s.floats[key] = value;
         });
 
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-
         public static float GetFloat(string key, float defaultValue)
         {
             lock (Gate)
@@ -55,8 +53,6 @@ namespace UnityEngine
             Remove(s, key);
             s.strings[key] = value;
         });
-
-        public static string GetString(string key) => GetString(key, "");
 
         public static string GetString(string key, string defaultValue)
         {

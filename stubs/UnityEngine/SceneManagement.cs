@@ -2,7 +2,7 @@
 // A scene holds the root GameObjects created while it is active (or while its builder runs). Loading (on the next
 // EngineLoop.Step) creates the scene and runs its registered builder with script activation held until the builder
 // is done, as a scene file's objects wake only once all are loaded; a name with no builder loads an empty scene.
-// Single mode unloads (destroys) the other loaded scenes first, except the DontDestroyOnLoad objects.
+// Single mode unloads (destroys) the other loaded scenes first.
 // Stand-in only: RegisterSceneBuilder(name, build). Before any load there is one scene, "Untitled".
 using System;
 using System.Collections.Generic;
@@ -19,12 +19,11 @@ namespace UnityEngine.SceneManagement
     {
         public string name;
         public int handle;
-        public int buildIndex = -1;
         public bool isLoaded;
         public readonly List<GameObject> roots = new List<GameObject>();
     }
 
-    public struct Scene : IEquatable<Scene>
+    public struct Scene
     {
         private readonly int _handle;
 
@@ -35,27 +34,13 @@ namespace UnityEngine.SceneManagement
 
         internal SceneData Data => SceneManager.Find(_handle);
 
-        public int handle => _handle;
-
         public string name => Data?.name;
 
         public bool isLoaded => Data != null && Data.isLoaded;
 
-        public int buildIndex => Data?.buildIndex ?? -1;
-
         public bool IsValid() => Data != null;
 
         public GameObject[] GetRootGameObjects() => Data?.roots.ToArray() ?? new GameObject[0];
-
-        public bool Equals(Scene other) => _handle == other._handle;
-
-        public override bool Equals(object obj) => obj is Scene other && Equals(other);
-
-        public override int GetHashCode() => _handle;
-
-        public static bool operator ==(Scene a, Scene b) => a._handle == b._handle;
-
-        public static bool operator !=(Scene a, Scene b) => a._handle != b._handle;
     }
 
     public static class SceneManager
@@ -63,14 +48,12 @@ namespace UnityEngine.SceneManagement
         private static readonly Dictionary<int, SceneData> All = new Dictionary<int, SceneData>();
         private static readonly List<SceneData> Loaded = new List<SceneData>();
         private static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>();
-        private static readonly List<string> BuildOrder = new List<string>();
-        private static SceneData _active, _target, _dontDestroy;
+        private static SceneData _active, _target;
         private static int _nextHandle;
 
         // Stand-in only: what loading the scene called sceneName creates (its objects, components, field values).
         public static void RegisterSceneBuilder(string sceneName, Action build)
         {
-            if (!Builders.ContainsKey(sceneName)) BuildOrder.Add(sceneName);
             Builders[sceneName] = build;
         }
 
@@ -79,7 +62,7 @@ namespace UnityEngine.SceneManagement
         public static bool SetActiveScene(Scene scene)
         {
             SceneData data = scene.Data;
-            if (data == null || !data.isLoaded || data == _dontDestroy) return false;
+            if (data == null || !data.isLoaded) return false;
             _active = data;
             return true;
         }
@@ -128,7 +111,7 @@ namespace UnityEngine.SceneManagement
 
         private static SceneData Create(string name)
         {
-            var data = new SceneData { name = name, handle = ++_nextHandle, buildIndex = BuildOrder.IndexOf(name) };
+            var data = new SceneData { name = name, handle = ++_nextHandle };
             All[data.handle] = data;
             return data;
         }
@@ -147,18 +130,6 @@ namespace UnityEngine.SceneManagement
         {
             go.sceneData?.roots.Remove(go);
             go.sceneData = null;
-        }
-
-        internal static void MoveToDontDestroyOnLoad(GameObject root)
-        {
-            if (_dontDestroy == null)
-            {
-                _dontDestroy = Create("DontDestroyOnLoad");
-                _dontDestroy.isLoaded = true;
-            }
-            if (root.sceneData == _dontDestroy) return;
-            RemoveRoot(root);
-            AddRoot(root, _dontDestroy);
         }
 
         private static void Load(string sceneName, LoadSceneMode mode)
@@ -203,17 +174,14 @@ namespace UnityEngine.SceneManagement
         // Used by EngineLoop.Reset: destroys every object and forgets every scene and builder.
         internal static void ResetAll()
         {
-            var scenes = new List<SceneData>(Loaded);
-            if (_dontDestroy != null) scenes.Add(_dontDestroy);
-            foreach (SceneData scene in scenes)
+            foreach (SceneData scene in Loaded.ToArray())
             {
                 foreach (GameObject root in scene.roots.ToArray()) Object.DestroyImmediate(root);
             }
             All.Clear();
             Loaded.Clear();
             Builders.Clear();
-            BuildOrder.Clear();
-            _active = _target = _dontDestroy = null;
+            _active = _target = null;
         }
     }
 }

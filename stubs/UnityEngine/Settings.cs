@@ -12,7 +12,6 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
         Tab = 9,
         Escape = 27,
         Space = 32,
