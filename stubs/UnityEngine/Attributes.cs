@@ -1,7 +1,7 @@
-// Stand-in for Unity's inspector and serialization attributes (UnityEngine core module and UnityEngine.Serialization):
+// Stand-in for Unity's inspector and serialization attributes (UnityEngine core module):
 // SerializeField, Header, Tooltip, Range, Space, HideInInspector, TextArea, CreateAssetMenu, RequireComponent,
 // ContextMenu, ExecuteInEditMode, the PropertyAttribute base the game derives its own attributes from,
-// ISerializationCallbackReceiver and FormerlySerializedAs. They keep none of their arguments (only the editor would read
+// and ISerializationCallbackReceiver. They keep none of their arguments (only the editor would read
 // them); SerializeField is read by the stand-in JsonUtility and Instantiate to pick the fields they copy.
 using System;
 
@@ -103,16 +103,5 @@ namespace UnityEngine
     {
         void OnBeforeSerialize();
         void OnAfterDeserialize();
-    }
-}
-
-namespace UnityEngine.Serialization
-{
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true, Inherited = false)]
-    public class FormerlySerializedAsAttribute : Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName)
-        {
-        }
     }
 }

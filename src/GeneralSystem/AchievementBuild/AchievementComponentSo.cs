@@ -1,6 +1,5 @@
 using RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Object;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace RaldaLor.Scripts.GeneralSystem.AchievementBuild
 {

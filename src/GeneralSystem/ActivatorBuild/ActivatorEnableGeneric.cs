@@ -1,7 +1,6 @@
 using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
 using RaldaLor.Scripts.UtilsBuild;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace RaldaLor.Scripts.GeneralSystem.ActivatorBuild
 {

@@ -2,7 +2,6 @@ using System;
 using RaldaLor.Scripts.UtilsBuild;
 using JetBrains.Annotations;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace RaldaLor.Scripts.GeneralSystem.AnimationBuild
 {

@@ -1,7 +1,6 @@
 using System;
 using RaldaLor.Scripts.UtilsBuild;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace RaldaLor.Scripts.GeneralSystem.AnimationBuild
 {

@@ -4,7 +4,6 @@ using RaldaLor.Scripts.GeneralSystem.MessagesBuild;
 using RaldaLor.Scripts.UtilsBuild;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
 {

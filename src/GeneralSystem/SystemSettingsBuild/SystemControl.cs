@@ -6,7 +6,6 @@ using RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemGraphicsBuild;
 using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
 using RaldaLor.Scripts.UtilsBuild;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace RaldaLor.Scripts.UtilsBuild.Developer_Options
 {

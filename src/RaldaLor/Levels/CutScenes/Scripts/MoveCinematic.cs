@@ -3,7 +3,6 @@ using RaldaLor.Scripts.GeneralSystem.VFXBuild;
 using RaldaLor.Scripts.UtilsBuild;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace RaldaLor.Levels.CutScenes.Scripts
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace RaldaLor.Levels.CutScenes.Scripts
 {
