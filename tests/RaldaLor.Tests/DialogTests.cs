@@ -229,14 +229,16 @@ namespace RaldaLor.Tests
         {
             var panels = new[] { new GameObject("popup0"), new GameObject("popup1") };
             var probes = new[] { panels[0].AddComponent<PanelProbe>(), panels[1].AddComponent<PanelProbe>() };
-            var popups = Make<PopupMessageManager>(p => Set(p, "objectsPopup", panels));
+            var texts = new[] { NewChild(panels[0], "text").AddComponent<TextMeshProUGUI>(),
+                NewChild(panels[1], "text").AddComponent<TextMeshProUGUI>() };
+            Make<PopupMessageManager>(p => Set(p, "objectsPopup", panels));
             var upgrade = Make<UpgradeComponentInterface>();
 
             upgrade.UpgradePart();
-            Assert.Equal("Can't upgrade", popups.ReadContainerMessage().TextData);
             upgrade.UpgradeWithAds();
-            Assert.Equal("Can't upgrade with ads", popups.ReadContainerMessage().TextData);
+            Assert.Equal("Can't upgrade with ads", texts[1].text);
             upgrade.UpgradePart();
+            Assert.Equal("Can't upgrade", texts[0].text);
 
             Assert.Equal(3, probes[0].Opened);
             Assert.Equal(2, probes[1].Opened);

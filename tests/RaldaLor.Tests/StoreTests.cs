@@ -26,6 +26,7 @@ namespace RaldaLor.Tests
         private InfoPlayerAsset _assets;
         private InterfaceStoreManager _ui;
         private GameObject _buyable;
+        private GameObject _shipStats;
         private Transform _spotA;
         private Transform _spotB;
 
@@ -64,12 +65,16 @@ namespace RaldaLor.Tests
                 Addressables.RegisterAsset(references[i], model);
             }
 
-            var asset = new AssetForStore();
-            Set(asset, "idAssetStore", "ships");
-            Set(asset, "typeAssetsStore", TypeAssetsStore.Ship);
-            Set(asset, "assetsObject", references);
+            var ships = new AssetForStore();
+            Set(ships, "idAssetStore", "ships");
+            Set(ships, "typeAssetsStore", TypeAssetsStore.Ship);
+            Set(ships, "assetsObject", references);
+            var decor = new AssetForStore();
+            Set(decor, "idAssetStore", "decor");
+            Set(decor, "typeAssetsStore", TypeAssetsStore.Esthetics);
+            Set(decor, "assetsObject", references);
             var storeAssets = ScriptableObject.CreateInstance<StoreAssetsSo>();
-            Set(storeAssets, "assetForStores", new[] { asset });
+            Set(storeAssets, "assetForStores", new[] { ships, decor });
 
             Make<StoreManager>();
             _spotA = new GameObject("spotA").transform;
@@ -91,7 +96,7 @@ namespace RaldaLor.Tests
                 ui.priceItemLabel = Make<TextMeshProUGUI>();
                 ui.availableState = Feel(_buyable = new GameObject("buyable"));
                 ui.notAvailableState = Make<InteractionFeelComponent>();
-                ui.statsShip = Make<InteractionFeelComponent>();
+                ui.statsShip = Feel(_shipStats = new GameObject("shipStats"));
                 ui.statsShipInterface = Make<StatsShipInterface>();
             });
         }
@@ -148,12 +153,13 @@ namespace RaldaLor.Tests
         }
 
         [Theory]
-        [InlineData(TypeBuy.Unique, 70, 1)]
-        [InlineData(TypeBuy.Multiple, 40, 2)]
+        [InlineData(TypeBuy.Unique, 30, 1)]
+        [InlineData(TypeBuy.Multiple, 0, 2)]
         public void OnlyAUniqueItemIsRefusedASecondTime(TypeBuy typeBuy, int coinsLeft, int owned)
         {
+            // The second Multiple buy spends the last 30 coins: a balance equal to the price is enough.
             var hangar = Store("Hangar", Item("Ray", 0, 30, typeBuy));
-            Scene(100, hangar);
+            Scene(60, hangar);
             Open(hangar);
 
             Press("Buy");
@@ -197,17 +203,19 @@ namespace RaldaLor.Tests
         }
 
         [Fact]
-        public void EachStoreShowsItsItemAtItsOwnSpot()
+        public void EachStoreShowsItsItemAtItsOwnSpotWithShipStatsOnlyForAShip()
         {
             var hangar = Store("Hangar", Item("Ray", 0, 30, TypeBuy.Unique));
-            var garage = Store("Garage", Item("Eel", 1, 50, TypeBuy.Unique));
+            var garage = Store("Garage", Set(Item("Eel", 1, 50, TypeBuy.Unique), "idAssetStore", "decor"));
             Scene(100, hangar, garage);
 
             Open(hangar);
+            Assert.True(_shipStats.activeSelf);
             Open(garage);
 
             Assert.Equal("Eel", _ui.nameItemLabel.text);
             Assert.Equal(_spotB.position, ShownModel().transform.position);
+            Assert.False(_shipStats.activeSelf);
         }
 
         [Fact]

@@ -35,34 +35,28 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
             {
                 for (int i = 0; i < interfaceLangComponents.Length; i++)
                 {
-                    // The subscription count scales with the textAffect length. With two text
-                    // targets, each Localization gets SetText twice and runs it twice per change;
-                    // with no text targets, images are never bound.
-                    for (int j = 0; j < interfaceLangComponents[i].textAffect.Length; j++)
+                    for (int k = 0; k < interfaceLangComponents[i].localizationComponent.Localizations.Count; k++)
                     {
-                        for (int k = 0; k < interfaceLangComponents[i].localizationComponent.Localizations.Count; k++)
+                        var loc = interfaceLangComponents[i].localizationComponent.Localizations[k];
+
+                        // idObject is how SetText and SetImage find which entry's targets to
+                        // update.
+                        loc.idObject = i;
+
+                        switch (loc.typeLocation)
                         {
-                            var loc = interfaceLangComponents[i].localizationComponent.Localizations[k];
-
-                            // idObject is how SetText and SetImage find which entry's targets to
-                            // update.
-                            loc.idObject = i;
-
-                            switch (loc.typeLocation)
-                            {
-                                case TypeLocation.Audio:
-                                    break;
-                                case TypeLocation.Conversation:
-                                    break;
-                                case TypeLocation.Label:
-                                    loc.LabelLang += SetText;
-                                    break;
-                                case TypeLocation.Image:
-                                    loc.SpriteLang += SetImage;
-                                    break;
-                                default:
-                                    throw new ArgumentOutOfRangeException();
-                            }
+                            case TypeLocation.Audio:
+                                break;
+                            case TypeLocation.Conversation:
+                                break;
+                            case TypeLocation.Label:
+                                loc.LabelLang += SetText;
+                                break;
+                            case TypeLocation.Image:
+                                loc.SpriteLang += SetImage;
+                                break;
+                            default:
+                                throw new ArgumentOutOfRangeException();
                         }
                     }
                 }
@@ -71,29 +65,26 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
             {
                 for (int i = 0; i < interfaceLangComponents.Length; i++)
                 {
-                    for (int j = 0; j < interfaceLangComponents[i].textAffect.Length; j++)
+                    for (int k = 0; k < interfaceLangComponents[i].localizationComponent.Localizations.Count; k++)
                     {
-                        for (int k = 0; k < interfaceLangComponents[i].localizationComponent.Localizations.Count; k++)
+                        var loc = interfaceLangComponents[i].localizationComponent.Localizations[k];
+
+                        loc.idObject = -1;
+
+                        switch (loc.typeLocation)
                         {
-                            var loc = interfaceLangComponents[i].localizationComponent.Localizations[k];
-
-                            loc.idObject = -1;
-
-                            switch (loc.typeLocation)
-                            {
-                                case TypeLocation.Audio:
-                                    break;
-                                case TypeLocation.Conversation:
-                                    break;
-                                case TypeLocation.Label:
-                                    loc.LabelLang -= SetText;
-                                    break;
-                                case TypeLocation.Image:
-                                    loc.SpriteLang -= SetImage;
-                                    break;
-                                default:
-                                    throw new ArgumentOutOfRangeException();
-                            }
+                            case TypeLocation.Audio:
+                                break;
+                            case TypeLocation.Conversation:
+                                break;
+                            case TypeLocation.Label:
+                                loc.LabelLang -= SetText;
+                                break;
+                            case TypeLocation.Image:
+                                loc.SpriteLang -= SetImage;
+                                break;
+                            default:
+                                throw new ArgumentOutOfRangeException();
                         }
                     }
                 }

@@ -632,6 +632,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
             var data = prefabContainerPhoto.InstantiateAsync();
             await data.Task;
             _prefabContainerPhotoCreated.Add(data.Result);
+            data.Result.GetComponent<RectTransform>().SetParent(containerPhoto);
 
             // The loop stops one short of the length because the loaded instance already fills one
             // slot. With an empty sprite array, only the loaded instance is created.

@@ -36,10 +36,10 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
             {
                 case TypeControl.Mobile :
                     feelEventPC.DisableAction();
-                    feelEventMobile.FeelGeneric();
+                    feelEventMobile.EnableAction();
                     break;
                 case TypeControl.PC:
-                    feelEventPC.FeelGeneric();
+                    feelEventPC.EnableAction();
                     feelEventMobile.DisableAction();
                     break;
                 // None and unknown values throw, so a control type must be set before this runs.

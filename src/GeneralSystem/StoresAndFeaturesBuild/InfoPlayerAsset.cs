@@ -65,11 +65,11 @@ namespace RaldaLor.Scripts.GeneralSystem.StoresAndFeaturesBuild
         }
 
         /// <summary>
-        /// Strictly greater: a balance equal to the price counts as not enough.
+        /// A balance equal to the price counts as enough.
         /// </summary>
         public static bool IsEnough(int price)
         {
-            return ProfileDataManager.Instance.ReturnProtoCoins() > price;
+            return ProfileDataManager.Instance.ReturnProtoCoins() >= price;
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using RaldaLor.Scripts.UtilsBuild;
+using TMPro;
 using UnityEngine;
 
 namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild.PopupMessage
@@ -47,7 +48,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild.PopupMessage
 
         /// <summary>
         /// Every direction and message type takes the same path: store the text, then show the next
-        /// panel. Enum values outside the listed cases throw.
+        /// panel with it. Enum values outside the listed cases throw.
         /// </summary>
         public void ShowPopupMenu(string message,DirectionPopup directionPopup, TypePopupMessage type)
         {
@@ -136,6 +137,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild.PopupMessage
             //apagar y luego prender para obligar a la maquina de estados que se resetee
             objectsPopup[_currentPopupToShow].gameObject.SetActive(false);
             objectsPopup[_currentPopupToShow].gameObject.SetActive(true);
+            objectsPopup[_currentPopupToShow].GetComponentInChildren<TextMeshProUGUI>().text = _dataMessage;
             // Points at the panel for the next call. A panel still on screen is restarted when its
             // turn comes round again.
             _currentPopupToShow++;

@@ -134,6 +134,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild.Store
                 // Esthetics items only place the model.
                 case TypeAssetsStore.Ship:
                     statsShip.EnableAction();
+                    currentStats = statsShip;
 
                     FindShipStats(indexObject);
                     PositionerStore.Instance.SetObjectInPosition(obj);

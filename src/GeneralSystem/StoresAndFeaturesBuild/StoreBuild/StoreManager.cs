@@ -174,7 +174,7 @@ namespace RaldaLor.Scripts.GeneralSystem.StoresAndFeaturesBuild.StoreBuild
         }
 
         /// <summary>
-        /// An item can be bought while it is available, the player has more coins than its price
+        /// An item can be bought while it is available, the player has at least as many coins as its price
         /// and, for a Unique item, the player does not own it yet.
         /// </summary>
         private static StateBuy GetStateBuy(StoreItemSo item, AssetForStore asset)
