@@ -1,10 +1,16 @@
 using System.Linq;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships;
+using RaldaLor.Scripts.GeneralSystem.GlobeSelectorBuild.Scripts;
+using RaldaLor.Scripts.GeneralSystem.InterfaceBuild;
+using RaldaLor.Scripts.GeneralSystem.MilestoneBuild;
+using RaldaLor.Scripts.GeneralSystem.PersistenceBuild.DataFlow;
+using RaldaLor.Scripts.GeneralSystem.RuleSystemBuild;
 using RaldaLor.Scripts.GeneralSystem.SceneBuild;
 using RaldaLor.Scripts.GeneralSystem.SceneBuild.Loading;
 using RaldaLor.Scripts.GeneralSystem.SceneBuild.LoaderSceneBuild;
 using RaldaLor.Scripts.GeneralSystem.SceneBuild.WorldSelector;
+using RaldaLor.Scripts.UtilsBuild;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UnityEngine.SceneManagement;
@@ -102,6 +108,51 @@ namespace RaldaLor.Tests
             Assert.Equal(GameManagerStateGameplay.Start, _ship.stateGameplayGame);
             Assert.Equal(GameManagerStateGeneral.Gameplay, _ship.stateGeneralGame);
             Assert.False(_loadingScreen.activeSelf);
+        }
+
+        [Fact]
+        public void EnterPressedTwiceLoadsTheLevelOnceAndEachAttemptIsSaved()
+        {
+            SceneManager.RegisterSceneBuilder("LobbyScene", () => new GameObject("LobbyIsland"));
+            SceneManager.LoadScene("LobbyScene", LoadSceneMode.Additive);
+            Make<SceneActionsManager>();
+            var ui = Wired<InterfaceManagerBk>();
+            Wired<InterfaceGameplayControls>();
+            Make<DataFlowInterface>();
+            Make<LevelSystemManager>();
+            var level = ScriptableObject.CreateInstance<MilestoneStatusSo>();
+            level.levelName = "Reef";
+            Set(level, "ruleLevel", new RuleLevel());
+            var kingdom = new Kingdom { configLevel = level };
+            Make<KingdomSelect>(k =>
+            {
+                k.kingdoms = new Kingdom[0];
+                Set(k, "getAchievement", new GameObject[0]);
+            }).currenLevelSelected = kingdom;
+            BootObjects();
+            EngineLoop.Run(1.1f); // the boot second enters the lobby
+
+            for (int attempt = 1; attempt <= 2; attempt++)
+            {
+                level.CheckStatus(); // the lobby reloads the saved level data
+                var partial = PartialLoad("flow-reef", "Reef", true);
+                kingdom.autoSceneLoad = Make<AutoSceneLoadAndActive>(a => { a.elementsScene = partial; a.enabled = false; });
+
+                ui.EnterLevel();
+                ui.EnterLevel();
+                EngineLoop.Run(0.2f);
+
+                Assert.Equal(GameManagerStateGeneral.Gameplay, _ship.stateGeneralGame);
+                Assert.False(_loadingScreen.activeSelf);
+                Assert.Equal(new[] { "ReefRock" }, Roots("Reef"));
+                Assert.Equal(attempt, Helpers.LoadData<LevelMilestoneInfo>("levelDataReef").quantityIntent);
+
+                ui.RestartGame(false);
+                Assert.Equal(GameManagerStateGameplay.Restart, _ship.stateGameplayGame);
+                _ship.LobbyGame(false);
+                EngineLoop.Run(0.1f);
+                Assert.False(SceneManager.GetSceneByName("Reef").IsValid());
+            }
         }
 
         [Fact]

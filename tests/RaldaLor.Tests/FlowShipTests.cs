@@ -56,7 +56,7 @@ namespace RaldaLor.Tests
         }
 
         [Fact]
-        public void RestartFromPauseLeavesOnlyTheRestartPanelAndRefusesResume()
+        public void RestartAndWorldSelectorPanelsStayOnlyUntilTheNextAction()
         {
             var ship = FlowKit.Ship(out var panels);
             EngineLoop.Step(0.1f);
@@ -71,6 +71,13 @@ namespace RaldaLor.Tests
             Assert.True(panels["restart"].activeSelf);
             Assert.False(panels["pause"].activeSelf);
             Assert.False(panels["resume"].activeSelf);
+
+            ship.StartGame();
+            Assert.False(panels["restart"].activeSelf);
+            ship.LobbyWorldGame();
+            Assert.True(panels["lobbyWorld"].activeSelf);
+            ship.LoadingGame();
+            Assert.False(panels["lobbyWorld"].activeSelf);
         }
 
         [Fact]

@@ -5,7 +5,9 @@ using RaldaLor.Scripts.GameplaySystem.BossDesignBuild;
 using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric;
 using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
 using RaldaLor.Scripts.GeneralSystem.PersistenceBuild.DataFlow;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -67,6 +69,23 @@ namespace RaldaLor.Tests
             gameObject.SetActive(true);
             return component;
         }
+
+        /// <summary>
+        /// A component as a scene file holds it: its panels, texts and images set to plain objects of their own, then
+        /// the fields the test names.
+        /// </summary>
+        public static T Wired<T>(Action<T> setup = null) where T : Component => Make<T>(c =>
+        {
+            foreach (var field in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (field.FieldType == typeof(InteractionFeelComponent)) field.SetValue(c, Make<InteractionFeelComponent>());
+                else if (field.FieldType == typeof(GameObject)) field.SetValue(c, new GameObject(field.Name));
+                else if (field.FieldType == typeof(GameObject[])) field.SetValue(c, new GameObject[0]);
+                else if (field.FieldType == typeof(TextMeshProUGUI)) field.SetValue(c, Make<TextMeshProUGUI>());
+                else if (field.FieldType == typeof(Image)) field.SetValue(c, Make<Image>());
+            }
+            setup?.Invoke(c);
+        });
 
         public static GameObject Inactive(string name)
         {

@@ -2,7 +2,6 @@ using System.Linq;
 using RaldaLor.Scripts.GeneralSystem.AchievementBuild;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships;
 using RaldaLor.Scripts.GeneralSystem.GlobeSelectorBuild.Scripts;
-using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
 using RaldaLor.Scripts.GeneralSystem.InterfaceBuild;
 using RaldaLor.Scripts.GeneralSystem.MilestoneBuild;
 using RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Object;
@@ -26,24 +25,6 @@ namespace RaldaLor.Tests
     /// </summary>
     public class ProgressionTests : GameTest
     {
-        /// <summary>
-        /// A component as a scene file holds it: its panels, texts and images set to plain objects of their own, then
-        /// the fields the test names.
-        /// </summary>
-        private static T Wired<T>(System.Action<T> setup = null) where T : Component => Make<T>(c =>
-        {
-            foreach (var field in typeof(T).GetFields(System.Reflection.BindingFlags.Instance |
-                         System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-            {
-                if (field.FieldType == typeof(InteractionFeelComponent)) field.SetValue(c, Make<InteractionFeelComponent>());
-                else if (field.FieldType == typeof(GameObject)) field.SetValue(c, new GameObject(field.Name));
-                else if (field.FieldType == typeof(GameObject[])) field.SetValue(c, new GameObject[0]);
-                else if (field.FieldType == typeof(TextMeshProUGUI)) field.SetValue(c, Make<TextMeshProUGUI>());
-                else if (field.FieldType == typeof(Image)) field.SetValue(c, Make<Image>());
-            }
-            setup?.Invoke(c);
-        });
-
         /// <summary>The ship manager and what its delayed setup hands its states to, in a tutorial scene.</summary>
         private static GameManagerShip Ship()
         {

@@ -310,11 +310,13 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
                     // panel left over from the last level.
                     FinishPartyInterface(false, false);
                     startGameComponents.DisableAction();
+                    _blockRenterLevel = false;
                     break;
 
                 case GameManagerStateGeneral.LobbyWorldSelector:
                     lobbyWorldGameComponents.EnableAction();
                     OnExitGeneral(lobbyWorldGameComponents);
+                    _blockRenterLevel = false;
                     break;
 
                 case GameManagerStateGeneral.Gameplay:
@@ -337,8 +339,6 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
                     throw new ArgumentOutOfRangeException(nameof(state), state, null);
             }
 
-            // Any general-state change allows EnterLevel to run again.
-            _blockRenterLevel = false;
             currentStateGeneral = state;
         }
 
@@ -354,11 +354,12 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
         }
 
         /// <summary>
-        /// When canAsk is false nothing happens, and no restart is issued.
+        /// Without asking, this restarts straight away. Otherwise the restart runs only if the
+        /// dialog answers yes.
         /// </summary>
         public void RestartGame(bool canAsk)
         {
-            if (!canAsk) { return; }
+            if (!canAsk) { GameManagerShip.Instance.RestartGame(false); return; }
 
             // This subscribes for one answer. The handler unsubscribes itself whether the answer
             // is yes or no.
@@ -496,8 +497,8 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
         }
 
         /// <summary>
-        /// This is guarded so repeated taps load the level only once. The guard is cleared only by
-        /// a general-state change.
+        /// This is guarded so repeated taps load the level only once. The guard is cleared when
+        /// the lobby or the world selector is entered again.
         /// </summary>
         public void EnterLevel()
         {
@@ -512,8 +513,9 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
 
             GameManagerShip.Instance.level =
                 KingdomSelect.Instance.currenLevelSelected.configLevel.levelName;
-            // Each entry counts as an attempt on the selected level's data.
+            // Each entry counts as an attempt on the selected level's data, saved with it.
             KingdomSelect.Instance.currenLevelSelected.configLevel.levelData.quantityIntent++;
+            KingdomSelect.Instance.currenLevelSelected.configLevel.SaveStatus();
             KingdomSelect.Instance.currenLevelSelected.autoSceneLoad.enabled = true;
             playerSelection.FeelEvent(0);
         }

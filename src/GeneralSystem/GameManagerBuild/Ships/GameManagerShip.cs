@@ -122,15 +122,14 @@ namespace RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships
         }
 
         /// <summary>
-        /// Does not call OnEnter and never sets currentAction to the restart component, so a later
-        /// OnEnter leaves restart on. canAsk is unused. Needs currentAction to be set already.
+        /// canAsk is unused.
         /// </summary>
         public void RestartGame(bool canAsk)
         {
             if (!CanChangeState(GameManagerStateGameplay.Restart))
                 return;
             
-            currentAction.DisableAction();
+            OnEnter();
             
             startGameComponents.DisableAction();
             pauseGameComponents.DisableAction();
@@ -140,6 +139,8 @@ namespace RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships
             restartGameComponents.EnableAction();
 
             stateGameplayGame = GameManagerStateGameplay.Restart;
+            
+            OnExit(restartGameComponents);
             ChangeState();
         }
 
@@ -220,18 +221,18 @@ namespace RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships
 
         public void LobbyGame(bool canAsk)
         {
+            LobbyGame();
         }
         
         public void LobbyWorldGame()
         {
-            // Turns off the current action without making the world selector current, so a later
-            // transition leaves the selector on.
-            currentAction.DisableAction();
+            OnEnter();
             
             lobbyWorldGameComponents.EnableAction();
 
             stateGeneralGame = GameManagerStateGeneral.LobbyWorldSelector;
             
+            OnExit(lobbyWorldGameComponents);
             ChangeState();
         }
 
