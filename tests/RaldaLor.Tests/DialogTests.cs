@@ -56,6 +56,8 @@ namespace RaldaLor.Tests
             EngineLoop.Run(0.15f);
             Assert.Equal("Hi", text.text);
 
+            // A skip after the line is typed must not cut the next line short.
+            seq.SkipTyping();
             seq.NextDialog();
             Assert.Equal("Bob", actor.text);
             EngineLoop.Run(0.15f);
@@ -74,17 +76,109 @@ namespace RaldaLor.Tests
         [Fact]
         public void ByTimeLineTypesOnRealTimeWhilePausedAndAutoSkipsToAByCharLineThatWaitsForGameTime()
         {
-            var (_, actor, text) = Dialog(null,
+            var finishPanel = Inactive("finish");
+            var (_, actor, text) = Dialog(FeelLite(finishPanel),
                 Line("Ann", "abcd", TypeMode.ByTime, autoSkip: true), Line("Bob", "xy", TypeMode.ByChar));
 
             Time.timeScale = 0f;
             EngineLoop.Run(1f);
             Assert.Equal("Bob", actor.text);
             Assert.Equal("x", text.text);
+            Assert.False(finishPanel.activeSelf);
 
             Time.timeScale = 1f;
             EngineLoop.Run(0.15f);
             Assert.Equal("xy", text.text);
+        }
+
+        [Fact]
+        public void SkippedLinesAutoSkipAndFinishAsTypedOnes()
+        {
+            var finishPanel = Inactive("finish");
+            var (seq, actor, text) = Dialog(FeelLite(finishPanel),
+                Line("Ann", "Hello", TypeMode.ByChar, autoSkip: true), Line("Bob", "Bye", TypeMode.ByChar));
+
+            seq.SkipTyping();
+            Assert.Equal("Hello", text.text);
+            EngineLoop.Run(0.15f);
+            Assert.Equal("Bob", actor.text);
+            Assert.Equal("B", text.text);
+
+            seq.SkipTyping();
+            Assert.Equal("Bye", text.text);
+            EngineLoop.Run(0.15f);
+            Assert.True(finishPanel.activeSelf);
+        }
+
+        [Fact]
+        public void DisablingTheDialogComponentStopsTypingTheAutoSkipAndTheFinish()
+        {
+            var finishPanel = Inactive("finish");
+            var first = Line("Ann", "Hi", TypeMode.ByChar, autoSkip: true);
+            first.useDelayAutoSkip = true;
+            first.timeToAutoSkip = 0.5f;
+            var (seq, actor, text) = Dialog(FeelLite(finishPanel), first, Line("Bob", "Go", TypeMode.ByChar));
+            Set(seq, "useDelayActionFinishDialog", true);
+            Set(seq, "delayTimeFinishAction", 1f);
+            var component = ((DialogComponent)Get(seq, "_currentDialog")).gameObject;
+            var exceptions = 0;
+            Application.LogCallback count = (_, _, type) => exceptions += type == LogType.Exception ? 1 : 0;
+            Application.logMessageReceived += count;
+
+            component.SetActive(false); // while "Hi" types
+            EngineLoop.Run(0.3f);
+            component.SetActive(true);
+            EngineLoop.Run(0.25f);
+            component.SetActive(false); // while the auto skip waits
+            EngineLoop.Run(0.5f);
+            Assert.Equal("Ann", actor.text);
+            component.SetActive(true);
+            EngineLoop.Run(1f);
+            Assert.Equal("Go", text.text);
+            component.SetActive(false); // while the finish waits
+            EngineLoop.Run(1.5f);
+
+            Application.logMessageReceived -= count;
+            Assert.False(finishPanel.activeSelf);
+            Assert.Equal(0, exceptions);
+        }
+
+        [Fact]
+        public void TutorialFirstPressShowsTheFirstStepAndSwitchingOffRestoresTime()
+        {
+            var first = new GameObject("step0");
+            var second = new GameObject("step1");
+            var tutorial = Make<TutorialSequence>(t =>
+            {
+                Set(t, "listSteps", new[]
+                {
+                    new TutorialSequenceComponent { delayNext = 2f, sequenceMinimal = FeelMinimal(first) },
+                    new TutorialSequenceComponent { delayNext = 2f, sequenceMinimal = FeelMinimal(second) },
+                });
+                Set(t, "delayAutoStart", true);
+                Set(t, "timeDelayAutoStart", 1f);
+                Set(t, "autoStart", true);
+                Set(t, "useDelay", true);
+                Set(t, "useSlowMotionBetween", true);
+                Set(t, "levelSlowMotion", 0.5f);
+            });
+
+            tutorial.NextStep(); // before the delayed start
+            Assert.True(first.activeSelf);
+            EngineLoop.Run(2.5f);
+            Assert.False(second.activeSelf);
+
+            tutorial.enabled = false;
+            Assert.False(first.activeSelf);
+            Assert.Equal(1f, Time.timeScale);
+
+            tutorial.enabled = true; // the start waits again
+            tutorial.NextStep();
+            tutorial.NextStep();
+            tutorial.enabled = false; // while step 1 waits for its delay
+            EngineLoop.Run(5f);
+            Assert.False(first.activeSelf || second.activeSelf);
+            Assert.Equal(1f, Time.timeScale);
         }
 
         [Fact]

@@ -120,7 +120,7 @@ namespace RaldaLor.Scripts.GeneralSystem.AnimationBuild
                         case OptionsAnimation.Play:
                             break;
                         case OptionsAnimation.Boolean:
-                            animatorCurrent.SetBool(currentSettings.secondInteractionAnimation.secondIdAnimator, valueOptions == "1");
+                            animatorCurrent.SetBool(currentSettings.specialInteractionAnimation.specialIdAnimation, valueOptions == "1");
                             break;
                         case OptionsAnimation.Integer:
                             // A null value skips the integer silently. Int32.Parse throws on text

@@ -39,8 +39,7 @@ namespace RaldaLor.Scripts.GeneralSystem.AnimationBuild
         public string secondNameAnimation;
 
         /// <summary>
-        /// Used as the parameter id for SetBool in Execute. This includes the Boolean case of the
-        /// special interaction.
+        /// Used as the parameter id for SetBool in Execute.
         /// </summary>
         [ConditionalProperty("hasSecondInteraction")]
         [HideInInspector]

@@ -47,6 +47,9 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.DialogBuild
         
         public void RemoveDialog()
         {
+            StopAllCoroutines();
+            CancelInvoke(nameof(NextDialog));
+            CancelInvoke(nameof(ExecuteAction));
             _currentDialog = null;
         }
         
@@ -83,6 +86,8 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.DialogBuild
             {
                 StopCoroutine(_typingCoroutine);
             }
+
+            _isBreakWriting = false;
 
             if (mode == TypeMode.ByChar)
             {
@@ -122,6 +127,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.DialogBuild
 
             // After typing finishes the message's own skip settings decide whether to advance
             // automatically.
+            var isLast = _lastDialog;
             var currentSentence = _currentDialog.dataDialog.ListMessage[_currentDialogIndex];
             if (currentSentence.autoSkip)
             {
@@ -135,9 +141,9 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.DialogBuild
                 }
             }
 
-            // This reads the flag after a possible NextDialog above, so finishing the
-            // second-to-last message with an immediate auto skip also reaches here.
-            if (_lastDialog)
+            // The flag was read before a possible NextDialog above, so an immediate auto skip
+            // from the second-to-last message leaves the finish to the last one.
+            if (isLast)
             {
                 GameLog.LogMessage("Complete Dialog", gameObject);
                 if (actionFinishDialog != null)
@@ -159,6 +165,8 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.DialogBuild
             dialogueText.text = "";
             foreach (char letter in sentence.ToCharArray())
             {
+                if (_isBreakWriting) { _isBreakWriting = false; break; }
+
                 if (_currentDialog.hasSoundOnTyping)
                 {
                     _currentDialog.soundType.ExecuteFeeling(true);
@@ -170,6 +178,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.DialogBuild
                 yield return new WaitForSeconds(speed);
             }
 
+            var isLast = _lastDialog;
             var currentSentence = _currentDialog.dataDialog.ListMessage[_currentDialogIndex];
             if (currentSentence.autoSkip)
             {
@@ -183,7 +192,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.DialogBuild
                 }
             }
             
-            if (_lastDialog)
+            if (isLast)
             {
                 GameLog.LogMessage("Complete Dialog", gameObject);
                 if (actionFinishDialog != null)
@@ -211,14 +220,15 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.DialogBuild
         }
 
         /// <summary>
-        /// Ends the typing effect and shows the full current message at once.
+        /// Ends the typing effect and shows the full current message at once; the typing then ends
+        /// as a fully typed message does.
         /// </summary>
         public void SkipTyping()
         {
             if (_typingCoroutine == null)
                 return;
 
-            StopCoroutine(_typingCoroutine);
+            _isBreakWriting = true;
             dialogueText.text = _currentDialog.dataDialog.ListMessage[_currentDialogIndex].message;
         }
     }

@@ -60,7 +60,25 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.Tutorial
             }
         }
 
-        private void OnDisable() { }
+        /// <summary>
+        /// Switching off mid-way hides the steps and restores normal time, as the last step does;
+        /// a pending start or delayed step is dropped so it cannot slow time again.
+        /// </summary>
+        private void OnDisable()
+        {
+            CancelInvoke(nameof(StartTutorialStep));
+            CancelInvoke(nameof(InvokeCustom));
+
+            foreach (var seq in listSteps)
+            {
+                seq.sequenceMinimal.ExecuteFeeling(false);
+            }
+
+            if (useSlowMotionBetween)
+            {
+                Time.timeScale = 1.0f;
+            }
+        }
 
         /// <summary>
         /// Stops any pending start or delayed step and hides all steps before disabling, so a late
@@ -93,6 +111,15 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.Tutorial
         
         public void NextStep()
         {
+            // Before any step is shown (no auto start, or a delayed one still pending) the first
+            // press shows the first step.
+            if (_currentStep < 0)
+            {
+                CancelInvoke(nameof(StartTutorialStep));
+                StartTutorialStep();
+                return;
+            }
+
             if (useActionWhenNext)
             {
                 feelWhenNext.ExecuteFeeling(true);
