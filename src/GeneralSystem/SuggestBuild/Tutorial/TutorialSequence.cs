@@ -61,8 +61,8 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.Tutorial
         }
 
         /// <summary>
-        /// Switching off mid-way hides the steps and restores normal time, as the last step does;
-        /// a pending start or delayed step is dropped so it cannot slow time again.
+        /// Stops any pending start or delayed step and hides all steps, so a late Invoke cannot
+        /// re-show a step, and restores normal time, as the last step does.
         /// </summary>
         private void OnDisable()
         {
@@ -80,20 +80,8 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.Tutorial
             }
         }
 
-        /// <summary>
-        /// Stops any pending start or delayed step and hides all steps before disabling, so a late
-        /// Invoke cannot re-show a step.
-        /// </summary>
         private void ShipDestroy()
         {
-            CancelInvoke(nameof(StartTutorialStep));
-            CancelInvoke(nameof(InvokeCustom));
-
-            foreach (var seq in listSteps)
-            {
-                seq.sequenceMinimal.ExecuteFeeling(false);
-            }
-
             enabled = false;
         }
 
