@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using FMOD.Studio;
+using RaldaLor.Scripts.GeneralSystem.AchievementBuild;
 using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships;
@@ -9,6 +11,7 @@ using RaldaLor.Scripts.GeneralSystem.ProfileDataBuild;
 using RaldaLor.Scripts.GeneralSystem.SceneBuild;
 using RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemAudioBuild;
 using RaldaLor.Scripts.GeneralSystem.VFXBuild;
+using RaldaLor.Scripts.UtilsBuild;
 using FMODUnity;
 using TMPro;
 using UnityEngine;
@@ -312,6 +315,41 @@ namespace RaldaLor.Tests
             Assert.False(effect.activeSelf);
             Assert.Null(effect.transform.parent);
             Assert.Equal(1, pool.objectsAvailable);
+        }
+
+        [Fact]
+        public void ResultsPanelClimbsToTheLevelReachedSavesItAfterTheClimbAndCleanUpEndsTheGainEffect()
+        {
+            Ship();
+            Make<ProfileDataManager>();
+            Make<AchievementManager>(a => a.collectInGame = new List<AchievementComponentSo>());
+            var glow = Inactive("glow");
+            var panel = Make<InterfaceCompleteLevel>(p =>
+            {
+                foreach (string field in new[] { "expLevelText", "quantityProtoCoinsText", "timeMatchText", "textMultiplierPoints", "textNewLevel", "currentLevel", "nextLevel" })
+                    Set(p, field, Make<TextMeshProUGUI>());
+                foreach (string field in new[] { "newScoreExperience", "newBestTime", "updateLevel" })
+                    Set(p, field, Make<InteractionFeelComponent>());
+                foreach (string field in new[] { "checkImage", "noCheckImage", "achievementImage" })
+                    Set(p, field, new GameObject[0]);
+                Set(p, "imageListToNextLeve", new Image[0]);
+                Set(p, "feelMultiplierPoints", Make<InteractionFeelComponent>(f =>
+                {
+                    f.useFeelGenericObject = true;
+                    f.FeelGameObjectGenericType = FeelGameObjectGeneric.Multiple;
+                    f.feelGenericObjects = new[] { glow };
+                }));
+            });
+
+            panel.CallLevelCalculation(0, 7000);
+            EngineLoop.Run(4.2f);
+            Assert.Equal("7", ((TextMeshProUGUI)Get(panel, "currentLevel")).text);
+            Assert.Equal(7, Helpers.LoadData<ProfileData>("ProfileData").levelUser);
+
+            panel.GainWithAdsProtoCoins(50);
+            Assert.True(glow.activeSelf);
+            panel.gameObject.SetActive(false);
+            Assert.False(glow.activeSelf);
         }
     }
 }

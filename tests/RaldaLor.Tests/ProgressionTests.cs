@@ -15,6 +15,7 @@ using RaldaLor.Scripts.GeneralSystem.UnlockSystemBuild.Code;
 using RaldaLor.Scripts.UtilsBuild;
 using TMPro;
 using UnityEngine;
+using UnityEngine.AddressableAssets;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
@@ -205,15 +206,18 @@ namespace RaldaLor.Tests
             {
                 first,
                 Area("B", MilestoneAreaMode.ByArea, first, Level("b1", ModeUnlock.Unlock)),
+                Set(Area("L3", MilestoneAreaMode.ByLevel, null), "levelRequired", 3),
+                Set(Area("L4", MilestoneAreaMode.ByLevel, null), "levelRequired", 4),
                 Area("C", MilestoneAreaMode.Lock, null),
                 Area("D", MilestoneAreaMode.Unlock, null)
             };
-            var globe = LevelSelect(0, areas);
+            var globe = LevelSelect(3, areas);
 
             var savedA = Helpers.LoadData<MilestoneAreaInfo>("MilestoneAreaInfoA");
             Assert.Equal((MilestoneAreaState.InProgress, true), (savedA.state, savedA.isComplete));
             Assert.Equal((MilestoneAreaState.InProgress, false), (areas[1].milestoneAreaInfo.state, areas[1].milestoneAreaInfo.isComplete));
-            Assert.Equal(MilestoneAreaState.NoStarted, areas[3].milestoneAreaInfo.state);
+            Assert.Equal((MilestoneAreaState.InProgress, MilestoneAreaState.NoStarted, MilestoneAreaState.NoStarted),
+                (areas[2].milestoneAreaInfo.state, areas[3].milestoneAreaInfo.state, areas[5].milestoneAreaInfo.state));
             Assert.Equal("A", globe.AreaName.text);
             Assert.True(globe.Next.activeSelf);
             Assert.False(globe.Prior.activeSelf);
@@ -221,10 +225,53 @@ namespace RaldaLor.Tests
             globe.Areas.NextArea();
 
             Assert.Equal("B", globe.AreaName.text);
-            Assert.Equal(new[] { false, true, false, false }, globe.Selectors.Select(s => s.activeSelf));
+            Assert.Equal(new[] { false, true, false, false, false, false }, globe.Selectors.Select(s => s.activeSelf));
+            Assert.True(globe.Next.activeSelf);
+            Assert.True(globe.Prior.activeSelf);
+            globe.Areas.NextArea();
             Assert.False(globe.Next.activeSelf);
             Assert.True(globe.Blocked.activeSelf);
-            Assert.True(globe.Prior.activeSelf);
+        }
+
+        [Fact]
+        public void TheFirstLobbyOpenReadsLevelsByTheirSceneNamesAndFinishingOneMarksItCompleteAndOpensWhatNeedsIt()
+        {
+            Helpers.SaveData(new LevelMilestoneInfo { isComplete = true }, "levelDataReef1");
+            Addressables.RegisterScene("reef-1", "Reef1");
+            Addressables.RegisterScene("reef-2", "Reef2");
+            var played = Level("", ModeUnlock.Unlock);
+            played.assetScene = new AssetReference("reef-2");
+            var levels = new[] { Level("", ModeUnlock.Unlock), played, Level("l3", ModeUnlock.ByMap) };
+            levels[0].assetScene = new AssetReference("reef-1");
+            levels[2].milestoneStatus = played;
+            var ship = Wired<GameManagerShip>();
+            Make<DataFlowInterface>();
+            Make<LevelSystemManager>();
+            var globe = LevelSelect(0, Area("Reef", MilestoneAreaMode.Unlock, null, levels));
+            var buttons = globe.Select.kingdomButtonsContainer;
+            string AllMarks() => string.Join(" ", Enumerable.Range(0, 3).Select(i => Marks(buttons.GetChild(i).GetComponent<KingdomButton>())));
+
+            Assert.Equal("ready notReady lock", AllMarks());
+            Assert.Same(played, globe.Select.currenLevelSelected.configLevel);
+
+            EngineLoop.Run(1f);
+            ship.StartGame();
+            var finish = Make<MilestoneStatus>(m =>
+            {
+                Set(m, "tagPlayer", new[] { "Player" });
+                Set(m, "toPosition", new GameObject("dock").transform);
+            });
+            var player = new GameObject("ship") { tag = "Player" };
+            finish.gameObject.SendMessage("OnTriggerEnter", player.AddComponent<BoxCollider>());
+            EngineLoop.Run(4.1f);
+
+            var saved = Helpers.LoadData<LevelMilestoneInfo>("levelDataReef2");
+            Assert.Equal((true, 1), (saved.isComplete, saved.quantityComplete));
+            globe.Areas.gameObject.SetActive(false);
+            globe.Areas.gameObject.SetActive(true);
+            EngineLoop.Run(0.2f);
+            Assert.Equal("ready ready notReady", AllMarks());
+            Assert.Null(Helpers.LoadData<LevelMilestoneInfo>("levelData"));
         }
 
         [Fact]
@@ -297,9 +344,10 @@ namespace RaldaLor.Tests
         }
 
         [Fact]
-        public void AnAchievementAlreadyRetrievedKeepsItsLocatorOffAndStaysCollected()
+        public void AnAchievementAlreadyRetrievedKeepsItsLocatorOffAndStaysCollectedWithItsDate()
         {
-            Helpers.SaveData(new AchievementInventory { retrieved = true }, "AchievementInventoryShellAchievementData");
+            Helpers.SaveData(new AchievementInventory { retrieved = true, dateRetrieved = "2020-01-01" },
+                "AchievementInventoryShellAchievementData");
             var ship = Ship();
             var manager = Make<AchievementManager>();
             ship.StartGame();
@@ -311,6 +359,8 @@ namespace RaldaLor.Tests
             Assert.False(locator.enabled);
             Assert.False(locator.canOperate);
             Assert.Contains(shell, manager.collectInGame);
+            ship.CompleteLevelGame();
+            Assert.Equal("2020-01-01", Helpers.LoadData<AchievementInventory>("AchievementInventoryShellAchievementData").dateRetrieved);
         }
 
         [Fact]

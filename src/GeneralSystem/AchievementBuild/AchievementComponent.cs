@@ -48,7 +48,7 @@ namespace RaldaLor.Scripts.GeneralSystem.AchievementBuild
             else
             {
                 // Already retrieved: the locator is shut off. The entry is added to collectInGame
-                // so a level completion saves it again as retrieved.
+                // so the results panel shows it; a level completion leaves its save as it is.
                 locatorObjectInWorld.canOperate = false;
                 locatorObjectInWorld.enabled = false; 
                 AchievementManager.Instance.collectInGame.Add(settingsAchievement);

@@ -64,10 +64,11 @@ namespace RaldaLor.Scripts.GeneralSystem.AchievementBuild
                     collectInGame = new List<AchievementComponentSo>();
                     break;
                 case GameManagerStateGameplay.CompleteLevel:
-                    // Each entry is stamped, marked retrieved and saved. For identifier "A1" the
-                    // key is "AchievementInventoryA1AchievementData".
+                    // Each entry not yet retrieved is stamped, marked retrieved and saved. For
+                    // identifier "A1" the key is "AchievementInventoryA1AchievementData".
                     foreach (var achievement in collectInGame)
                     {
+                        if (achievement.achievementInventory.retrieved) continue;
                         achievement.achievementInventory.dateRetrieved = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                         achievement.achievementInventory.retrieved = true;
                         Helpers.SaveData(achievement.achievementInventory,

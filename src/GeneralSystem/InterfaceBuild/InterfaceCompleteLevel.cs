@@ -157,6 +157,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
             if (valueTotal > 0)
             {
                 feelMultiplierPoints.FeelEvent();
+                _isActiveGain = true;
             }
             DOVirtual.Int(0, valueTotal, 3.5f,  
                 value => textMultiplierPoints.text = value.ToString()
@@ -205,22 +206,23 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
             DOVirtual.Float(oldSubLevelExp, newSubLevelExp, 4f, v =>
             {
                 Helpers.UpdateImageList(imageListToNextLeve, v - increase);
-                if (v <= countLevelUp) return;
+                if (v < countLevelUp) return;
                 currentLevel.text = (++normalLevel).ToString();
                 nextLevel.text = (normalLevel + 1).ToString();
                 increase++;
 
                 Helpers.UpdateImageList(imageListToNextLeve, 0f);
                 countLevelUp++;
-            });
-            
-            // The profile is saved only when the stored level differs from normalLevel, which
-            // avoids a save and a full screen refresh when nothing changed.
-            if (ProfileDataManager.Instance.profile.levelUser != normalLevel)
+            }).OnComplete(() =>
             {
-                ProfileDataManager.Instance.profile.levelUser = normalLevel;
-                ProfileDataManager.Instance.SaveWithUpdateEntireScreen();
-            }
+                // The profile is saved only when the stored level differs from normalLevel, which
+                // avoids a save and a full screen refresh when nothing changed.
+                if (ProfileDataManager.Instance.profile.levelUser != normalLevel)
+                {
+                    ProfileDataManager.Instance.profile.levelUser = normalLevel;
+                    ProfileDataManager.Instance.SaveWithUpdateEntireScreen();
+                }
+            });
             
             ValidateAchievements();
         }

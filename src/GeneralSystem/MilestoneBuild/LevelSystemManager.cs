@@ -80,6 +80,9 @@ namespace RaldaLor.Scripts.GeneralSystem.MilestoneBuild
                 case GameManagerStateGameplay.CompleteLevel:
                     _canContinue = false;
                     _isPartyByTime = false;
+                    dataCurrentLevel.levelData.isComplete = true;
+                    dataCurrentLevel.levelData.quantityComplete++;
+                    dataCurrentLevel.SaveStatus();
                     break;
                 case GameManagerStateGameplay.Pause:
                     _canContinue = false;

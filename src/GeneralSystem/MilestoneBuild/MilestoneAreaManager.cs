@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using RaldaLor.Scripts.GeneralSystem.GlobeSelectorBuild.Scripts;
 using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
 using RaldaLor.Scripts.GeneralSystem.PersistenceBuild.Persistence.PlayerPrefsData;
+using RaldaLor.Scripts.GeneralSystem.ProfileDataBuild;
 using RaldaLor.Scripts.UtilsBuild;
 using TMPro;
 using UnityEngine;
@@ -31,6 +32,7 @@ namespace RaldaLor.Scripts.GeneralSystem.MilestoneBuild
         public InteractionFeelComponent nextBlockIndicatorArea;
 
         private int _currentArea;
+        private Task _loadDataLevel;
 
         void Awake()
         {
@@ -43,9 +45,9 @@ namespace RaldaLor.Scripts.GeneralSystem.MilestoneBuild
                 GameLog.LogError("Duplicate instance, please fix it", gameObject);
             }
 
-            // Not awaited. Level names are filled in as the address lookups finish, which may be
-            // after OnEnable reads them.
-            LoadDataLevel();
+            // Level names are filled in as the address lookups finish. OnEnable awaits them, since
+            // the status checks load and save under levelName.
+            _loadDataLevel = LoadDataLevel();
 
             foreach (var worldSelector in areaWorldSelector)
             {
@@ -62,8 +64,9 @@ namespace RaldaLor.Scripts.GeneralSystem.MilestoneBuild
             }
         }
 
-        void OnEnable()
+        async void OnEnable()
         {
+            await _loadDataLevel;
             SetLevelInInterface();
             // OnEnable relies on Awake having made _currentArea a valid index.
             areaWorldSelector[_currentArea].SetActive(true);
@@ -111,6 +114,11 @@ namespace RaldaLor.Scripts.GeneralSystem.MilestoneBuild
 
                 // ByArea needs AreaRequired to be set. This state change is not saved here.
                 if (area.ModeUnlock == MilestoneAreaMode.ByArea && area.AreaRequired.milestoneAreaInfo.isComplete)
+                {
+                    area.milestoneAreaInfo.state = MilestoneAreaState.InProgress;
+                }
+
+                if (area.ModeUnlock == MilestoneAreaMode.ByLevel && ProfileDataManager.Instance.profile.levelUser >= area.LevelRequired)
                 {
                     area.milestoneAreaInfo.state = MilestoneAreaState.InProgress;
                 }
