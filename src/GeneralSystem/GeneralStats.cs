@@ -82,6 +82,12 @@ namespace RaldaLor.Scripts.GeneralSystem
                 // Marks the start of a play session each time the app regains focus.
                 _startPlayGame = DateTime.Now;
             }
+            else
+            {
+                // Counts the session up to the focus loss and keeps the total.
+                TempCOde(DateTime.Now);
+                Helpers.SaveDataToJson(timePlayed.ToString(), FolderEnum.PlayerDataFolder, "timePlayed");
+            }
         }
         
         private void ChangeGameplay(GameManagerStateGameplay state)

@@ -1,9 +1,10 @@
 // Stand-in only (no Unity counterpart): the engine's player loop, which the host and the tests drive.
-// Step(seconds) runs one frame in Unity's order: advance Time; finish pending AsyncOperations (scene loads);
-// Start for newly enabled scripts; FixedUpdate (as many fixed steps as the scaled time allows); Update; posted async
-// continuations; coroutines and Invoke/InvokeRepeating; the Tweens event (DOTween stand-in); LateUpdate;
-// WaitForEndOfFrame coroutines; queued and delayed Destroy. Run(seconds, frame) repeats Step; Reset() destroys every
-// object and clears scenes, Time and the loop's queues. Application.Quit() sends OnApplicationQuit to the scripts.
+// Step(seconds) runs one frame in Unity's order: advance Time; finish pending AsyncOperations (scene loads); on the
+// first frame OnApplicationFocus(true) (the player starts with focus); Start for newly enabled scripts; FixedUpdate
+// (as many fixed steps as the scaled time allows); Update; posted async continuations; coroutines and
+// Invoke/InvokeRepeating; the Tweens event (DOTween stand-in); LateUpdate; WaitForEndOfFrame coroutines; queued and
+// delayed Destroy. Run(seconds, frame) repeats Step; Reset() destroys every object and clears scenes, Time and the
+// loop's queues. Application.Quit() sends OnApplicationFocus(false), then OnApplicationQuit, to the scripts.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -24,6 +25,7 @@ namespace UnityEngine
         private static readonly List<AsyncOperation> Operations = new List<AsyncOperation>();
         internal static readonly SynchronizationContext Context = new LoopContext();
         private static double _fixedAccumulator;
+        private static bool? _hasFocus; // null until the first frame
 
         // True inside Step until the end-of-frame phase starts (a WaitForEndOfFrame then resumes this frame).
         internal static bool BeforeEndOfFrame;
@@ -61,6 +63,7 @@ namespace UnityEngine
                     if (op.TryComplete()) Operations.Remove(op);
                 }
 
+                if (_hasFocus == null) SendApplicationFocus(true);
                 RunStarts();
 
                 _fixedAccumulator += Time.deltaTimeRaw;
@@ -119,6 +122,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             _fixedAccumulator = 0;
+            _hasFocus = null;
             BeforeEndOfFrame = false;
         }
 
@@ -209,8 +213,20 @@ namespace UnityEngine
             Behaviours.RemoveAll(m => m.destroyed);
         }
 
+        private static void SendApplicationFocus(bool hasFocus)
+        {
+            _hasFocus = hasFocus;
+            foreach (MonoBehaviour mb in Behaviours.ToArray())
+            {
+                MethodInfo m = MonoBehaviour.FindMethod(mb.GetType(), "OnApplicationFocus", true);
+                if (!mb.destroyed && mb.awoken && m?.GetParameters().Length == 1)
+                    MonoBehaviour.Call(m, mb, new object[] { hasFocus });
+            }
+        }
+
         private static void SendApplicationQuit()
         {
+            if (_hasFocus == true) SendApplicationFocus(false);
             foreach (MonoBehaviour mb in Behaviours.ToArray())
             {
                 if (!mb.destroyed && mb.awoken) MonoBehaviour.Call(mb.Msg.OnApplicationQuit, mb);

@@ -3,6 +3,9 @@ using System.IO;
 using System.Text;
 using RaldaLor.Scripts.GeneralSystem;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships;
+using RaldaLor.Scripts.GeneralSystem.InterfaceBuild;
+using RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Object;
+using RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Recollect;
 using RaldaLor.Scripts.GeneralSystem.PersistenceBuild;
 using RaldaLor.Scripts.GeneralSystem.PersistenceBuild.DataFlow;
 using RaldaLor.Scripts.GeneralSystem.PersistenceBuild.Persistence.JsonUtilityData;
@@ -10,6 +13,7 @@ using RaldaLor.Scripts.GeneralSystem.ProfileDataBuild;
 using RaldaLor.Scripts.GeneralSystem.RuleSystemBuild;
 using RaldaLor.Scripts.GeneralSystem.RuleSystemBuild.Goal;
 using RaldaLor.Scripts.UtilsBuild;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -116,6 +120,42 @@ namespace RaldaLor.Tests
         }
 
         [Fact]
+        public void PickupsCountIntoTheirDataItemShowTheCountAndCompleteItsQuantityGoal()
+        {
+            var plasma = DataItem("plasma", ContainerTypeData.Container, DataItemType.String, 0);
+            plasma.ruleComponentSettings = ScriptableObject.CreateInstance<RuleComponentSettings>();
+            plasma.ruleComponentSettings.goalRule = new GoalRule
+            {
+                typeGoal = TypeGoal.Quantity,
+                quantityGoalOptions = new QuantityGoalOptions { dataItemSettings = plasma, goalEndQuantity = 5 }
+            };
+            var player = PoolObject("Player");
+            player.AddComponent<ObjectManagerPlayer>();
+            player.SetActive(true);
+            var text = Make<TextMeshProUGUI>();
+            Make<InterfaceAction>(i =>
+            {
+                Set(i, "typeInterface", TypeInterface.Text);
+                Set(i, "dataItemSettings", plasma);
+                Set(i, "textData", text);
+            });
+            var pickup = Make<RecollectComponent>(r =>
+            {
+                Set(r, "typeObject", TypeObject.Collectable);
+                Set(r, "valueCollectable", "2");
+                Set(r, "dataItemSettings", plasma);
+            });
+
+            pickup.gameObject.SetActive(true);
+            Assert.Equal("4", text.text);
+            Assert.False(plasma.ruleComponentSettings.isRuleComplete);
+
+            pickup.gameObject.SetActive(true);
+            Assert.Equal("6", text.text);
+            Assert.True(plasma.ruleComponentSettings.isRuleComplete);
+        }
+
+        [Fact]
         public void ProfileCoinsAreSavedAnnouncedAndLoadedInAFreshEngine()
         {
             var manager = Make<ProfileDataManager>();
@@ -185,6 +225,19 @@ namespace RaldaLor.Tests
             stats.gameObject.SetActive(false);
 
             Assert.Equal("0", Helpers.ReadDataFromJson(FolderEnum.PlayerDataFolder, "timePlayed"));
+        }
+
+        [Fact]
+        public void PlayTimeIsCountedFromStartAndSavedWhenTheGameQuits()
+        {
+            Helpers.SaveDataToJson("3600", FolderEnum.PlayerDataFolder, "timePlayed");
+            MakeStats();
+            System.Threading.Thread.Sleep(50);
+
+            Application.Quit();
+
+            double saved = System.Convert.ToDouble(Helpers.ReadDataFromJson(FolderEnum.PlayerDataFolder, "timePlayed"));
+            Assert.InRange(saved, 3600.04, 3630);
         }
     }
 }

@@ -28,6 +28,9 @@ namespace RaldaLor.Tests
             return volume;
         }
 
+        // The stand-in bus keeps its pause flag, which the game sets but never reads back.
+        private static bool Paused(string path) => (bool)Get(Get(RuntimeManager.GetBus(path), "_state"), "Paused");
+
         private static AudioSystemManager MakeAudio()
         {
             var audio = Make<AudioSystemManager>();
@@ -52,16 +55,26 @@ namespace RaldaLor.Tests
         }
 
         [Fact]
-        public void MuteTogglesTheBusAndTheSavedStateAgrees()
+        public void MuteAndPauseToggleTheBusAndAreAppliedOnTheNextRun()
         {
             var bus = RuntimeManager.GetBus("bus:/SFX");
-            bus.setMute(false);
+            var voice = RuntimeManager.GetBus("bus:/Voice");
             var audio = MakeAudio();
 
             audio.Mute(AudioOptions.SfxBus);
+            audio.Pause(AudioOptions.Voice);
             bus.getMute(out bool muted);
             Assert.True(muted);
+            Assert.True(Paused("bus:/Voice"));
             Assert.True(AudioSystemManager.GetAudioMuteState(AudioOptions.SfxBus));
+
+            EngineLoop.Reset();
+            bus.setMute(false);
+            voice.setPaused(false);
+            audio = MakeAudio();
+            bus.getMute(out muted);
+            Assert.True(muted);
+            Assert.True(Paused("bus:/Voice"));
 
             audio.Mute(AudioOptions.SfxBus);
             bus.getMute(out muted);
@@ -111,9 +124,9 @@ namespace RaldaLor.Tests
         }
 
         [Theory]
-        [InlineData(30f, GraphicsTier.Low, 0, 350)]
-        [InlineData(72f, GraphicsTier.High, 2, 750)]
-        [InlineData(100f, GraphicsTier.Ultra, 2, 1000)]
+        [InlineData(30f, GraphicsTier.Low, 2, 350)]
+        [InlineData(72f, GraphicsTier.High, 0, 750)]
+        [InlineData(100f, GraphicsTier.Ultra, 0, 1000)]
         public void MeasuredFrameRatePicksTierTexturesAndDrawDistance(float fps, GraphicsTier tier, int quality, int draw)
         {
             var graphics = Make<GraphicsSystemManager>();
@@ -150,7 +163,16 @@ namespace RaldaLor.Tests
                 Set(m, "tierTexture", Options(3));
                 Set(m, "tierDrawDistance", Options(3));
             });
+            var applied = Options(4);
+            var notApplied = Options(4);
+            Make<GraphicsComponent>(g =>
+            {
+                Set(g, "feelComponentGraphicsApplied", System.Array.ConvertAll(applied, Feel));
+                Set(g, "feelComponentGraphicsNoApplied", System.Array.ConvertAll(notApplied, Feel));
+            });
+            EngineLoop.Step(Frame);
             Assert.True(tiers[0].activeSelf);
+            Assert.True(applied[0].activeSelf);
 
             menu.SetTierQualityGraphics(3);
             dropdown.value = 1;
@@ -158,6 +180,8 @@ namespace RaldaLor.Tests
 
             Assert.Equal(GraphicsTier.Ultra, graphics.currentGraphicsLevel);
             Assert.Equal(new[] { false, false, false, true }, System.Array.ConvertAll(tiers, t => t.activeSelf));
+            Assert.Equal(new[] { false, false, false, true }, System.Array.ConvertAll(applied, t => t.activeSelf));
+            Assert.True(notApplied[0].activeSelf);
             Assert.Equal(120, Application.targetFrameRate);
             Assert.Equal(3, graphics.LoadQualityGraphics());
         }
@@ -236,28 +260,36 @@ namespace RaldaLor.Tests
             Assert.True(system.GetStateSpeech());
         }
 
-        [Fact]
-        public void PrivacyChoicesAreStoredAndShown()
+        private static PrivacyInterfaceManager MakePrivacyMenu(GameObject[] notifications, GameObject[] ads)
         {
-            var privacy = Make<PrivacySystemManger>();
-            var notifications = new[] { new GameObject("off"), new GameObject("on") };
-            var ads = new[] { new GameObject("off"), new GameObject("on") };
-            var menu = Make<PrivacyInterfaceManager>(m =>
+            Make<PrivacySystemManger>();
+            return Make<PrivacyInterfaceManager>(m =>
             {
                 Set(m, "optionNotifications", notifications);
                 Set(m, "optionCustomAds", ads);
             });
+        }
+
+        [Fact]
+        public void PrivacyChoicesAreStoredShownAndKeptForTheNextRun()
+        {
+            var notifications = new[] { new GameObject("off"), new GameObject("on") };
+            var ads = new[] { new GameObject("off"), new GameObject("on") };
+            var menu = MakePrivacyMenu(notifications, ads);
             Assert.True(ads[0].activeSelf);
 
             menu.SetCustomAdsState(true);
-            privacy.SetNotifications(true);
             menu.SetNotificationState(true);
 
             Assert.True(ads[1].activeSelf);
             Assert.False(ads[0].activeSelf);
             Assert.True(notifications[1].activeSelf);
-            Assert.Equal(1, PlayerPrefs.GetInt("isCustomAds"));
-            Assert.Equal(1, PlayerPrefs.GetInt("isEnableNotifications"));
+            EngineLoop.Reset();
+            notifications = new[] { new GameObject("off"), new GameObject("on") };
+            ads = new[] { new GameObject("off"), new GameObject("on") };
+            MakePrivacyMenu(notifications, ads);
+            Assert.True(notifications[1].activeSelf);
+            Assert.True(ads[1].activeSelf);
         }
 
         [Fact]

@@ -93,6 +93,9 @@ namespace RaldaLor.Scripts.GeneralSystem.PersistenceBuild.DataFlow
 
         public void ExecuteOperation(string valueAmount)
         {
+            // Convert.ToInt32 returns 0 for null and throws on text that is not a number.
+            valueToCount += Convert.ToInt32(valueAmount);
+            
             if (dataItemType == DataItemType.Vector)
             {
                 Vector3 e = new Vector3(1f, 9.23f, 10.23f);
@@ -108,7 +111,6 @@ namespace RaldaLor.Scripts.GeneralSystem.PersistenceBuild.DataFlow
 
             if (dataItemType == DataItemType.Protocoin)
             {
-                // Convert.ToInt32 returns 0 for null and throws on text that is not a number.
                 DataFlowInterface.Instance.RetrievedProtoCoins(Convert.ToInt32((valueAmount)));
             }
             

@@ -107,6 +107,18 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemAudioBuild
             SetVolume(AudioOptions.SfxBus, PersistencePlayerPrefs.LoadPrefsFloat(AudioOptions.SfxBus.ToString(), 0f));
             SetVolume(AudioOptions.AmbienceBus, PersistencePlayerPrefs.LoadPrefsFloat(AudioOptions.AmbienceBus.ToString(), 0f));
             SetVolume(AudioOptions.Voice, PersistencePlayerPrefs.LoadPrefsFloat(AudioOptions.Voice.ToString(), 0f));
+            
+            // The stored mute and pause flags are applied too, so a bus kept muted or paused stays so.
+            _masterBus.setMute(GetAudioMuteState(AudioOptions.MasterBus));
+            _musicBus.setMute(GetAudioMuteState(AudioOptions.MusicBus));
+            _sfxBus.setMute(GetAudioMuteState(AudioOptions.SfxBus));
+            _ambienceBus.setMute(GetAudioMuteState(AudioOptions.AmbienceBus));
+            _voiceBus.setMute(GetAudioMuteState(AudioOptions.Voice));
+            _masterBus.setPaused(GetAudioPauseState(AudioOptions.MasterBus));
+            _musicBus.setPaused(GetAudioPauseState(AudioOptions.MusicBus));
+            _sfxBus.setPaused(GetAudioPauseState(AudioOptions.SfxBus));
+            _ambienceBus.setPaused(GetAudioPauseState(AudioOptions.AmbienceBus));
+            _voiceBus.setPaused(GetAudioPauseState(AudioOptions.Voice));
         }
         
         /// <summary>
@@ -226,7 +238,9 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemAudioBuild
                 case AudioOptions.AmbienceBus:
                     _ambienceBus.setPaused(!paused);
                     break;
-                // Voice has no pause case, so passing it throws.
+                case AudioOptions.Voice:
+                    _voiceBus.setPaused(!paused);
+                    break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(audioOptions), audioOptions, null);
             }

@@ -40,11 +40,12 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemGraphicsBuild
 
         private void Logic()
         {
-            // The previously applied tier is turned off before the new one is turned on, so only
-            // one applied component stays active.
+            // The previously applied tier is turned off, and its not-applied marker back on, before
+            // the new one is turned on, so only one applied component stays active.
             if (_current!=-1)
             {
                 feelComponentGraphicsApplied[_current].DisableAction();
+                feelComponentGraphicsNoApplied[_current].EnableAction();
             }
             
             switch (GraphicsSystemManager.Instance.currentGraphicsLevel)

@@ -187,7 +187,8 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemGraphicsBuild
         
         public void SetTextureQuality(int index)
         {
-            SystemControl.SetTierGraphics(index);
+            // Texture index 0 is the lowest, while quality level 0 of SetTierGraphics is the highest.
+            SystemControl.SetTierGraphics(2 - index);
             PersistencePlayerPrefs.SavePrefsInt("_textureTier", index);
         }
 

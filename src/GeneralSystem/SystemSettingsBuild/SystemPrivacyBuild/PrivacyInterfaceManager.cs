@@ -62,11 +62,9 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemPrivacyBuild
             }
         }
         
-        /// <summary>
-        /// Only refreshes the view from the stored state; the state argument is not used.
-        /// </summary>
         public void SetNotificationState(bool state)
         {
+            PrivacySystemManger.Instance.SetNotifications(state);
             LoadConfigurationInterface();
         }
         

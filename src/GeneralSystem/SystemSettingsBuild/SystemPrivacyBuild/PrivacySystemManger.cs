@@ -27,6 +27,10 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemPrivacyBuild
                 // A second copy only logs; Instance keeps pointing at the first one.
                 GameLog.LogError("Duplicate instance, please fix it",gameObject);
             }
+
+            // Any stored value other than 0 counts as enabled; a missing one reads 0.
+            isCustomAds = PersistencePlayerPrefs.LoadPrefsInt("isCustomAds") != 0;
+            isEnableNotifications = PersistencePlayerPrefs.LoadPrefsInt("isEnableNotifications") != 0;
         }
         
         public bool GetStateNotifications()
