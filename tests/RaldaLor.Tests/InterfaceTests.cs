@@ -186,25 +186,47 @@ namespace RaldaLor.Tests
         }
 
         [Fact]
-        public void FeelComponentEnableAndDisableSwitchItsObjectsAndScripts()
+        public void FeelsInBothModeSwitchTheirObjectsAndScripts()
         {
             var objects = new[] { new GameObject("a"), new GameObject("b") };
             var script = Make<HoverManager>();
-            var feel = Make<InteractionFeelComponent>(f =>
+            bool All() => objects[0].activeSelf && objects[1].activeSelf && script.enabled;
+            bool Any() => objects[0].activeSelf || objects[1].activeSelf || script.enabled;
+            void Both(Component f)
             {
                 Set(f, "hasInvokeGameObjectGenericInteraction", true);
                 Set(f, "typeInteractionGameObjectGeneric", TypeInteractionGameObjectGeneric.Multiple);
-                Set(f, "typeGenericActions", TypeGenericActions.MonoBehaviour);
-                f.gameObjectsGeneric = objects;
-                f.monoBehaviours = new MonoBehaviour[] { script };
-            });
-            Assert.False(objects[0].activeSelf || objects[1].activeSelf || script.enabled);
-
+                Set(f, "typeGenericActions", TypeGenericActions.Both);
+                Set(f, "gameObjectsGeneric", objects);
+                Set(f, "monoBehaviours", new MonoBehaviour[] { script });
+            }
+            var feel = Make<InteractionFeelComponent>(Both);
+            Assert.False(Any());
             feel.EnableAction();
-            Assert.True(objects[0].activeSelf && objects[1].activeSelf && script.enabled);
-
+            Assert.True(All());
             feel.DisableAction();
-            Assert.False(objects[0].activeSelf || objects[1].activeSelf || script.enabled);
+            Assert.False(Any());
+
+            var lite = Make<InteractionFeelLite>(f =>
+            {
+                Set(f, "modeScript", ModeInteractionScript.Generic);
+                Both(f);
+            });
+            lite.ExecuteFeeling(true);
+            Assert.True(All());
+            lite.ExecuteFeeling(false);
+            Assert.False(Any());
+
+            var minimal = Make<InteractionFeelMinimal>(f =>
+            {
+                Set(f, "typeInteraction", InteractionFeelMinimal.TypeInteraction.Generic);
+                Both(f);
+            });
+            minimal.ExecuteFeeling(true);
+            Assert.True(All());
+            Set(minimal, "typeInteraction", InteractionFeelMinimal.TypeInteraction.Feel);
+            minimal.ExecuteFeeling(true); // Feel mode flips each target
+            Assert.False(Any());
         }
 
         private static PLAYBACK_STATE Playback(object feel)

@@ -1,8 +1,12 @@
 using System.Collections.Generic;
+using RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic.AttackSequenceUnderwater;
 using RaldaLor.Scripts.GeneralSystem.ActivatorBuild;
+using RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.ContactGenericBuild;
 using RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild;
 using RaldaLor.Scripts.GeneralSystem.DamageManager;
 using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric;
+using RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships;
+using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
 using RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Object;
 using RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMovement;
 using UnityEngine;
@@ -84,6 +88,47 @@ namespace RaldaLor.Tests
         }
 
         [Fact]
+        public void BreakingSetsUpTheDebrisPiecesAndDisablingTheExplosionStopsTheirAttraction()
+        {
+            Make<DestructionManager>(m => EmptyLists(m));
+            var debris = PoolOf(Prefab("Debris", p =>
+            {
+                p.AddComponent<RecycleObject>();
+                NewChild(p, "piece").AddComponent<Rigidbody>();
+            }), 1);
+            PoolManager<ObjectManagerPlayer>(debris);
+            var wreck = Make<DestructionState>(d =>
+            {
+                Set(d, "useInstance", true);
+                Set(d, "objectWhenBreak", debris);
+                Set(d, "tagsCanInteract", new[] { "Bullet" });
+                Set(d, "layerToIgnore", (LayerMask)(1 << 4));
+                Set(d, "destructionAfterCollision", DestructionAfterCollision.WithCollision);
+            });
+            EngineLoop.Run(0.2f);
+            var piece = Assert.Single(wreck.objectChildren).GetComponent<ChildDestruction>();
+            Assert.Equal(new[] { "Bullet" }, piece.tagsCanInteract);
+            Assert.Equal(1 << 4, piece.floorLayerMask.value);
+            Assert.Contains(piece, DestructionManager.Instance.childDestructions);
+
+            var rock = Inactive("Rock");
+            var shard = NewChild(rock, "shard");
+            shard.AddComponent<Rigidbody>();
+            var collider = shard.AddComponent<BoxCollider>();
+            var mover = Set(shard.AddComponent<MoveObjectJob>(), "autoEnable", false);
+            mover.enabled = false;
+            var explosion = rock.AddComponent<DestructionExplosion>();
+            explosion.useAttractByPlayer = true;
+            explosion.timeToAttract = 0.5f;
+            explosion.moveObjectJobManageScript = JobManager();
+            rock.SetActive(true);
+            explosion.enabled = false;
+            EngineLoop.Run(1f);
+            Assert.True(collider.enabled);
+            Assert.False(mover.enabled);
+        }
+
+        [Fact]
         public void ActivatorSwitchesItsObjectWithTheListedTagOnly()
         {
             var door = Inactive("Door");
@@ -134,11 +179,12 @@ namespace RaldaLor.Tests
         public void DamageComponentsHurtThePlayerUntilDeathAndNotAfter()
         {
             var gameOver = Inactive("GameOver");
-            var dieFeel = FeelMinimal(gameOver);
+            var healGlow = Inactive("HealGlow");
             var player = Make<DamageManager>(d =>
             {
                 d.maxHealth = 30;
-                d.OnPlayerDieFeel = dieFeel;
+                d.OnPlayerDieFeel = FeelMinimal(gameOver);
+                d.OnPlayerHealingFeel = FeelMinimal(healGlow);
             });
             var health = new List<int>();
             player.OnHealthPlayerChange += health.Add;
@@ -151,14 +197,80 @@ namespace RaldaLor.Tests
             var spike = Hit(30); // a third of it lands
             Assert.Equal(20, player.currentHealth);
             Assert.False(spike.gameObject.activeSelf);
+            Hit(1); // under 3 still takes 1, as poison does
+            player.ReceiveDamage(-4); // a heal
+            Assert.True(healGlow.activeSelf);
 
-            Hit(60);
+            Hit(69);
             Assert.True(player.alreadyDead);
             Assert.True(gameOver.activeSelf);
 
             spike.gameObject.SetActive(true);
             Assert.Equal(0, player.currentHealth);
-            Assert.Equal(new[] { 20, 0 }, health);
+            Assert.Equal(new[] { 20, 19, 23, 0 }, health);
+        }
+
+        [Fact]
+        public void ContactGenericStartsItsFeelOnAListedTagAndTheEndUndoesIt()
+        {
+            var ship = Make<GameManagerShip>(s => s.endGameComponents = Make<InteractionFeelComponent>());
+            var sparks = Inactive("Sparks");
+            var so = ScriptableObject.CreateInstance<ContactGenericSo>();
+            so.tagsContact = new[] { "Player" };
+            var contact = Make<ContactGeneric>(c =>
+            {
+                Set(c, "genericSo", so);
+                c.intoContact = Make<InteractionFeelComponent>(f =>
+                {
+                    f.useFeelGenericObject = true;
+                    f.feelGenericObject = sparks;
+                });
+            });
+
+            contact.SendMessage("OnTriggerEnter", Body("Enemy"));
+            Assert.False(sparks.activeSelf);
+            contact.SendMessage("OnTriggerEnter", Body("Player"));
+            Assert.True(sparks.activeSelf);
+            ship.EndGame();
+            Assert.False(sparks.activeSelf);
+            contact.SendMessage("OnCollisionEnter", new Collision(Body("Player").gameObject));
+            Assert.True(sparks.activeSelf);
+        }
+
+        [Fact]
+        public void ReEnabledListenersActOncePerEvent()
+        {
+            var door = Inactive("Door");
+            var switcher = Inactive("Switcher");
+            var trigger = Set(switcher.AddComponent<ActivatorTrigger>(), "activatorEntities", new[] { "Player" });
+            SwitchOneObject(switcher.AddComponent<InteractionFeelComponent>(), door);
+            var actions = Set(switcher.AddComponent<ActivatorActions>(), "activatorTrigger", trigger);
+            Set(actions, "methodName", "FeelGeneric"); // toggles the door
+            switcher.SetActive(true);
+            actions.enabled = false;
+            actions.enabled = true;
+            trigger.SendMessage("OnTriggerEnter", Body("Player"));
+            Assert.True(door.activeSelf);
+
+            var manager = JobManager();
+            var prefab = Mover(manager, TypeModeJob.Normal, Vector3.zero, Vector3.zero, m => Set(m, "autoEnable", false)).gameObject;
+            prefab.SetActive(false);
+            prefab.AddComponent<RecycleObject>();
+            var pool = PoolOf(prefab, 1);
+            var factory = Factory("Bubbles", pool);
+            var targets = new[] { new GameObject("A").transform, new GameObject("B").transform };
+            targets[0].position = new Vector3(0, 0, 3);
+            targets[1].position = new Vector3(0, 0, 5);
+            var bubbles = Make<BubbleManagerComponent>(b =>
+            {
+                b.factoryObjectsManage = factory;
+                b.typeAreaBossAttack = TypeAreaBossAttack.ToSpecifiedTarget;
+                b.positionBubbleToGo = targets;
+            });
+            bubbles.enabled = false;
+            bubbles.enabled = true;
+            var bubble = factory.Create(pool.idInInventory, factory, Vector3.zero).ObjectPool;
+            Assert.Equal(targets[0].position, bubble.GetComponent<MoveObjectJob>().toTarget);
         }
     }
 }

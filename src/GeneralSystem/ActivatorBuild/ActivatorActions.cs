@@ -9,11 +9,16 @@ namespace RaldaLor.Scripts.GeneralSystem.ActivatorBuild
         [SerializeField] private string methodName = "Active";
 
         /// <summary>
-        /// Listens on the trigger every time this component is enabled.
+        /// Listens on the trigger while this component is enabled.
         /// </summary>
         private void OnEnable()
         {
             activatorTrigger.TriggerEnter += TriggerActivator;
+        }
+
+        private void OnDisable()
+        {
+            activatorTrigger.TriggerEnter -= TriggerActivator;
         }
 
         private void TriggerActivator()

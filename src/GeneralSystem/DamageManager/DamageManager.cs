@@ -51,12 +51,13 @@ namespace RaldaLor.Scripts.GeneralSystem.DamageManager
             {
                 currentHealth -= damage;
                 OnPlayerHealingFeel.ExecuteFeeling(true);
+                OnHealthPlayerChange?.Invoke(currentHealth);
                 return;
             }
 
-            // Only a third of the damage is applied, using integer division: 10 removes 3, and 2
-            // removes nothing.
-            currentHealth -= damage / 3;
+            // Only a third of the damage is applied, using integer division, but a hit removes at
+            // least 1: 10 removes 3, and 2 removes 1.
+            currentHealth -= Mathf.Min(damage, Mathf.Max(1, damage / 3));
             Debug.Log("<color=yellow>PLAYER TAKE DAMAGE</color>");
 
             if (currentHealth <= 0)

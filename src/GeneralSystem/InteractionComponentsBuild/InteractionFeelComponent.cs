@@ -263,7 +263,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 
                         // Scripts are switched only in Multiple mode. Single and None leave
                         // monoBehaviours unchanged.
-                        if (typeGenericActions == TypeGenericActions.MonoBehaviour)
+                        if (typeGenericActions != TypeGenericActions.GameObjects)
                         {
                             foreach (var mono in monoBehaviours)
                             {
@@ -304,7 +304,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
                         }
                         
                         //This MonoBehaviour worked when the object is enabled
-                        if (typeGenericActions == TypeGenericActions.MonoBehaviour)
+                        if (typeGenericActions != TypeGenericActions.GameObjects)
                         {
                             foreach (var mono in monoBehaviours)
                             {

@@ -250,7 +250,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 
 						// MonoBehaviours are only switched in Multiple mode, after the
 						// GameObjects; Single mode ignores monoBehaviours.
-						if (typeGenericActions == TypeGenericActions.MonoBehaviour)
+						if (typeGenericActions != TypeGenericActions.GameObjects)
 						{
 							foreach (MonoBehaviour mono in monoBehaviours)
 							{

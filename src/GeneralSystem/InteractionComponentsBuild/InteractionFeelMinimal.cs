@@ -86,7 +86,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 							go.SetActive(!go.activeSelf);
 						}
 
-						if (typeGenericActions == TypeGenericActions.MonoBehaviour)
+						if (typeGenericActions != TypeGenericActions.GameObjects)
 						{
 							foreach (MonoBehaviour mono in monoBehaviours)
 							{
@@ -122,7 +122,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 
 						case TypeInteractionGameObjectGeneric.Multiple:
 							// Unlike the Lite version, MonoBehaviour mode switches only the
-							// scripts and leaves the GameObjects unchanged.
+							// scripts and leaves the GameObjects unchanged; Both switches both.
 							if (typeGenericActions != TypeGenericActions.MonoBehaviour)
 							{
 								foreach (GameObject go in gameObjectsGeneric)
@@ -130,7 +130,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 									go.SetActive(state);
 								}
 							}
-							else
+							if (typeGenericActions != TypeGenericActions.GameObjects)
 							{
 								foreach (MonoBehaviour mono in monoBehaviours)
 								{

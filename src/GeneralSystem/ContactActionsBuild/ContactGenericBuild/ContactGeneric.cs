@@ -39,11 +39,12 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.ContactGenericBuild
 
         private void OnCollisionEnter(Collision other)
         {
-
+            if (Helpers.VerifiedString(genericSo.tagsContact, other.gameObject.tag)) intoContact.FeelEvent();
         }
         public bool invert = true;
         private void OnTriggerEnter(Collider other)
         {
+            if (Helpers.VerifiedString(genericSo.tagsContact, other.gameObject.tag)) intoContact.FeelEvent();
         }
 
         private void OnTriggerExit(Collider other)

@@ -30,6 +30,8 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
         [ConditionalProperty("useAttractByPlayer")]
         public MoveObjectJobManage moveObjectJobManageScript;
 
+        private Coroutine _attractCoroutine;
+
         void Awake()
         {
             var numberObjectsChildren = gameObject.transform.childCount;
@@ -104,9 +106,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
                 _colliderComponents[index].enabled = true;
             }
 
-            // Stopping by name may not stop the coroutine, since it was started from an
-            // IEnumerator.
-            StopCoroutine(nameof(AttractToPlayer));
+            StopCoroutine(_attractCoroutine);
         }
 
         void EffectExplosion()
@@ -123,7 +123,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
             }
 
             if (useAttractByPlayer)
-                StartCoroutine(AttractToPlayer(timeToAttract));
+                _attractCoroutine = StartCoroutine(AttractToPlayer(timeToAttract));
         }
 
         /// <summary>

@@ -195,13 +195,14 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
             }
             // With useInstance the shared player object manager is used; otherwise
             // _objectManagerGeneric must be assigned.
+            EntityObjectCreate objectBreak;
             if (useInstance)
             {
-                ObjectManagerPlayer.Instance.Request(objectWhenBreak, gameObject.transform.position);
+                objectBreak = ObjectManagerPlayer.Instance.Request(objectWhenBreak, gameObject.transform.position);
             }
             else
             {
-                _objectManagerGeneric.Request(objectWhenBreak, gameObject.transform.position);
+                objectBreak = _objectManagerGeneric.Request(objectWhenBreak, gameObject.transform.position);
             }
 
             // Recycling needs both the flag and a RecycleObject on this object; if either is
@@ -209,6 +210,13 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
             if (automaticRecycle && gameObject.TryGetComponent<RecycleObject>(out var recycleObject))
             {
                 recycleObject.Release();
+            }
+
+            // The debris pieces are the children of the spawned object; an empty pool spawns none.
+            if (objectBreak != null)
+            {
+                objectChildren = objectBreak.ObjectPool.transform.Cast<Transform>().Select(child => child.gameObject).ToList();
+                objectChildren.ForEach(SetValueToChild);
             }
 
             // Only DisableObject hides the object here; the other modes leave it active.

@@ -24,9 +24,12 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic.AttackSequen
 
         private void OnEnable()
         {
-            // Subscribes on every enable, and nothing unsubscribes, so each re-enable adds another
-            // handler.
             factoryObjectsManage.OnActionObjectCreated += OnObjectCreated;
+        }
+
+        private void OnDisable()
+        {
+            factoryObjectsManage.OnActionObjectCreated -= OnObjectCreated;
         }
 
         public Vector3 GenerateRandomAroundBoss(Vector3 from, float range)
