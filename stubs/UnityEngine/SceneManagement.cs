@@ -116,6 +116,14 @@ namespace UnityEngine.SceneManagement
             return data;
         }
 
+        // The root objects of every loaded scene (for the Physics queries).
+        internal static List<GameObject> LoadedRoots()
+        {
+            var roots = new List<GameObject>();
+            foreach (SceneData scene in Loaded) roots.AddRange(scene.roots);
+            return roots;
+        }
+
         // A new root object goes to the scene being built, else to the active scene.
         internal static void AddRoot(GameObject go, SceneData scene = null)
         {

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using RaldaLor.Scripts.GameplaySystem.BossDesignBuild;
 using RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic;
 using RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic.AttackSequenceUnderwater;
+using RaldaLor.Scripts.GameplaySystem.BossDesignBuild.Player;
 using RaldaLor.Scripts.GameplaySystem.PlayerBuild.Interface;
 using RaldaLor.Scripts.GeneralSystem.DamageManager;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild;
@@ -12,7 +14,7 @@ using Xunit;
 namespace RaldaLor.Tests
 {
     /// <summary>
-    /// Boss fight: health and phases, the attack sequences each phase runs, victory.
+    /// Boss fight: health and phases, the attack sequences each phase runs, victory, spawns on the ground.
     /// </summary>
     public class BossTests : GameTest
     {
@@ -41,6 +43,7 @@ namespace RaldaLor.Tests
             public GameObject VictoryScreen;
             public GameObject Phase1Attack;
             public GameObject Phase2Attack;
+            public GameObject Phase2LateAttack;
         }
 
         /// <summary>The boss scene: game manager, interfaces, player health, the boss and its phase sequences.</summary>
@@ -57,11 +60,16 @@ namespace RaldaLor.Tests
             });
             Make<DamageManager>();
             fight.VictoryScreen = Inactive("bossVictory");
-            Make<InterfaceManager>(ui => Set(ui, "bossVictoryScreen", fight.VictoryScreen));
+            Make<InterfaceManager>(ui =>
+            {
+                ui.bossVictoryScreen = fight.VictoryScreen;
+                ui.bossScreen = Inactive("bossScreen");
+            });
 
-            fight.Health = Make<BossHealth>();
+            fight.Health = Make<BossHealth>(h => h.maxHealth = 20000f);
             var phase1 = MakeSequence(true, MakeStep(3f, out fight.Phase1Attack));
-            var phase2 = MakeSequence(false, MakeStep(0.5f, out fight.Phase2Attack));
+            var phase2 = MakeSequence(false, MakeStep(0.5f, out fight.Phase2Attack),
+                MakeStep(5f, out fight.Phase2LateAttack));
             var phase3 = MakeSequence(false);
             fight.Controller = Make<BossControllerManager>(c =>
             {
@@ -81,12 +89,12 @@ namespace RaldaLor.Tests
             var notified = 0;
             fight.Controller.OnChangeBossPhaseNotify += () => notified++;
 
-            fight.Controller.TakeDamage(8000f); // durability 0.5: 10000 - 4000 = 6000
+            fight.Controller.TakeDamage(10000f); // durability 0.5: 20000 - 5000 = 15000
             EngineLoop.Run(0.6f);
-            Assert.Equal(0.6f, fight.LifeBar.fillAmount, 3);
+            Assert.Equal(0.75f, fight.LifeBar.fillAmount, 3); // of the 20000 maximum
             Assert.Equal(BossState.Phase1, fight.Health.currentBossState);
 
-            fight.Controller.TakeDamage(2000f); // 6000 - 1000 = 5000, the phase 2 threshold
+            fight.Controller.TakeDamage(20000f); // 15000 - 10000 = 5000, the phase 2 threshold
             Assert.Equal(BossState.Phase2, fight.Health.currentBossState);
             Assert.Equal(1, notified);
 
@@ -96,6 +104,17 @@ namespace RaldaLor.Tests
 
             fight.Controller.TakeDamage(1000f);
             Assert.Equal(4300f, fight.Health.currentHealth); // phase 2 durability 0.7
+
+            fight.Controller.TakeDamage(4000f); // 4300 - 2800 = 1500, below the phase 3 threshold
+            fight.Controller.TakeDamage(100f);
+            Assert.Equal(BossState.Phase3, fight.Health.currentBossState);
+            Assert.Equal(2, notified);
+            EngineLoop.Run(3f);
+            Assert.False(fight.Phase2LateAttack.activeSelf); // the phase 2 step pending at 5 s was stopped
+
+            GameGeneralManager.Instance.ChangeGameplayState(GameplayState.LevelStart); // the fight restarts
+            Assert.Equal(BossState.Phase1, fight.Health.currentBossState);
+            Assert.Equal(20000f, fight.Health.currentHealth);
         }
 
         [Fact]
@@ -103,7 +122,7 @@ namespace RaldaLor.Tests
         {
             var fight = MakeFight();
 
-            fight.Controller.TakeDamage(20000f);
+            fight.Controller.TakeDamage(40000f);
             EngineLoop.Step(1f / 60f);
 
             Assert.True(fight.VictoryScreen.activeSelf);
@@ -127,6 +146,38 @@ namespace RaldaLor.Tests
             EngineLoop.Run(1f);
             Assert.True(secondAttack.activeSelf);
             Assert.False(skippedAttack.activeSelf);
+        }
+
+        [Fact]
+        public void InstantiateOnGroundSpawnsAboveTheNearestEnabledBoxStraightBelow()
+        {
+            var rocks = PoolOf(NewChild(Inactive("prefabs"), "rock"), 1);
+            var factory = Factory("factory", rocks);
+            var spawned = new List<GameObject>();
+            factory.OnActionObjectCreated += spawned.Add;
+            var spawner = Make<InstantiateOnGround>(s =>
+            {
+                Set(s, "factory", factory);
+                Set(s, "entityObjectCreate", rocks);
+            });
+            spawner.transform.position = new Vector3(0.8f, 10f, 0f);
+            Box(new Vector3(0f, 0f, 0f), new Vector3(20f, 2f, 20f)); // the sea floor, top at y 1
+            Box(new Vector3(0f, 5f, 0f), new Vector3(2f, 1f, 2f)); // a ledge, top at y 5.5, reaching x 1
+            Box(new Vector3(0f, 8f, 0f), new Vector3(2f, 1f, 2f)).enabled = false;
+            Box(new Vector3(0f, 7f, 0f), Vector3.one); // reaching x 0.5 only
+            Box(new Vector3(0f, 12f, 0f), new Vector3(2f, 1f, 2f)); // above
+
+            spawner.InstanceOnGround();
+
+            Assert.Equal(new Vector3(0.8f, 5.6f, 0f), spawned[0].transform.position);
+        }
+
+        private static BoxCollider Box(Vector3 position, Vector3 scale)
+        {
+            var box = new GameObject("box").AddComponent<BoxCollider>();
+            box.transform.position = position;
+            box.transform.localScale = scale;
+            return box;
         }
 
         [Fact]

@@ -39,6 +39,36 @@ namespace RaldaLor.Tests
             Assert.Equal(40f, third.transform.eulerAngles.y, 2);
         }
 
+        [Fact]
+        public void FocusMovesTheFocusCameraAndOnlyAReactivableTimedFocusWorksAgain()
+        {
+            var focusCamera = Make<CinemachineVirtualCamera>();
+            Make<CameraActionsController>(c => c.cameraFocusInGame = focusCamera);
+            var point = new GameObject("point").transform;
+            point.position = new Vector3(3f, 4f, 5f);
+            var look = new GameObject("look").transform;
+            CameraFocus Focus(bool canReactive) => Make<CameraFocus>(f =>
+            {
+                f.positionCameraInGame = point;
+                f.lookCameraInGame = look;
+                f.canReactive = canReactive;
+                Set(f, "useCustomTimeToDisable", true);
+                Set(f, "timeToDisable", 1f);
+            });
+            var focus = Focus(true);
+            Assert.Equal(point.position, focusCamera.transform.position);
+            Assert.Same(look, focusCamera.LookAt);
+
+            foreach (var again in new[] { focus, focus, Focus(false) })
+            {
+                again.gameObject.SetActive(false);
+                EngineLoop.Run(1.1f);
+                Assert.False(focusCamera.enabled);
+                again.gameObject.SetActive(true);
+                Assert.Equal(again.canReactive, focusCamera.enabled); // without canReactive a focus works once
+            }
+        }
+
         private sealed class Rig
         {
             public CinemachineVirtualCamera Camera;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using RaldaLor.Scripts.GeneralSystem.InputPlayerBuild;
+using RaldaLor.Scripts.GeneralSystem.SceneBuild.WorldSelector;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
@@ -66,6 +67,37 @@ namespace RaldaLor.Tests
             reader.canUseShootMechanic = false;
             map.Fire.Raise(InputActionPhase.Started, 1f);
             Assert.Equal(2, fires.Count);
+        }
+
+        [Fact]
+        public void ShouldersAndSouthStepAndConfirmTheWorldSelectorOncePerPressFromItsFirstOpening()
+        {
+            var (reader, map) = MakeReader();
+            var accepts = 0;
+            reader.OnAcceptEvent += () => accepts++;
+            var loader = Inactive("loader");
+            var worlds = new List<WorldSelectorComponent>();
+            for (int i = 0; i < 3; i++) worlds.Add(Make<WorldSelectorComponent>(w => w.objectWorldLoader = loader));
+            var selector = Make<SceneWorldSelected>(s =>
+            {
+                s.listWorldComponents = worlds;
+                s.focusCamera = Inactive("focus");
+            });
+
+            Press(map.RightShoulderButton);
+            Assert.Equal(1, selector.currentWorldSelected);
+            Press(map.LeftShoulderButton);
+            Assert.Equal(0, selector.currentWorldSelected);
+            Press(map.SouthButton);
+            Assert.Equal(1, accepts);
+            Assert.True(loader.activeSelf);
+        }
+
+        private static void Press(InputAction action)
+        {
+            action.Raise(InputActionPhase.Started, 1f);
+            action.Raise(InputActionPhase.Performed, 1f);
+            action.Raise(InputActionPhase.Canceled, 0f);
         }
 
         [Fact]

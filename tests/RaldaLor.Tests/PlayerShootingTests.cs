@@ -9,7 +9,8 @@ using Xunit;
 namespace RaldaLor.Tests
 {
     /// <summary>
-    /// Shooting: holding the left mouse fires pooled shots at the auto-aim target.
+    /// Aim and shoot: the right mouse locks onto the nearest target in view, holding the left mouse fires pooled shots
+    /// at it.
     /// </summary>
     public class PlayerShootingTests : GameTest
     {
@@ -18,13 +19,16 @@ namespace RaldaLor.Tests
             public ShootingManager Shooting;
             public AutoAim Aim;
             public CinemachineImpulseSource Impulse;
+            public CinemachineCamera AimCamera;
+            public Animator Animator;
+            public UnderwaterPhysicsMovement Diver;
             public readonly List<GameObject> Shots = new List<GameObject>();
         }
 
         private static Rig MakeRig()
         {
             var rig = new Rig();
-            var aimCamera = Make<CinemachineCamera>();
+            var aimCamera = rig.AimCamera = Make<CinemachineCamera>();
             rig.Impulse = Make<CinemachineImpulseSource>();
             Make<CameraPlayerManager>(m =>
             {
@@ -32,7 +36,8 @@ namespace RaldaLor.Tests
                 m.fpsVirtualCamera = aimCamera;
                 m.impulseSource = rig.Impulse;
             });
-            var animation = Make<AnimationPlayer>(a => Set(a, "animator", a.gameObject.AddComponent<Animator>()));
+            var animation = Make<AnimationPlayer>(a =>
+                Set(a, "animator", rig.Animator = a.gameObject.AddComponent<Animator>()));
 
             var bullet = NewChild(Inactive("prefabs"), "bullet");
             bullet.AddComponent<RecycleObject>();
@@ -40,7 +45,7 @@ namespace RaldaLor.Tests
             var factory = Factory("factory", bullets);
             factory.OnActionObjectCreated += rig.Shots.Add;
 
-            var diver = PlayerMovementTests.MakeDiver();
+            var diver = rig.Diver = PlayerMovementTests.MakeDiver();
             rig.Aim = Make<AutoAim>(a =>
             {
                 a.playerCamera = diver.cameraTransform;
@@ -48,6 +53,7 @@ namespace RaldaLor.Tests
                 a.rotationPlayer = diver.rotationPlayer;
                 a.bodyPlayer = diver.playerBody;
                 a.underwaterPhysicsMovement = diver;
+                a.targetLayer = 1 << 8;
             });
             var muzzle = new GameObject("muzzle").transform;
             muzzle.position = new Vector3(0f, 1f, 2f);
@@ -64,10 +70,20 @@ namespace RaldaLor.Tests
         }
 
         [Fact]
-        public void HoldingFireShootsAtTheTargetEveryCooldownUntilReleased()
+        public void AimLocksOnTheNearestTargetAndHoldingFireShootsAtItEveryCooldownUntilReleased()
         {
             var rig = MakeRig();
-            rig.Aim.target = new GameObject("enemy").transform;
+            var enemy = Enemy(new Vector3(1f, 0f, 10f), 8);
+            Enemy(new Vector3(0f, 0f, -6f), 8); // behind the camera
+            Enemy(new Vector3(0f, 0f, 5f), 0); // not on the target layer
+            var speed = rig.Diver._moveSpeed;
+
+            Input.SetMouseButton(1, true);
+            EngineLoop.Step(1f / 60f);
+            Assert.Same(enemy.transform, rig.Aim.target);
+            Assert.Equal(speed / 2, rig.Diver._moveSpeed);
+            Assert.Equal(10, rig.AimCamera.Priority);
+            Assert.True(((Dictionary<int, bool>)Get(rig.Animator, "_bools"))[Animator.StringToHash("aim")]);
 
             Input.SetMouseButton(0, true);
             EngineLoop.Run(0.8f); // shots at 0, 0.35 and 0.7 s
@@ -83,12 +99,22 @@ namespace RaldaLor.Tests
         public void FireWithoutALockedTargetShootsNothing()
         {
             var rig = MakeRig();
+            Enemy(new Vector3(0f, 0f, 5f), 0); // not on the target layer
 
+            Input.SetMouseButton(1, true);
             Input.SetMouseButton(0, true);
             EngineLoop.Run(1f);
 
             Assert.Empty(rig.Shots);
             Assert.Equal(0, rig.Impulse.ImpulseCount);
+        }
+
+        private static GameObject Enemy(Vector3 position, int layer)
+        {
+            var enemy = new GameObject("enemy") { layer = layer };
+            enemy.AddComponent<BoxCollider>();
+            enemy.transform.position = position;
+            return enemy;
         }
     }
 }

@@ -123,8 +123,6 @@ namespace RaldaLor.Scripts.GeneralSystem.CameraBuild
         {
             yield return new WaitForSeconds(time);
             SetCameraFocusInGame(false, null, null);
-            // Disables the whole controller object once the delay is over.
-            gameObject.SetActive(false);
         }
     }
 }

@@ -19,9 +19,9 @@ namespace RaldaLor.Scripts.GeneralSystem.CameraBuild
 
         private void OnEnable()
         {
-            // With canReactive set, only the first enable moves the camera; later enables do
+            // Without canReactive, only the first enable moves the camera; later enables do
             // nothing.
-            if (canReactive && isUseActive)
+            if (!canReactive && isUseActive)
             {
                 return;
             }
@@ -31,11 +31,11 @@ namespace RaldaLor.Scripts.GeneralSystem.CameraBuild
 
         private void OnDisable()
         {
-            if (canReactive)
+            if (!canReactive)
             {
                 isUseActive = true;
             }
-            // With the timed path the controller disables its own object after the delay.
+            // With the timed path the controller switches the focus camera off after the delay.
             if (useCustomTimeToDisable)
             {
                 CameraActionsController.Instance.CustomTimeCameraFocus(timeToDisable);

@@ -303,8 +303,8 @@ namespace RaldaLor.Scripts.GeneralSystem.InputPlayerBuild
 		}
 
 		/// <summary>
-		/// Also drives jump, so in menu mode one press both jumps and accepts; Accept fires on both
-		/// started and canceled.
+		/// Also drives jump, so in menu mode one press both jumps and accepts; Accept fires once, on
+		/// started.
 		/// </summary>
 		public void OnSouthButton(InputAction.CallbackContext context)
 		{
@@ -315,10 +315,6 @@ namespace RaldaLor.Scripts.GeneralSystem.InputPlayerBuild
 				{
 					case true:
 						OnAcceptEvent?.Invoke();
-						break;
-					default:
-						if(context.canceled)
-							OnAcceptEvent?.Invoke();
 						break;
 				}
 			}
@@ -345,17 +341,13 @@ namespace RaldaLor.Scripts.GeneralSystem.InputPlayerBuild
 		{
 			OnCrouch(context);
 
-			// Prior fires on both press and release, so listeners get two calls for each click.
+			// Prior fires once per press, on started.
 			if (nextAndPriorOption)
 			{
 				switch (context.started)
 				{
 					case true:
 						OnPriorEvent?.Invoke();
-						break;
-					default:
-						if(context.canceled)
-							OnPriorEvent?.Invoke();
 						break;
 				}
 			}
@@ -373,10 +365,6 @@ namespace RaldaLor.Scripts.GeneralSystem.InputPlayerBuild
 				{
 					case true:
 						OnNextEvent?.Invoke();
-						break;
-					default:
-						if(context.canceled)
-							OnNextEvent?.Invoke();
 						break;
 				}
 			}

@@ -189,13 +189,16 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic
             switch (bossHealth.currentBossState)
             {
                 case BossState.Phase1:
+                    currentBossAttackSequence = phase1Sequence;
                     phase1Sequence.CustomEnable();
                     break;
                 case BossState.Phase2:
+                    currentBossAttackSequence = phase2Sequence;
                     phase2Sequence.CustomEnable();
 
                     break;
                 case BossState.Phase3:
+                    currentBossAttackSequence = phase3Sequence;
                     phase3Sequence.CustomEnable();
                     break;
                 default:

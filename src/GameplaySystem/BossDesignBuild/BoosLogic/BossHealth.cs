@@ -28,6 +28,7 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic
         {
             currentHealth = maxHealth;
             durabilityCurrentPhase = durabilityPhase1;
+            currentBossState = BossState.Phase1;
         }
 
         /// <summary>
@@ -71,8 +72,7 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic
         }
         
         /// <summary>
-        /// Phase 3 is checked first, but the phase 2 check then also matches any health at or below
-        /// the phase 3 threshold, so the state can move on to Phase2 in the same call.
+        /// Phase 3 is checked first; phase 2 applies only above the phase 3 threshold.
         /// </summary>
         private void CheckPhase()
         {
@@ -83,7 +83,8 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic
                 OnBossChangePhase.Invoke();
             }
     
-            if (currentHealth <= phase2HealthThreshold && currentBossState != BossState.Phase2)
+            if (currentHealth > phase3HealthThreshold && currentHealth <= phase2HealthThreshold &&
+                currentBossState != BossState.Phase2)
             {
                 durabilityCurrentPhase = durabilityPhase2;
                 currentBossState = BossState.Phase2;

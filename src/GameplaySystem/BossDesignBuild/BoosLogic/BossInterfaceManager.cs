@@ -20,7 +20,8 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic
         }
 
         /// <summary>
-        /// Takes raw boss health and maps it to a 0..1 fill over a 0.5 second tween per bar.
+        /// Takes raw boss health and maps it to a 0..1 fill of the boss's maximum health over a 0.5
+        /// second tween per bar.
         /// </summary>
         public void UpdateHealthBoss(float valueCurrentLife)
         {
@@ -28,9 +29,8 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic
 
             foreach (Image bossSlider in bossLifeIndicator)
             {
-                // Dividing by 100 twice equals dividing by 10000, matching the default maxHealth.
-                // Example: 2500 gives 0.25.
-                float calculated = (currentBossLife / 100) / 100;
+                // Example: 2500 of a 10000 maximum gives 0.25.
+                float calculated = currentBossLife / BossControllerManager.Instance.MaxLifeBoss();
                 DOVirtual.Float(bossSlider.fillAmount, calculated, 0.5f, valueFrom =>
                 {
                     Helpers.UpdateSlow(valueFrom, bossSlider);

@@ -23,7 +23,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SceneBuild.WorldSelector
         [Header("Confirm Area")]
         public GameObject focusCamera;
         
-        void Start()
+        void Awake()
         {
             inputReaderActions = InputReaderActions.Instance;
         }
