@@ -94,6 +94,8 @@ namespace Unity.Collections
 
         public int Length => Items.Count;
 
+        public T this[int index] => Items[index];
+
         private List<T> Items
         {
             get

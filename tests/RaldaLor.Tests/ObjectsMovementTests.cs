@@ -1,15 +1,22 @@
+using System.Collections;
+using System.Collections.Generic;
 using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric;
 using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric.Targets;
 using RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Object;
 using RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement;
 using RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMovement;
+using RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMovement.Test;
 using RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild;
 using RaldaLor.Scripts.GeneralSystem.SystemsObjects.Configuration;
+using RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveAsync;
+using RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle;
 using RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime;
 using RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild;
+using RaldaLor.Scripts.UtilsBuild;
 using UnityEngine;
 using Xunit;
 using ModeRotateJob = RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild.ModeRotate;
+using ModeRotateGroup = RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild.ModeRotate;
 
 namespace RaldaLor.Tests
 {
@@ -55,6 +62,55 @@ namespace RaldaLor.Tests
         }
 
         [Fact]
+        public void LeavingMoversTakeOnlyTheirOwnSlots()
+        {
+            var manager = JobManager();
+            MoveObjectJob Leaver(float x, float z) =>
+                Mover(manager, TypeModeJob.ExitFromScene, new Vector3(x, 0, 0), new Vector3(x, 0, z));
+            Leaver(1, 1);
+            Leaver(2, 1); // both arrive in the same step
+            var third = Leaver(3, 4);
+            var fourth = Leaver(4, 8);
+
+            EngineLoop.Run(0.2f);
+            Assert.Equal(new[] { third.transform, fourth.transform }, manager.objetsTransforms);
+
+            third.SetPosition(new Vector3(3, 0, -4));
+            EngineLoop.Run(1.5f);
+            Assert.True(Vector3.Distance(new Vector3(3, 0, -4), third.transform.position) < 0.2f);
+            Assert.True(Vector3.Distance(new Vector3(4, 0, 8), fourth.transform.position) < 0.2f);
+            Assert.Empty(manager.objetsTransforms);
+        }
+
+        [Fact]
+        public void PathMoversDropEveryObjectArrivingInTheSameStep()
+        {
+            var jobs = Make<MovementObjectJobs>(m => EmptyLists(m));
+            MoveObjectLoop Loop(float x) => Make<MoveObjectLoop>(l =>
+            {
+                l.transform.position = new Vector3(x, 0, 0);
+                l.TypeMoveObject = TypeMoveObject.Unique;
+                l.MovementObjectJobs = jobs;
+                l.MeshRenderer = l.gameObject.AddComponent<MeshRenderer>();
+                l.entityToMove = l.transform;
+                l.positionToRow = new List<Transform> { new GameObject("Point") { transform = { position = new Vector3(x, 0, 0.05f) } }.transform };
+            });
+            var loops = new[] { Loop(1), Loop(2) };
+            var path = Make<MoveAsync>(m =>
+            {
+                m.isInGameplay = true;
+                NewChild(m.gameObject, "Node").transform.position = Target;
+            });
+            path.AddObjectToMove(new GameObject("A") { transform = { position = Target } });
+            path.AddObjectToMove(new GameObject("B") { transform = { position = Target } });
+
+            EngineLoop.Step(0.02f); // one fixed step: every object is at its end
+            Assert.All(loops, l => Assert.False(l.MeshRenderer.enabled));
+            Assert.Empty(jobs.objectTransforms);
+            Assert.Empty((IList)Get(path, "_objectTransforms"));
+        }
+
+        [Fact]
         public void ReturnModeWaitsAtTheTargetThenMovesBackToTheOrigin()
         {
             var manager = JobManager();
@@ -96,7 +152,8 @@ namespace RaldaLor.Tests
                 curve.timeToArrived = 1f;
                 Set(curve, "offset", new Vector3(5, 0, 5)); // the control point
             }), 1);
-            var torpedo = PoolManager<ObjectManagerPlayer>(pool).Request(pool, Vector3.zero).ObjectPool;
+            var manager = PoolManager<ObjectManagerPlayer>(pool);
+            var torpedo = manager.Request(pool, Vector3.zero).ObjectPool;
 
             EngineLoop.Run(0.5f);
             // t = 0.5: 0.25 * start + 0.5 * control + 0.25 * end
@@ -106,6 +163,38 @@ namespace RaldaLor.Tests
             EngineLoop.Run(0.6f);
             Assert.False(torpedo.activeSelf);
             Assert.False(curves.canExecuteBezier[0]);
+            Assert.Equal(1, pool.objectsAvailable);
+
+            // Reused from a new start toward the player's new place.
+            player.transform.position = new Vector3(10, 0, 0);
+            Assert.Same(torpedo, manager.Request(pool, new Vector3(0, 0, 5)).ObjectPool);
+            EngineLoop.Run(0.5f);
+            Assert.True(Vector3.Distance(new Vector3(5, 0, 3.75f), torpedo.transform.position) < 0.05f);
+            EngineLoop.Run(0.6f);
+            Assert.False(torpedo.activeSelf);
+        }
+
+        [Fact]
+        public void SampledCurveObjectSpawnedAtOnceReachesThePlayerAndGoesBackToThePool()
+        {
+            var player = new GameObject("Player") { transform = { position = new Vector3(0, 0, 20) } };
+            Make<ObjectTargetPlayerManager>(m => m.playerTransform = player.transform);
+            Make<CurvedMovementManager>(m => EmptyLists(m));
+            var pool = PoolOf(Prefab("Mine", p =>
+            {
+                p.AddComponent<RecycleObject>();
+                var curve = p.AddComponent<CurveObjects>();
+                curve.speed = 20f;
+                Set(curve, "offset", new Vector3(1, 0, 0)); // 32 samples
+            }), 1);
+            var manager = PoolManager<ObjectManagerPlayer>(pool);
+            EngineLoop.Step(0.02f); // the managers start
+
+            var mine = manager.Request(pool, Vector3.zero).ObjectPool;
+            EngineLoop.Run(0.5f);
+            Assert.True(mine.activeSelf && mine.transform.position.z > 5f);
+            EngineLoop.Run(2f); // the last sample is the player's place
+            Assert.False(mine.activeSelf);
             Assert.Equal(1, pool.objectsAvailable);
         }
 
@@ -145,8 +234,9 @@ namespace RaldaLor.Tests
                 m.individualRotation = true;
                 Set(m, "activationModeOption", ActivationModeOption.Disable);
             });
-            RotateObject Spinner() => Make<RotateObject>(r =>
+            RotateObject Spinner(float start = 0f) => Make<RotateObject>(r =>
             {
+                r.transform.rotation = Quaternion.Euler(0, start, 0);
                 r.gameObject.AddComponent<MeshRenderer>();
                 Set(r, "rotateObjectsManage", manager);
                 Set(r, "rotateType", RotateType.Global);
@@ -155,9 +245,11 @@ namespace RaldaLor.Tests
             });
             var first = Spinner();
             var second = Spinner();
+            var turned = Spinner(90f);
 
             EngineLoop.Run(1f);
             Assert.InRange(HeadingOff(first.transform, 90f), 0f, 3f);
+            Assert.InRange(HeadingOff(turned.transform, 180f), 0f, 3f);
 
             first.gameObject.SetActive(false);
             Assert.Equal(0, second.idObject);
@@ -167,7 +259,39 @@ namespace RaldaLor.Tests
 
             Assert.InRange(HeadingOff(second.transform, 180f), 0f, 3f);
             Assert.InRange(HeadingOff(first.transform, 45f), 0f, 3f);
-            Assert.Equal(2, manager._speedRotations.Count);
+            Assert.Equal(3, manager._speedRotations.Count);
+        }
+
+        [Theory]
+        [InlineData(FrameRateOptions.UpdateFrame120FPS)]
+        [InlineData(FrameRateOptions.UpdateFrameRate2)]
+        public void TimedMoversAndRotatorsRunAt120And2UpdatesASecond(FrameRateOptions rate)
+        {
+            var from = new GameObject("From").transform;
+            var to = new GameObject("To") { transform = { position = Target } }.transform;
+            T Timed<T>(params (string field, object value)[] fields) where T : Component => Make<T>(m =>
+            {
+                EmptyLists(m);
+                Set(m, "frameRateOptions", rate);
+                Set(m, "activationModeOption", ActivationModeOption.Disable);
+                foreach (var (field, value) in fields) Set(m, field, value);
+            });
+            var movers = new Component[]
+            {
+                Timed<MoveAndReturnObjectSingle>(("fromTarget", from), ("toTarget", to), ("speedMovables", 1f), ("localFrameRate", true)),
+                Timed<MoveAndRestoreObjectSingle>(("fromTarget", from), ("toTarget", to), ("speedMovables", 1f), ("localFrameRate", true)),
+                Timed<MoveToPosition>(("fromTarget", from), ("toTarget", to), ("speedMovables", 1f))
+            };
+            var rotator = Timed<RotateObjectsAsync>(("modeRotate", ModeRotateJob.Single), ("directionRotation", Vector3.up));
+            var members = new List<Transform> { new GameObject("A").transform, new GameObject("B").transform };
+            Timed<RotateObjectsManage>(("generalRotation", true), ("modeRotate", ModeRotateGroup.Group),
+                ("setTransformsManual", true), ("_objectsForRotation", members),
+                ("directionRotation", new Vector3(0, 90, 0)), ("speedRotation", 1f)); // one group, turned alike
+
+            EngineLoop.Run(1.2f);
+            Assert.All(movers, m => Assert.True(m.transform.position.z > 0.01f)); // 1 unit a second, on the way
+            Assert.True(HeadingOff(rotator.transform, 0f) > 0.5f);
+            Assert.All(members, m => Assert.True(HeadingOff(m, 0f) > 1f));
         }
 
         [Fact]

@@ -83,7 +83,7 @@ namespace RaldaLor.Tests
         private static (FactorySpeciallyComponent factory, Transform[] points) VariantFactory(TypeFactoryComponent type)
         {
             var pools = new[] { "Red", "Blue" }
-                .Select(n => PoolOf(Prefab(n, p => p.AddComponent<RecycleObject>()), 1)).ToArray();
+                .Select(n => PoolOf(Prefab(n, p => p.AddComponent<RecycleObject>()), 2)).ToArray();
             var factory = PoolManager<FactorySpeciallyComponent>(pools);
             var points = new[] { new Vector3(0, 0, 5), new Vector3(0, 0, 10) }
                 .Select(v => new GameObject("Point") { transform = { position = v } }.transform).ToArray();
@@ -122,6 +122,12 @@ namespace RaldaLor.Tests
             Assert.Equal(new[] { "Red(Clone)", "Blue(Clone)" }, factory.entities.Select(e => e.name));
             Assert.Equal(points, factory.entities.Select(e => e.transform.parent));
             Assert.All(factory.entities, e => Assert.True(e.activeSelf));
+
+            factory.RecycleFactory();
+            factory.useSameComponent = true; // the first variant at every point
+            factory.SetCurrentElementComponent(0);
+            Assert.Equal(new[] { "Red(Clone)", "Red(Clone)" }, factory.entities.Select(e => e.name));
+            Assert.Equal(points.Select(p => p.position), factory.entities.Select(e => e.transform.position));
         }
 
         private static (ObjectGeneratorInstance generator, Vector3[] spawns) Generator(int total, int maxLive)

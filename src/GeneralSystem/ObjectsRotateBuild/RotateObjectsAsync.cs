@@ -291,6 +291,9 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild
                 case FrameRateOptions.UpdateFrameUnlimited:
                     _currentFrameRate = 0.001f;
                     break;
+                case FrameRateOptions.UpdateFrame120FPS:
+                    _currentFrameRate = 0.008f;
+                    break;
                 case FrameRateOptions.UpdateFrameRate60:
                     _currentFrameRate = 0.0166f;
                     break;
@@ -304,6 +307,10 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild
                 
                 case FrameRateOptions.UpdateFrameRate7:
                     _currentFrameRate = 0.142f;
+                    break;
+                
+                case FrameRateOptions.UpdateFrameRate2:
+                    _currentFrameRate = 0.5f;
                     break;
                 
                 case FrameRateOptions.UpdateFrameRate1:

@@ -80,10 +80,8 @@ namespace RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactorySpecially
                 {
                     foreach (Transform point in positionComponent)
                     {
-                        // Every copy is created at the first point's position but parented to its
-                        // own point. SetParent keeps the world position, so all copies sit at
-                        // point 0.
-                        RequestComponent(objectScriptableObjects[0], positionComponent[0].position, VFXBuild.ModeEffect.Follow, point);
+                        // Every copy is created at its own point and parented to it.
+                        RequestComponent(objectScriptableObjects[0], point.position, VFXBuild.ModeEffect.Follow, point);
                     }
                 }
                 else

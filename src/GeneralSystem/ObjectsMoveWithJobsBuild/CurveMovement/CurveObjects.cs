@@ -109,9 +109,9 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
                     break;
                 case TypeCurve.Bezier:
 
+                    _finalPosition = ObjectTargetPlayerManager.Instance.playerTransform.position;
                     if (idJob == -1)
                     {
-                        _finalPosition = ObjectTargetPlayerManager.Instance.playerTransform.position;
                         idJob = CurvedMovementManager.Instance.AddBezierCurve(
                             transform, offset,
                             ObjectTargetPlayerManager.Instance.playerTransform.position, timeToArrived, _fromTarget);

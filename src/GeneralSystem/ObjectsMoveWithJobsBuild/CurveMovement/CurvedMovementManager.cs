@@ -60,9 +60,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
 
         private void Start()
         {
-            // The player target is read after a three second delay, so AddObject called before
-            // then runs with a null target.
-            Invoke(nameof(DelayStart), 3);
+            DelayStart();
         }
 
         private void DelayStart()
@@ -143,12 +141,13 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
         }
 
         /// <summary>
-        /// Reuses an existing slot instead of adding a new one; the start position stays the one
-        /// captured when the slot was first added.
+        /// Reuses an existing slot instead of adding a new one, starting from the object's current
+        /// position.
         /// </summary>
         public void ResetBezierCurve(int id)
         {
             canExecuteBezier[id] = true;
+            initialPosition[id] = objectsToMoveBezier[id].position;
             timesElapsed[id] = 0.0f;
             targetPoints[id] = FactoryBuild.FactoryGeneric.Targets.ObjectTargetPlayerManager.Instance.playerTransform
                 .position;
@@ -184,9 +183,8 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
             allPositions.Dispose();
             curveObjectsList.Add(curveObject);
             currentCounter.Add(0);
-            // The last valid index is stored, so movement stops once the counter reaches curveLong
-            // - 1 and the last sample is never aimed at.
-            longCurve.Add(curveLong - 1);
+            // The sample count is stored, so movement stops once the last sample is reached.
+            longCurve.Add(curveLong);
         }
 
         /// <summary>
@@ -223,7 +221,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
 
             for (var i = 0; i < curveObjectsList.Count; i++)
             {
-                allPositionsTransformTemp.Add(positionList[i][currentCounter[i]]);
+                allPositionsTransformTemp.Add(positionList[i][Mathf.Min(currentCounter[i], longCurve[i] - 1)]);
             }
 
             var allPositionsTransform = new NativeArray<Vector3>(allPositionsTransformTemp.ToArray(), Allocator.TempJob);

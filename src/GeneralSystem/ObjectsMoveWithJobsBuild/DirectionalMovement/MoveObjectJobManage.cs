@@ -89,8 +89,8 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
         }
 
         /// <summary>
-        /// Registers one object across every parallel list and returns its index; the index is only
-        /// stable until an earlier entry is removed by ExitJob.
+        /// Registers one object across every parallel list and returns its index; ExitJob renumbers
+        /// it when an earlier entry is removed.
         /// </summary>
         public int IntoJob(MoveObjectJob moveObjectJob, Transform transformObject, float speedMove,
             bool canUseRandomSpeedMove, float speedRotate, bool canUseRandomRotation, Vector3 positionOrigin,
@@ -128,8 +128,8 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
         }
 
         /// <summary>
-        /// Removing an entry shifts every later index down by one, so indices held by other objects
-        /// or by pending coroutines then point at different entries.
+        /// Removing an entry shifts every later index down by one; the later objects are renumbered,
+        /// but indices held by pending coroutines then point at different entries.
         /// </summary>
         public void ExitJob(int idElement)
         {
@@ -144,6 +144,10 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
             directionMoves.RemoveAt(idElement);
             timeToRevertActions.RemoveAt(idElement);
             typeModeJobs.RemoveAt(idElement);
+            for (int i = idElement; i < MoveObjectJobs.Count; i++)
+            {
+                MoveObjectJobs[i].idObjectInJob = i;
+            }
         }
         
         
@@ -221,10 +225,12 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
                
             // Arrived objects are paused here; the coroutine re-enables them after their wait time
             // unless they leave the scene.
+            // Highest index first, so an exit does not shift the indices still to handle.
             if (objectsInWaitingArray.Length != 0)
             {
-                    foreach (int id in objectsInWaitingArray)
+                    for (int k = objectsInWaitingArray.Length - 1; k >= 0; k--)
                     {
+                        int id = objectsInWaitingArray[k];
                         canExecutes[id] = false;
 
                         if (typeModeJobs[id] == TypeModeJob.ExitFromScene)

@@ -150,10 +150,12 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
                 _currentFrameRate = frameRateOptions switch
                 {
                     FrameRateOptions.UpdateFrameUnlimited => 0.001f,
+                    FrameRateOptions.UpdateFrame120FPS => 0.008f,
                     FrameRateOptions.UpdateFrameRate60 => 0.0166f,
                     FrameRateOptions.UpdateFrameRate30 => 0.0333f,
                     FrameRateOptions.UpdateFrameRate15 => 0.0666f,
                     FrameRateOptions.UpdateFrameRate7 => 0.1420f,
+                    FrameRateOptions.UpdateFrameRate2 => 0.5f,
                     FrameRateOptions.UpdateFrameRate1 => 1f,
                     _ => throw new ArgumentOutOfRangeException()
                 };

@@ -141,11 +141,11 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild
                 currentTransform = customTransform;
             }
 
-            // AddRotationJob is taken to return a 1-based id, or -1 on failure; a response of 1
-            // maps to index 0.
+            // AddRotationJob returns a 1-based id, or -10 on failure; a response of 1 maps to
+            // index 0.
             int response = rotateObjectsManage.AddRotationJob(currentTransform, _currentSpeed, direction, rotateType, this);
 
-            if (response == -1)
+            if (response == -10)
             {
                 return;
             }

@@ -164,9 +164,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild
                                 _objectsForRotation.Add(gameObject.transform.GetChild(i));
                             }
                         }
-                        // The per-object data is filled 0.1 s later, so for that short time the
-                        // object list is longer than the data lists.
-                        Invoke("CustomAdd", 0.1f);
+                        CustomAdd();
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();
@@ -302,9 +300,9 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild
             _directionsToRotate.Add(directionRotate);
             _rotatesTypes.Add(rotateTypeObject);
             _canExecutes.Add(true);
-            // Copies the quaternion's raw x, y and z, not euler angles, as the starting rotation.
+            // The starting rotation, as euler angles.
             _currentsRotation.Add(
-                new Vector3(transformObject.rotation.x, transformObject.rotation.y, transformObject.rotation.z));
+                transformObject.rotation.eulerAngles);
             _rotateObjects.Add(rotateObject);
             // The caller's RotateObject is tracked so its id can be renumbered after removals.
             rotateObject.isInJob = true;
@@ -333,10 +331,12 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild
             _currentFrameRate = frameRateOptions switch
             {
                 FrameRateOptions.UpdateFrameUnlimited => 0.001f,
+                FrameRateOptions.UpdateFrame120FPS => 0.008f,
                 FrameRateOptions.UpdateFrameRate60 => 0.0166f,
                 FrameRateOptions.UpdateFrameRate30 => 0.0333f,
                 FrameRateOptions.UpdateFrameRate15 => 0.0666f,
                 FrameRateOptions.UpdateFrameRate7 => 0.142f,
+                FrameRateOptions.UpdateFrameRate2 => 0.5f,
                 FrameRateOptions.UpdateFrameRate1 => 1f,
                 _ => throw new ArgumentOutOfRangeException()
             };

@@ -22,15 +22,14 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement.
 
         public void Execute()
         {
-            // Indices run 0 to LongCurve - 1, so t never reaches 1; with 100 samples the last t is
-            // 0.99, just short of the target.
+            // Indices run 0 to LongCurve - 1, so t runs from 0 to 1 and the last sample is the target.
             for (var i = 0; i < LongCurve; i++)
             {
                 var result = CubicCurve(PositionInitial,
                     PositionInitial + Offset,
                     PositionInitial + Offset,
                     PositionTarget,
-                    i / LongCurve);
+                    i / (LongCurve - 1));
 
                 AllPositionsResult[i] = result;
             }

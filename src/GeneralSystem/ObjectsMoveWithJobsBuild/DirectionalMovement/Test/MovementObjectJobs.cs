@@ -86,8 +86,10 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
                 maxDistanceArray.Dispose();
                 objectsInWaitingArray.Dispose();
 
-                foreach (int index in idsToUpdateValues)
+                // Highest index first, so a removal does not shift the indices still to handle.
+                for (int k = idsToUpdateValues.Length - 1; k >= 0; k--)
                 {
+                    int index = idsToUpdateValues[k];
                     try
                     {
                         // Objects already marked as arrived are skipped so they are not advanced
@@ -113,9 +115,6 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
                                 moveObjects[index].arriveToPosition = true;
                                 speedObjects[index] = 0;
                                 moveObjects[index].MeshRenderer.enabled = false;
-                                // Removing here shifts later indices, so any later arrival index
-                                // in this same loop can refer to a different object or fall
-                                // outside the list; the catch below logs that case.
                                 moveObjects.RemoveAt(index);
                                 objectTransforms.RemoveAt(index);
                                 speedObjects.RemoveAt(index);

@@ -81,10 +81,10 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveAsync
                     _objectApplyFollow[x].nodeIndex = _objectsNodeIndexes[x];
             }
 
-            // The indexes come from job positions. Each removal shifts the later entries down, so
-            // any index still waiting in the list refers to the state before that shift.
-            foreach (var value in _objectToRemove) 
-                RemoveEnemy(value);
+            // The indexes come from job positions; removed highest first, so each removal leaves
+            // the indexes still waiting in the list in place.
+            for (var x = _objectToRemove.Length - 1; x >= 0; x--) 
+                RemoveEnemy(_objectToRemove[x]);
          
             _objectsNodeIndexes.Dispose();
             _objectToRemove.Dispose();

@@ -88,6 +88,9 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
                 case FrameRateOptions.UpdateFrameUnlimited:
                     _currentFrameRate = 0.001f;
                     break;
+                case FrameRateOptions.UpdateFrame120FPS:
+                    _currentFrameRate = 0.008f;
+                    break;
                 case FrameRateOptions.UpdateFrameRate60:
                     _currentFrameRate = 0.0166f;
                     break;
@@ -99,6 +102,9 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
                     break;
                 case FrameRateOptions.UpdateFrameRate7:
                     _currentFrameRate = 0.1420f;
+                    break;
+                case FrameRateOptions.UpdateFrameRate2:
+                    _currentFrameRate = 0.5f;
                     break;
                 case FrameRateOptions.UpdateFrameRate1:
                     _currentFrameRate = 1f;
