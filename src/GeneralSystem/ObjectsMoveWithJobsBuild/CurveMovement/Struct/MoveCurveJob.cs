@@ -27,7 +27,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement.
 
         public void Execute(int index, TransformAccess transform)
         {
-            // Objects at the last stored index stay where they are.
+            // Objects that have passed the last sample stay where they are.
             if (CurrentCounter[index] == LongCurve[index])
             {
                 return;
