@@ -143,25 +143,28 @@ namespace RaldaLor.Tests
             Assert.Equal(0, exceptions);
         }
 
-        [Fact]
-        public void TutorialFirstPressShowsTheFirstStepAndSwitchingOffRestoresTime()
-        {
-            var first = new GameObject("step0");
-            var second = new GameObject("step1");
-            var tutorial = Make<TutorialSequence>(t =>
+        private static TutorialSequence Tutorial(GameObject first, GameObject second, float delayAutoStart = 0f) =>
+            Make<TutorialSequence>(t =>
             {
                 Set(t, "listSteps", new[]
                 {
                     new TutorialSequenceComponent { delayNext = 2f, sequenceMinimal = FeelMinimal(first) },
                     new TutorialSequenceComponent { delayNext = 2f, sequenceMinimal = FeelMinimal(second) },
                 });
-                Set(t, "delayAutoStart", true);
-                Set(t, "timeDelayAutoStart", 1f);
+                Set(t, "delayAutoStart", delayAutoStart > 0f);
+                Set(t, "timeDelayAutoStart", delayAutoStart);
                 Set(t, "autoStart", true);
                 Set(t, "useDelay", true);
                 Set(t, "useSlowMotionBetween", true);
                 Set(t, "levelSlowMotion", 0.5f);
             });
+
+        [Fact]
+        public void TutorialFirstPressShowsTheFirstStepAndSwitchingOffRestoresTime()
+        {
+            var first = new GameObject("step0");
+            var second = new GameObject("step1");
+            var tutorial = Tutorial(first, second, 1f);
 
             tutorial.NextStep(); // before the delayed start
             Assert.True(first.activeSelf);
@@ -186,18 +189,7 @@ namespace RaldaLor.Tests
         {
             var first = new GameObject("step0");
             var second = new GameObject("step1");
-            var tutorial = Make<TutorialSequence>(t =>
-            {
-                Set(t, "listSteps", new[]
-                {
-                    new TutorialSequenceComponent { delayNext = 2f, sequenceMinimal = FeelMinimal(first) },
-                    new TutorialSequenceComponent { delayNext = 2f, sequenceMinimal = FeelMinimal(second) },
-                });
-                Set(t, "autoStart", true);
-                Set(t, "useDelay", true);
-                Set(t, "useSlowMotionBetween", true);
-                Set(t, "levelSlowMotion", 0.5f);
-            });
+            var tutorial = Tutorial(first, second);
 
             Assert.True(first.activeSelf);
             Assert.False(second.activeSelf);
