@@ -111,6 +111,20 @@ namespace RaldaLor.Tests
         }
 
         [Fact]
+        public void PressingNextCancelsThePreviousLinesPendingAutoSkip()
+        {
+            var first = Line("Ann", "Hi", TypeMode.ByChar, autoSkip: true);
+            first.useDelayAutoSkip = true;
+            first.timeToAutoSkip = 1f;
+            var (seq, actor, _) = Dialog(null, first, Line("Bob", "Go", TypeMode.ByChar), Line("Cy", "Yo", TypeMode.ByChar));
+
+            EngineLoop.Run(0.4f); // typed at 0.2 s, the skip is due at 1.2 s
+            seq.NextDialog();
+            EngineLoop.Run(1f);
+            Assert.Equal("Bob", actor.text);
+        }
+
+        [Fact]
         public void DisablingTheDialogComponentStopsTypingTheAutoSkipAndTheFinish()
         {
             var finishPanel = Inactive("finish");

@@ -213,7 +213,11 @@ namespace RaldaLor.Tests
         [Fact]
         public void ContactGenericStartsItsFeelOnAListedTagAndTheEndUndoesIt()
         {
-            var ship = Make<GameManagerShip>(s => s.endGameComponents = Make<InteractionFeelComponent>());
+            var ship = Make<GameManagerShip>(s =>
+            {
+                s.endGameComponents = Make<InteractionFeelComponent>();
+                s.completeLevelGameComponents = Make<InteractionFeelComponent>();
+            });
             var sparks = Inactive("Sparks");
             var so = ScriptableObject.CreateInstance<ContactGenericSo>();
             so.tagsContact = new[] { "Player" };
@@ -232,6 +236,8 @@ namespace RaldaLor.Tests
             contact.SendMessage("OnTriggerEnter", Body("Player"));
             Assert.True(sparks.activeSelf);
             ship.EndGame();
+            Assert.False(sparks.activeSelf);
+            ship.CompleteLevelGame(); // nothing left to undo
             Assert.False(sparks.activeSelf);
             contact.SendMessage("OnCollisionEnter", new Collision(Body("Player").gameObject));
             Assert.True(sparks.activeSelf);

@@ -114,6 +114,7 @@ namespace RaldaLor.Tests
         public void ReturnModeWaitsAtTheTargetThenMovesBackToTheOrigin()
         {
             var manager = JobManager();
+            Mover(manager, TypeModeJob.ExitFromScene, Vector3.right, new Vector3(1, 0, 4)); // leaves during the wait
             var mover = Mover(manager, TypeModeJob.Return, Vector3.zero, Target);
 
             EngineLoop.Run(0.6f); // arrived at about 0.18 s, waiting 0.5 s
@@ -193,8 +194,11 @@ namespace RaldaLor.Tests
             var mine = manager.Request(pool, Vector3.zero).ObjectPool;
             EngineLoop.Run(0.5f);
             Assert.True(mine.activeSelf && mine.transform.position.z > 5f);
-            EngineLoop.Run(2f); // the last sample is the player's place
+            for (var i = 0; i < 120 && mine.activeSelf; i++) EngineLoop.Step(1f / 60f); // the last sample is the player's place
             Assert.False(mine.activeSelf);
+            var parked = mine.transform.position;
+            EngineLoop.Run(0.5f);
+            Assert.Equal(parked, mine.transform.position);
             Assert.Equal(1, pool.objectsAvailable);
         }
 

@@ -153,6 +153,16 @@ namespace RaldaLor.Tests
             pickup.gameObject.SetActive(true);
             Assert.Equal("6", text.text);
             Assert.True(plasma.ruleComponentSettings.isRuleComplete);
+
+            // A new attempt counts from zero, and an amount that is not whole leaves the count.
+            Make<RuleManager>(m => m.ruleComponents = new List<RuleComponentSettings> { plasma.ruleComponentSettings });
+            Set(pickup, "valueCollectable", "0.5");
+            pickup.gameObject.SetActive(true);
+            Assert.False(pickup.gameObject.activeSelf);
+            Set(pickup, "valueCollectable", "2");
+            pickup.gameObject.SetActive(true);
+            Assert.Equal("2", text.text);
+            Assert.False(plasma.ruleComponentSettings.isRuleComplete);
         }
 
         [Fact]

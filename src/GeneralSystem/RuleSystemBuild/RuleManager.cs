@@ -24,10 +24,15 @@ namespace RaldaLor.Scripts.GeneralSystem.RuleSystemBuild
             }
             
             // This runs even on a duplicate instance. The settings are shared ScriptableObject
-            // assets, so the reset changes them for every holder.
+            // assets, so the reset changes them for every holder; a quantity goal's count restarts
+            // too.
             foreach (var rule in ruleComponents)
             {
                 rule.isRuleComplete = false;
+                if (rule.typeRule == TypeRule.Goal && rule.goalRule.typeGoal == Goal.TypeGoal.Quantity)
+                {
+                    rule.goalRule.quantityGoalOptions.dataItemSettings.LeaveFunctions();
+                }
             }
         }
 

@@ -15,6 +15,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.ContactGenericBuild
         [SerializeField] private ContactGenericSo genericSo;
         public InteractionFeelComponent intoContact;
         [SerializeField] private bool disableOnContact;
+        private bool _isFeelStarted;
 
         private void Awake()
         {
@@ -39,12 +40,12 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.ContactGenericBuild
 
         private void OnCollisionEnter(Collision other)
         {
-            if (Helpers.VerifiedString(genericSo.tagsContact, other.gameObject.tag)) intoContact.FeelEvent();
+            if (Helpers.VerifiedString(genericSo.tagsContact, other.gameObject.tag)) { intoContact.FeelEvent(); _isFeelStarted = true; }
         }
         public bool invert = true;
         private void OnTriggerEnter(Collider other)
         {
-            if (Helpers.VerifiedString(genericSo.tagsContact, other.gameObject.tag)) intoContact.FeelEvent();
+            if (Helpers.VerifiedString(genericSo.tagsContact, other.gameObject.tag)) { intoContact.FeelEvent(); _isFeelStarted = true; }
         }
 
         private void OnTriggerExit(Collider other)
@@ -64,9 +65,10 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.ContactGenericBuild
             switch (state)
             {
                 case GameManagerStateGameplay.End:
-                    intoContact.NoFeelEvent();
-                    break;
                 case GameManagerStateGameplay.CompleteLevel:
+                    // Only a feel this contact started is undone, and only once.
+                    if (!_isFeelStarted) break;
+                    _isFeelStarted = false;
                     intoContact.NoFeelEvent();
                     break;
                 case GameManagerStateGameplay.None:

@@ -30,8 +30,8 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
         public TypeCurve typeCurve;
 
         /// <summary>
-        /// -1 means no Bezier slot has been taken yet; after the first one, every reactivation
-        /// reuses it.
+        /// -1 means no slot has been taken yet. A Bezier slot is reused by every reactivation; a
+        /// Normal curve gets a new entry each time.
         /// </summary>
         public int idJob = -1;
         private Vector3 _finalPosition;
@@ -79,11 +79,14 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
             {
                 _recycleObject.ReleaseObject();
                 canValidate = false;
+                // Stops the slot so the job no longer moves this object while it sits in the pool.
                 if (typeCurve == TypeCurve.Bezier)
                 {
-                    // Stops the slot so the job no longer moves this object while it sits in the
-                    // pool.
                     CurvedMovementManager.Instance.canExecuteBezier[idJob] = false;
+                }
+                else if (idJob != -1)
+                {
+                    CurvedMovementManager.Instance.StopObject(idJob);
                 }
             }
         }
@@ -131,7 +134,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
         private IEnumerator AddThisToJob()
         {
             yield return null;
-            CurvedMovementManager.Instance.AddObject(transform,
+            idJob = CurvedMovementManager.Instance.AddObject(transform,
                 longCurve, offset, transform.position, speed,
                 DistanceToTarget);
         }

@@ -155,9 +155,9 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
 
         /// <summary>
         /// Samples the whole curve once, up front, against the target position at this moment, so
-        /// later player movement does not bend the path.
+        /// later player movement does not bend the path. Returns the entry's index for StopObject.
         /// </summary>
-        public void AddObject(Transform curveObject, int curveLong, Vector3 offset, Vector3 positionInitial,
+        public int AddObject(Transform curveObject, int curveLong, Vector3 offset, Vector3 positionInitial,
             float speed, float distanceTarget)
         {
             speedObjects.Add(speed);
@@ -185,6 +185,15 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
             currentCounter.Add(0);
             // The sample count is stored, so movement stops once the last sample is reached.
             longCurve.Add(curveLong);
+            return curveObjectsList.Count - 1;
+        }
+
+        /// <summary>
+        /// Moves the entry's counter to its end, so the job no longer moves its object.
+        /// </summary>
+        public void StopObject(int id)
+        {
+            currentCounter[id] = longCurve[id];
         }
 
         /// <summary>

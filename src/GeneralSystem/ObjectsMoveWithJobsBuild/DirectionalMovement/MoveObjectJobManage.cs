@@ -128,8 +128,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
         }
 
         /// <summary>
-        /// Removing an entry shifts every later index down by one; the later objects are renumbered,
-        /// but indices held by pending coroutines then point at different entries.
+        /// Removing an entry shifts every later index down by one; the later objects are renumbered.
         /// </summary>
         public void ExitJob(int idElement)
         {
@@ -239,7 +238,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
                         }
                         else
                         {
-                            StartCoroutine(ResetValueIsMovement(timeToRevertActions[id], id));
+                            StartCoroutine(ResetValueIsMovement(timeToRevertActions[id], MoveObjectJobs[id]));
                            
                             
                             if (typeModeJobs[id] == TypeModeJob.Return)
@@ -266,12 +265,13 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
         }
 
         /// <summary>
-        /// Runs after the wait; index is captured at scheduling time, so it relies on the lists not
-        /// shifting meanwhile.
+        /// Runs after the wait; the mover's index is read then, since ExitJob may renumber it
+        /// meanwhile.
         /// </summary>
-        IEnumerator ResetValueIsMovement(float timeToAction, int index)
+        IEnumerator ResetValueIsMovement(float timeToAction, MoveObjectJob mover)
         {
             yield return new WaitForSeconds(timeToAction);
+            var index = mover.idObjectInJob;
             canExecutes[index] = true;
             if (typeModeJobs[index] == TypeModeJob.Restore)
             {

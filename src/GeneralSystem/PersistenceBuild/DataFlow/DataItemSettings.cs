@@ -93,8 +93,8 @@ namespace RaldaLor.Scripts.GeneralSystem.PersistenceBuild.DataFlow
 
         public void ExecuteOperation(string valueAmount)
         {
-            // Convert.ToInt32 returns 0 for null and throws on text that is not a number.
-            valueToCount += Convert.ToInt32(valueAmount);
+            // Whole amounts are counted; any other amount, such as "0.5" or null, leaves the count.
+            if (int.TryParse(valueAmount, out var amount)) valueToCount += amount;
             
             if (dataItemType == DataItemType.Vector)
             {

@@ -80,6 +80,8 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.DialogBuild
         private void StartDialogue(DialogStruct sentence, TypeMode mode)
         {
             actorText.text = sentence.actor;
+            // A pending auto skip belongs to the previous message, so it must not skip this one.
+            CancelInvoke(nameof(NextDialog));
 
             // Stopping any previous typing prevents two coroutines appending to the same text.
             if (_typingCoroutine != null)
