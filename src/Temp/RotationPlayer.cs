@@ -78,7 +78,7 @@ namespace Temp
                 if (Mathf.Abs(xRotation) >= threshold || Mathf.Abs(zRotation) >= threshold)
                 {
                     // Smoothly reset the x and z rotation to zero while keeping the y rotation.
-                    Quaternion targetRot = Quaternion.LookRotation(new Vector3(0.01f, 0.01f, 0.01f));
+                    Quaternion targetRot = Quaternion.identity;
                     targetRot *= Quaternion.Euler(0f, 0f, 0f);
                     targetRot = Quaternion.Euler(targetRot.eulerAngles.x, orientationObject.rotation.eulerAngles.y,
                         targetRot.eulerAngles.z);

@@ -33,6 +33,11 @@ namespace Temp
             factoryObjectsManage.OnActionObjectCreated += OnObjectCreated;
         }
 
+        private void OnDisable()
+        {
+            factoryObjectsManage.OnActionObjectCreated -= OnObjectCreated;
+        }
+
         /// <summary>
         /// Created projectiles are aimed only while a target exists; otherwise they are left
         /// unactivated.

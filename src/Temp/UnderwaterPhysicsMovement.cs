@@ -119,9 +119,9 @@ namespace Temp
             if (rotationPlayer.canUse)
             {
                 float currentCameraRotationY = cameraTransform.eulerAngles.y;
-                // Turns the body only when the camera yaw changed by more than 0.1 degrees since
-                // the last turn.
-                if (Mathf.Abs(Mathf.DeltaAngle(lastCameraRotationY, currentCameraRotationY)) > 0.1f)
+                // Turns the body a step each frame until its yaw is within 0.1 degrees of the
+                // camera yaw, also after the camera stops turning.
+                if (Mathf.Abs(Mathf.DeltaAngle(playerBody.eulerAngles.y, currentCameraRotationY)) > 0.1f)
                 {
                     Quaternion targetRotation = Quaternion.Euler(0, currentCameraRotationY, 0);
 
@@ -185,14 +185,15 @@ namespace Temp
 
 
             // Vertical velocity is cleared before each impulse, so holding the key gives repeated
-            // fixed impulses rather than accumulating speed.
+            // fixed impulses rather than accumulating speed. The impulse goes straight into the
+            // velocity: a force added in several frames before one physics step would add up.
             Vector3 playerVel = _rb.linearVelocity;
             playerVel = new Vector3(playerVel.x, 0, playerVel.z);
             _rb.linearVelocity = playerVel;
 
             float calcForce = directionForce;
 
-            _rb.AddForce(transform.up * (calcForce), ForceMode.Impulse);
+            _rb.linearVelocity += transform.up * (calcForce / _rb.mass);
         }
 
         IEnumerator ResetCoolDown()

@@ -60,7 +60,7 @@ namespace UnityEngine
     // nothing else is simulated.
     public class Rigidbody : Component
     {
-        private const float Mass = 1f;
+        public float mass { get; set; } = 1f;
 
         public Vector3 linearVelocity { get; set; }
 
@@ -79,10 +79,10 @@ namespace UnityEngine
             switch (mode)
             {
                 case ForceMode.Force:
-                    linearVelocity += force * (Time.fixedDeltaTime / Mass);
+                    linearVelocity += force * (Time.fixedDeltaTime / mass);
                     break;
                 case ForceMode.Impulse:
-                    linearVelocity += force / Mass;
+                    linearVelocity += force / mass;
                     break;
                 case ForceMode.VelocityChange:
                     linearVelocity += force;

@@ -2,9 +2,11 @@ using System.Collections.Generic;
 using RaldaLor.Scripts.GameplaySystem.BossDesignBuild;
 using RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic;
 using RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic.AttackSequenceUnderwater;
+using RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic.MiniBoss;
 using RaldaLor.Scripts.GameplaySystem.BossDesignBuild.Player;
 using RaldaLor.Scripts.GameplaySystem.PlayerBuild.Interface;
 using RaldaLor.Scripts.GeneralSystem.DamageManager;
+using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric.Targets;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild;
 using RaldaLor.Scripts.GeneralSystem.InterfaceBuild;
 using UnityEngine;
@@ -104,8 +106,12 @@ namespace RaldaLor.Tests
 
             fight.Controller.TakeDamage(1000f);
             Assert.Equal(4300f, fight.Health.currentHealth); // phase 2 durability 0.7
+            Make<BossModifiedHealthComponent>(m => Set(m, "amountToModify", 200)); // a heal
+            Assert.Equal(4500f, fight.Health.currentHealth);
+            Make<BossModifiedHealthComponent>(m => Set(m, "amountToModify", -500)); // a hit: 500 * 0.7
+            Assert.Equal(4150f, fight.Health.currentHealth);
 
-            fight.Controller.TakeDamage(4000f); // 4300 - 2800 = 1500, below the phase 3 threshold
+            fight.Controller.TakeDamage(4000f); // 4150 - 2800 = 1350, below the phase 3 threshold
             fight.Controller.TakeDamage(100f);
             Assert.Equal(BossState.Phase3, fight.Health.currentBossState);
             Assert.Equal(2, notified);
@@ -202,11 +208,79 @@ namespace RaldaLor.Tests
             Assert.Equal(2f, diver._moveSpeed);
             Assert.False(diver.CanModifiedSpeed);
 
+            var other = new GameObject("other") { tag = "Player" }; // a second body comes in and leaves
+            other.AddComponent<Rigidbody>();
+            var otherCollider = other.AddComponent<BoxCollider>();
+            bubble.SendMessage("OnTriggerEnter", otherCollider);
+            var pulled = body.linearVelocity.z;
+            bubble.SendMessage("OnTriggerStay", collider);
+            Assert.True(body.linearVelocity.z > pulled); // the diver's own body
+            bubble.SendMessage("OnTriggerExit", otherCollider);
+            pulled = body.linearVelocity.z;
+            bubble.SendMessage("OnTriggerStay", collider);
+            Assert.True(body.linearVelocity.z > pulled);
+
             bubble.SendMessage("OnTriggerExit", collider);
 
             Assert.Equal(Vector3.zero, body.linearVelocity);
             Assert.Equal(diver.originalMoveSpeed, diver._moveSpeed);
             Assert.True(diver.CanModifiedSpeed);
+        }
+
+        [Fact]
+        public void RecycledBubblesComeBackWithoutTheirPoisonOrLavaSize()
+        {
+            var diver = new GameObject("diver") { tag = "Player" };
+            diver.transform.position = new Vector3(0f, 0f, 50f);
+            var inside = diver.AddComponent<BoxCollider>();
+            Make<ObjectTargetPlayerManager>(m => m.playerTransform = diver.transform);
+            var health = Make<DamageManager>();
+            BubbleFollower Bubble(TypeBubble type) => Make<BubbleFollower>(b =>
+            {
+                Set(b, "playerTag", new[] { "Player" });
+                b.typeBubble = type;
+            });
+
+            var poison = Bubble(TypeBubble.Poison);
+            poison.SendMessage("OnTriggerEnter", inside);
+            EngineLoop.Run(0.5f); // 1 damage at 0, 0.2 and 0.4 s
+            poison.gameObject.SetActive(false); // recycled with the diver inside
+            EngineLoop.Run(1f);
+            Assert.Equal(97, health.currentHealth);
+            poison.gameObject.SetActive(true);
+            poison.SendMessage("OnTriggerEnter", inside);
+            EngineLoop.Run(0.1f);
+            Assert.Equal(96, health.currentHealth);
+
+            var lava = Bubble(TypeBubble.Lava);
+            lava.transform.position = diver.transform.position; // it has reached the diver
+            EngineLoop.Run(3.5f);
+            Assert.Equal(lava.targetScale, lava.transform.localScale);
+            lava.gameObject.SetActive(false);
+            lava.gameObject.SetActive(true);
+            Assert.Equal(Vector3.one, lava.transform.localScale);
+        }
+
+        [Fact]
+        public void PlayerHealthTextCountsFromTheShownHealthToTheNewOneWithTheBar()
+        {
+            var text = Make<TMPro.TextMeshProUGUI>();
+            var bar = Make<Image>();
+            bar.fillAmount = 1f;
+            Make<PlayerInterfaceManager>(ui =>
+            {
+                ui.imageHealth = new[] { bar };
+                Set(ui, "bossLifeText", new[] { text });
+            });
+            var player = Make<DamageManager>();
+            player.Init();
+
+            player.ReceiveDamage(30); // a third lands: 100 to 90
+            EngineLoop.Run(0.25f);
+            Assert.InRange(int.Parse(text.text.Split('/')[0]), 91, 99);
+            EngineLoop.Run(0.3f);
+            Assert.Equal("90/100", text.text);
+            Assert.Equal(0.9f, bar.fillAmount, 3);
         }
     }
 }

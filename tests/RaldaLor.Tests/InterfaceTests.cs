@@ -230,6 +230,13 @@ namespace RaldaLor.Tests
             Set(minimal, "typeInteraction", InteractionFeelMinimal.TypeInteraction.Feel);
             minimal.ExecuteFeeling(true); // Feel mode flips each target
             Assert.False(Any());
+
+            var errors = new List<string>();
+            Application.LogCallback log = (m, _, type) => { if (type == LogType.Error) errors.Add(m); };
+            Application.logMessageReceived += log;
+            FeelMinimal(objects[0], null).ExecuteFeeling(true); // an unassigned target
+            Application.logMessageReceived -= log;
+            Assert.Contains(errors, m => m.EndsWith(nameof(InteractionFeelMinimal)));
         }
 
         private static PLAYBACK_STATE Playback(object feel)

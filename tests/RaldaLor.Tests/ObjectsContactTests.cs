@@ -106,6 +106,7 @@ namespace RaldaLor.Tests
                 Set(d, "destructionAfterCollision", DestructionAfterCollision.WithCollision);
             });
             EngineLoop.Run(0.2f);
+            Assert.False(wreck.gameObject.activeSelf); // only its debris is left
             var piece = Assert.Single(wreck.objectChildren).GetComponent<ChildDestruction>();
             Assert.Equal(new[] { "Bullet" }, piece.tagsCanInteract);
             Assert.Equal(1 << 4, piece.floorLayerMask.value);

@@ -78,6 +78,11 @@ namespace RaldaLor.Tests
             EngineLoop.Run(0.2f);
             Assert.False(shot.activeSelf);
             Assert.Same(shot, manager.Request(pool, Vector3.one).ObjectPool);
+
+            EngineLoop.Run(0.5f);
+            shot.SetActive(false); // switched off before its time is up
+            EngineLoop.Run(2f);
+            Assert.Equal(1, pool.objectsAvailable); // back once
         }
 
         private static (FactorySpeciallyComponent factory, Transform[] points) VariantFactory(TypeFactoryComponent type)
@@ -166,6 +171,14 @@ namespace RaldaLor.Tests
             EngineLoop.Run(1f);
             Assert.Equal(0, generator.objectsRemains);
             Assert.Equal(spawns[0], generator._objectsCreate.Last().transform.position);
+
+            generator._objectsCreate.ForEach(o => o.SetActive(false)); // room again, but nothing left
+            var finished = 0;
+            Application.LogCallback count = (m, _, _) => finished += m.Contains("finished") ? 1 : 0;
+            Application.logMessageReceived += count;
+            EngineLoop.Run(3f);
+            Application.logMessageReceived -= count;
+            Assert.Equal(1, finished); // the repeat stops once all are out
         }
 
         [Fact]
@@ -179,6 +192,9 @@ namespace RaldaLor.Tests
             EngineLoop.Run(3f);
 
             Assert.Equal(3, generator.objectsRemains);
+            generator.enabled = true; // spawning goes on
+            EngineLoop.Run(0.5f);
+            Assert.Equal(2, generator.objectsRemains);
         }
     }
 }

@@ -49,6 +49,24 @@ namespace RaldaLor.Tests
             Assert.Equal(RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionY, body.constraints);
             Assert.Equal(new[] { "forward" }, states);
             Assert.NotEqual(0f, diver.rotationPlayer.orientationObject.eulerAngles.x); // the body tilts into the swim
+
+            Input.SetAxis("Vertical", -1f); // backwards tilts the other way
+            EngineLoop.Run(0.5f);
+            Input.SetAxis("Vertical", 0f);
+            EngineLoop.Run(1f);
+            Assert.InRange(Mathf.DeltaAngle(0f, diver.rotationPlayer.orientationObject.eulerAngles.x), -1f, 1f); // level when idle
+        }
+
+        [Fact]
+        public void BodyFinishesTurningToTheCameraAfterTheCameraStops()
+        {
+            var diver = MakeDiver();
+            EngineLoop.Step(1f / 60f);
+
+            diver.cameraTransform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            EngineLoop.Run(2f);
+
+            Assert.InRange(Mathf.DeltaAngle(diver.playerBody.eulerAngles.y, 90f), -1f, 1f);
         }
 
         [Theory]

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric;
 using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
+using RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMovement;
 using Temp;
 using Unity.Cinemachine;
 using UnityEngine;
@@ -107,6 +108,20 @@ namespace RaldaLor.Tests
 
             Assert.Empty(rig.Shots);
             Assert.Equal(0, rig.Impulse.ImpulseCount);
+        }
+
+        [Fact]
+        public void DisabledShooterLeavesShotsAlone()
+        {
+            var rig = MakeRig();
+            rig.Aim.target = Enemy(new Vector3(1f, 0f, 10f), 8).transform;
+            rig.Shooting.enabled = false;
+
+            var shot = Inactive("other shot");
+            var mover = Set(shot.AddComponent<MoveObjectJob>(), "autoEnable", false);
+            rig.Shooting.factoryObjectsManage.OnActionObjectCreated(shot);
+
+            Assert.Equal(Vector3.zero, mover.toTarget);
         }
 
         private static GameObject Enemy(Vector3 position, int layer)

@@ -106,7 +106,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 
 		private void GenericActions(bool state)
 		{
-			// Exceptions here, including missing references, are caught and written to the console
+			// Exceptions here, including missing references, are caught and logged as errors
 			// along with the object name, so a bad setup does not stop the caller.
 			try
 			{
@@ -147,7 +147,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine(e + gameObject.name);
+				GameLog.LogError(e + gameObject.name, gameObject);
 				
 			}
 		}

@@ -173,7 +173,8 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic
 
         public void TakeHealth(int health)
         {
-            float newPercent = bossHealth.TakeDamage(health);
+            // BossHealth heals on negative damage.
+            float newPercent = bossHealth.TakeDamage(-health);
             OnChangeHealthBoss.Invoke(newPercent);
         }
         

@@ -13,11 +13,11 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic
         private void OnEnable()
         {
             Debug.Log("Boss Modified Health Component");
-            // Zero and negative amounts go through TakeDamage, and positive amounts go through
-            // TakeHealth.
+            // Zero and negative amounts damage the boss by their size through TakeDamage, and
+            // positive amounts heal it through TakeHealth.
             if (amountToModify <= 0)
             {
-                BossControllerManager.Instance.TakeDamage(amountToModify);
+                BossControllerManager.Instance.TakeDamage(-amountToModify);
             }
             else
             {

@@ -15,6 +15,8 @@ namespace RaldaLor.Scripts.GameplaySystem.PlayerBuild.Interface
         
         public Image[] imageHealth;
         [SerializeField] private TextMeshProUGUI[] bossLifeText;
+        // The health the text last counted to, on the same 0 to 100 scale; full at the start.
+        private int _shownHealth = 100;
 
         /// <summary>
         /// The newest instance is assigned before the singleton check runs.
@@ -32,17 +34,18 @@ namespace RaldaLor.Scripts.GameplaySystem.PlayerBuild.Interface
         }
 
         /// <summary>
-        /// valueAffect is read on a 0 to 100 scale, both as the start of the text tween and as the
+        /// valueAffect is the new health on a 0 to 100 scale: the end of the text tween and the
         /// bar target.
         /// </summary>
         public void ChangeHealthPlayer(int valueAffect)
         {
-            int fromValue = valueAffect;
+            int fromValue = _shownHealth;
+            _shownHealth = valueAffect;
 
             foreach (TextMeshProUGUI text in bossLifeText)
             {
-                // Counts the text from valueAffect to the current health over 0.5 s. For example,
-                // 80 to 60 shows "80/100" down to "60/100".
+                // Counts the text from the health shown before to the current health over 0.5 s.
+                // For example, 80 to 60 shows "80/100" down to "60/100".
                 DOVirtual.Int(fromValue, DamageManager.Instance.CurrentHealth(), 0.5f, value =>
                 {
                     text.text = value.ToString(CultureInfo.InvariantCulture) + "/100";

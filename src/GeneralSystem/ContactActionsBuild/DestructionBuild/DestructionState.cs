@@ -185,7 +185,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
 
         /// <summary>
         /// Order matters: feel first, then debris, then recycling, and only after that the object
-        /// may be disabled.
+        /// is disabled.
         /// </summary>
         private void ManageDestruction()
         {
@@ -219,11 +219,9 @@ namespace RaldaLor.Scripts.GeneralSystem.ContactActionsBuild.DestructionBuild
                 objectChildren.ForEach(SetValueToChild);
             }
 
-            // Only DisableObject hides the object here; the other modes leave it active.
-            if (destructionAfterCollision == DestructionAfterCollision.DisableObject)
-            {
-                gameObject.SetActive(false);
-            }
+            // The broken object is hidden in every mode, so a later contact cannot break it again;
+            // its debris is what is left.
+            gameObject.SetActive(false);
         }
 
         /// <summary>

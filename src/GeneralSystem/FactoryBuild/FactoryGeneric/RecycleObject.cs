@@ -55,10 +55,12 @@ namespace RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric
 
 
         /// <summary>
-        /// The optional message is sent before handing the object back to the factory.
+        /// The optional message is sent before handing the object back to the factory. A delayed
+        /// release still pending is dropped, so the object goes back only once.
         /// </summary>
         public void Release()
         {
+            CancelInvoke(nameof(Release));
             _isOnScreen = false;
             if (useEvent) SendMessage(nameEvent, SendMessageOptions.DontRequireReceiver);
             factoryObjectsManage.Release(idObject, idFactory);

@@ -69,7 +69,10 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Generator
             objectsRemains = quantityObjectByWave * waveQuantity;
         }
 
-        void Start()
+        /// <summary>
+        /// Runs on every enable, so spawning stopped by OnDisable starts again.
+        /// </summary>
+        void OnEnable()
         {
             // Only ByTime schedules spawning here. The other modes start nothing in this method.
             switch (typeSpawnObjects)

@@ -26,7 +26,8 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic.AttackSequen
             switch (typeBubble)
             {
                 case TypeBubble.BlackHole:
-                    // Holds only one body at a time. A second entering entity replaces the first.
+                    // Holds the body of the entity in the current callback; stay and exit take their
+                    // own entity's body again, so several entities can be inside at once.
                     _bodyGravityBlackHole = other.GetComponent<Rigidbody>();
                     break;
                 default:
@@ -67,8 +68,8 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic.AttackSequen
             switch (typeBubble)
             {
                 case TypeBubble.BlackHole:
-                    // Assumes the body was captured on enter. If the exiting object has no
-                    // Rigidbody, this throws.
+                    // Stops the exiting entity's own body. If it has no Rigidbody, this throws.
+                    _bodyGravityBlackHole = other.GetComponent<Rigidbody>();
                     _bodyGravityBlackHole.linearVelocity = Vector3.zero;
                     _bodyGravityBlackHole = null;
                     BlackHoleLeave();
@@ -91,6 +92,7 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic.AttackSequen
 
         private void BlackHole(Collider target)
         {
+            _bodyGravityBlackHole = target.GetComponent<Rigidbody>();
             Vector3 direction = (transform.position - target.transform.position).normalized;
 
             float distance = Vector3.Distance(transform.position, target.transform.position);

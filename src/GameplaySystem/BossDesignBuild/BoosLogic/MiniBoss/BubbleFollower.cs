@@ -35,16 +35,33 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic.MiniBoss
         private bool canExecute = true;
 
         public Vector3 targetScale = new Vector3(18, 18, 18);
+        private Vector3 _startScale;
+
+        private void Awake()
+        {
+            _startScale = transform.localScale;
+        }
         
         /// <summary>
-        /// Pooled objects are re-enabled, so the target and flags are reset here each time. The
-        /// scale set by the lava tween is not reset.
+        /// Pooled objects are re-enabled, so the target, flags and the scale set by the lava tween
+        /// are reset here each time.
         /// </summary>
         private void OnEnable()
         {
             target = ObjectTargetPlayerManager.Instance.playerTransform;
             canExecute = true;
             isSecondPhase = false;
+            transform.localScale = _startScale;
+        }
+
+        /// <summary>
+        /// A bubble recycled with the player inside stops its poison, so the next entry starts it
+        /// again.
+        /// </summary>
+        private void OnDisable()
+        {
+            currentStatePoison = false;
+            CancelInvoke(nameof(ConstantDamagePoison));
         }
 
         /// <summary>
