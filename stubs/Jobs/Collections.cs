@@ -1,7 +1,7 @@
-// Stand-in for Unity.Collections: NativeArray<T> and NativeList<T> over managed storage, Allocator, and the
-// [ReadOnly] / [NativeDisableParallelForRestriction] job-safety attributes (markers only). The containers are structs
-// holding a reference to shared storage, so a copy inside a job struct reads and writes the same elements as the
-// caller's copy, as native memory does.
+// Stand-in for Unity.Collections: NativeArray<T> and NativeList<T> (with its ParallelWriter and Sort) over managed
+// storage, Allocator, and the [ReadOnly] / [NativeDisableParallelForRestriction] job-safety attributes (markers
+// only). The containers are structs holding a reference to shared storage, so a copy inside a job struct reads and
+// writes the same elements as the caller's copy, as native memory does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -81,13 +81,14 @@ namespace Unity.Collections
         private sealed class Storage
         {
             public List<T> Items;
+            public int Capacity;
         }
 
         private Storage _storage;
 
-        public NativeList(Allocator allocator)
+        public NativeList(int initialCapacity, Allocator allocator)
         {
-            _storage = new Storage { Items = new List<T>() };
+            _storage = new Storage { Items = new List<T>(initialCapacity), Capacity = initialCapacity };
         }
 
         public bool IsCreated => _storage != null && _storage.Items != null;
@@ -105,14 +106,27 @@ namespace Unity.Collections
             }
         }
 
-        /// <summary>
-        /// Appends to the shared list. Parallel jobs here run one index after another, so the adds from a
-        /// [NativeDisableParallelForRestriction] list arrive in index order.
-        /// </summary>
-        public void Add(in T value) => Items.Add(value);
-
         /// <summary>A new NativeArray holding a copy of the list's elements.</summary>
         public NativeArray<T> ToArray(Allocator allocator) => new NativeArray<T>(Items.ToArray(), allocator);
+
+        /// <summary>Sorts the elements in ascending order (NativeSortExtension.Sort in the package).</summary>
+        public void Sort() => Items.Sort();
+
+        /// <summary>A writer that parallel job indices may add through, within the list's capacity.</summary>
+        public ParallelWriter AsParallelWriter() => new ParallelWriter { _list = this };
+
+        public struct ParallelWriter
+        {
+            internal NativeList<T> _list;
+
+            /// <summary>Appends without growing; past the capacity given at construction it throws.</summary>
+            public void AddNoResize(T value)
+            {
+                if (_list.Length >= _list._storage.Capacity)
+                    throw new InvalidOperationException("AddNoResize assumes that list capacity is sufficient");
+                _list.Items.Add(value);
+            }
+        }
 
         public void Dispose()
         {

@@ -42,9 +42,13 @@ namespace RaldaLor.Tests
         public void ExitFromSceneLeavesTheJobOnArrivalAndJoinsAgainWhenReused()
         {
             var manager = JobManager();
-            var mover = Mover(manager, TypeModeJob.ExitFromScene, Vector3.zero, Target,
-                m => m.disableRendererWhenArrive = true);
-            var renderer = mover.GetComponent<MeshRenderer>();
+            var mover = Mover(manager, TypeModeJob.ExitFromScene, Vector3.zero, Target, m =>
+            {
+                m.disableRendererWhenArrive = true;
+                m.meshRenderer = NewChild(m.gameObject, "Mesh").AddComponent<MeshRenderer>(); // assigned in the inspector
+            });
+            var renderer = mover.meshRenderer;
+            Assert.NotSame(mover.GetComponent<MeshRenderer>(), renderer);
 
             EngineLoop.Run(0.5f);
             Assert.Empty(manager.objetsTransforms);
@@ -65,9 +69,9 @@ namespace RaldaLor.Tests
         public void LeavingMoversTakeOnlyTheirOwnSlots()
         {
             var manager = JobManager();
-            MoveObjectJob Leaver(float x, float z) =>
-                Mover(manager, TypeModeJob.ExitFromScene, new Vector3(x, 0, 0), new Vector3(x, 0, z));
-            Leaver(1, 1);
+            MoveObjectJob Leaver(float x, float z) => Mover(manager, TypeModeJob.ExitFromScene, new Vector3(x, 0, 0),
+                new Vector3(x, 0, z), m => Object.DestroyImmediate(m.GetComponent<MeshRenderer>())); // no renderer at all
+            var first = Leaver(1, 1);
             Leaver(2, 1); // both arrive in the same step
             var third = Leaver(3, 4);
             var fourth = Leaver(4, 8);
@@ -75,6 +79,7 @@ namespace RaldaLor.Tests
             EngineLoop.Run(0.2f);
             Assert.Equal(new[] { third.transform, fourth.transform }, manager.objetsTransforms);
 
+            first.Activate(); // sent again, as the bubble manager does
             third.SetPosition(new Vector3(3, 0, -4));
             EngineLoop.Run(1.5f);
             Assert.True(Vector3.Distance(new Vector3(3, 0, -4), third.transform.position) < 0.2f);
@@ -175,18 +180,20 @@ namespace RaldaLor.Tests
             Assert.False(torpedo.activeSelf);
         }
 
-        [Fact]
-        public void SampledCurveObjectSpawnedAtOnceReachesThePlayerAndGoesBackToThePool()
+        [Theory]
+        [InlineData(1f)] // 32 samples
+        [InlineData(0f)] // a straight line: the start and the target
+        public void SampledCurveObjectSpawnedAtOnceReachesThePlayerAndGoesBackToThePool(float offset)
         {
             var player = new GameObject("Player") { transform = { position = new Vector3(0, 0, 20) } };
             Make<ObjectTargetPlayerManager>(m => m.playerTransform = player.transform);
-            Make<CurvedMovementManager>(m => EmptyLists(m));
+            var curves = Make<CurvedMovementManager>(m => EmptyLists(m));
             var pool = PoolOf(Prefab("Mine", p =>
             {
                 p.AddComponent<RecycleObject>();
                 var curve = p.AddComponent<CurveObjects>();
                 curve.speed = 20f;
-                Set(curve, "offset", new Vector3(1, 0, 0)); // 32 samples
+                Set(curve, "offset", new Vector3(offset, 0, 0));
             }), 1);
             var manager = PoolManager<ObjectManagerPlayer>(pool);
             EngineLoop.Step(0.02f); // the managers start
@@ -200,33 +207,56 @@ namespace RaldaLor.Tests
             EngineLoop.Run(0.5f);
             Assert.Equal(parked, mine.transform.position);
             Assert.Equal(1, pool.objectsAvailable);
+
+            Assert.Same(mine, manager.Request(pool, Vector3.zero).ObjectPool); // reused: it takes its own entry again
+            EngineLoop.Run(0.5f);
+            Assert.True(mine.transform.position.z > 5f);
+            Assert.Single(curves.curveObjectsList);
         }
 
         [Fact]
         public void RotatorTurnsOnlyWhileTheActivatorIsInsideItsArea()
         {
+            var area = Make<ActivationMode>(a => Set(a, "tagActivator", "Player")); // on its own object
             var rotator = Make<RotateObjectsAsync>(r =>
             {
                 EmptyLists(r);
-                Set(r.gameObject.AddComponent<ActivationMode>(), "tagActivator", "Player");
+                Set(r, "activationMode", area);
                 Set(r, "modeRotate", ModeRotateJob.Single);
                 Set(r, "activationModeOption", ActivationModeOption.ByTriggerArea);
                 Set(r, "speedRotation", 1f);
                 Set(r, "directionRotation", Vector3.up); // radians per second about Y
             });
+            var manager = Make<RotateObjectsManage>(m =>
+            {
+                EmptyLists(m);
+                m.individualRotation = true;
+                Set(m, "activationModeOption", ActivationModeOption.ByTriggerArea);
+                Set(m, "_activationMode", area);
+            });
+            var spinner = Make<RotateObject>(r =>
+            {
+                r.gameObject.AddComponent<MeshRenderer>();
+                Set(r, "rotateObjectsManage", manager);
+                Set(r, "direction", new Vector3(0, 57.3f, 0)); // degrees per second about Y
+                Set(r, "speedRotation", 1f);
+            });
             var player = Body("Player");
 
-            rotator.SendMessage("OnTriggerEnter", Body("Enemy"));
+            area.SendMessage("OnTriggerEnter", Body("Enemy"));
             EngineLoop.Run(0.5f);
             Assert.InRange(HeadingOff(rotator.transform, 0f), 0f, 0.01f);
+            Assert.InRange(HeadingOff(spinner.transform, 0f), 0f, 0.01f);
 
-            rotator.SendMessage("OnTriggerEnter", player);
+            area.SendMessage("OnTriggerEnter", player);
             EngineLoop.Run(1f);
             Assert.InRange(HeadingOff(rotator.transform, 57.3f), 0f, 2f);
+            Assert.InRange(HeadingOff(spinner.transform, 57.3f), 0f, 2f);
 
-            rotator.SendMessage("OnTriggerExit", player);
+            area.SendMessage("OnTriggerExit", player);
             EngineLoop.Run(1f);
             Assert.InRange(HeadingOff(rotator.transform, 57.3f), 0f, 2f);
+            Assert.InRange(HeadingOff(spinner.transform, 57.3f), 0f, 2f);
         }
 
         [Fact]
@@ -256,6 +286,7 @@ namespace RaldaLor.Tests
             Assert.InRange(HeadingOff(turned.transform, 180f), 0f, 3f);
 
             first.gameObject.SetActive(false);
+            Assert.Equal(Quaternion.identity, first.transform.rotation);
             Assert.Equal(0, second.idObject);
             EngineLoop.Run(0.5f);
             first.gameObject.SetActive(true);
@@ -267,9 +298,9 @@ namespace RaldaLor.Tests
         }
 
         [Theory]
-        [InlineData(FrameRateOptions.UpdateFrame120FPS)]
-        [InlineData(FrameRateOptions.UpdateFrameRate2)]
-        public void TimedMoversAndRotatorsRunAt120And2UpdatesASecond(FrameRateOptions rate)
+        [InlineData(FrameRateOptions.UpdateFrame120FPS, ActivationModeOption.Disable)]
+        [InlineData(FrameRateOptions.UpdateFrameRate2, ActivationModeOption.ByMeshRenderer)] // with no renderer to wait for
+        public void TimedMoversAndRotatorsRunAt120And2UpdatesASecond(FrameRateOptions rate, ActivationModeOption mode)
         {
             var from = new GameObject("From").transform;
             var to = new GameObject("To") { transform = { position = Target } }.transform;
@@ -277,7 +308,7 @@ namespace RaldaLor.Tests
             {
                 EmptyLists(m);
                 Set(m, "frameRateOptions", rate);
-                Set(m, "activationModeOption", ActivationModeOption.Disable);
+                Set(m, "activationModeOption", mode);
                 foreach (var (field, value) in fields) Set(m, field, value);
             });
             var movers = new Component[]
@@ -286,16 +317,22 @@ namespace RaldaLor.Tests
                 Timed<MoveAndRestoreObjectSingle>(("fromTarget", from), ("toTarget", to), ("speedMovables", 1f), ("localFrameRate", true)),
                 Timed<MoveToPosition>(("fromTarget", from), ("toTarget", to), ("speedMovables", 1f))
             };
-            var rotator = Timed<RotateObjectsAsync>(("modeRotate", ModeRotateJob.Single), ("directionRotation", Vector3.up));
+            var rotator = Timed<RotateObjectsAsync>(("modeRotate", ModeRotateJob.Single), ("directionRotation", Vector3.up),
+                ("speedRotation", 1f)); // one radian a second
             var members = new List<Transform> { new GameObject("A").transform, new GameObject("B").transform };
             Timed<RotateObjectsManage>(("generalRotation", true), ("modeRotate", ModeRotateGroup.Group),
                 ("setTransformsManual", true), ("_objectsForRotation", members),
                 ("directionRotation", new Vector3(0, 90, 0)), ("speedRotation", 1f)); // one group, turned alike
 
-            EngineLoop.Run(1.2f);
-            Assert.All(movers, m => Assert.True(m.transform.position.z > 0.01f)); // 1 unit a second, on the way
-            Assert.True(HeadingOff(rotator.transform, 0f) > 0.5f);
-            Assert.All(members, m => Assert.True(HeadingOff(m, 0f) > 1f));
+            EngineLoop.Run(1.2f); // each step covers the time since the last one
+            Assert.All(movers, m => Assert.InRange(m.transform.position.z, 0.95f, 1.25f)); // 1 unit a second
+            Assert.InRange(HeadingOff(rotator.transform, 0f), 55f, 70f);
+            Assert.All(members, m => Assert.InRange(HeadingOff(m, 0f), 88f, 110f));
+
+            foreach (var m in movers) m.gameObject.SetActive(false); // stops their coroutines
+            foreach (var m in movers) m.gameObject.SetActive(true);
+            EngineLoop.Run(0.55f);
+            Assert.All(movers, m => Assert.InRange(m.transform.position.z, 1.45f, 1.8f));
         }
 
         [Fact]
@@ -315,6 +352,8 @@ namespace RaldaLor.Tests
             Assert.Equal(Target, platform.transform.position);
             EngineLoop.Run(0.8f); // waiting 1 s
             Assert.Equal(Target, platform.transform.position);
+            platform.gameObject.SetActive(false); // cuts the wait short
+            platform.gameObject.SetActive(true);
             EngineLoop.Run(0.6f);
             Assert.Equal(Vector3.zero, platform.transform.position);
         }

@@ -95,6 +95,9 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild
 
         private bool _isInTrigger;
 
+        /// <summary>Seconds between the last two ticks, the time one rotation step covers.</summary>
+        private float _tickTime;
+
         private Coroutine _customUpdateRoutine;
         
         /// <summary>
@@ -191,11 +194,10 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild
                     break;
                 case ActivationModeOption.ByTriggerArea:
                     
-                    // The trigger component must be on this same GameObject; otherwise the flag
-                    // stays false and nothing rotates.
-                    if (TryGetComponent(out ActivationMode activation))
+                    // An activation component assigned in the inspector is used; otherwise the one
+                    // on this same GameObject. With neither the flag stays false and nothing rotates.
+                    if (activationMode != null || TryGetComponent(out activationMode))
                     {
-                        activationMode = activation;
                         activationMode.OnEnterWithActivator += OnEnterWithActivator;
                         activationMode.OnExitWithActivator += OnExitWithActivator;
                     }
@@ -325,9 +327,11 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild
         {
             while (true)
             {
+                var tickStart = Time.time;
                 // WaitForSeconds cannot resume more often than once a frame, so very short waits
                 // behave like one tick per frame.
                 yield return new WaitForSeconds(_currentFrameRate);
+                _tickTime = Time.time - tickStart;
 
                 switch (activationModeOption)
                 {
@@ -339,8 +343,6 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild
                         // the area.
                         if (!_isInTrigger) continue;
                         
-                        // Time.deltaTime is the last frame's time, not the coroutine interval, so
-                        // slower tick rates give less total rotation over time.
                         ExecuteRotation();
                         break;
                     case ActivationModeOption.ByMixerMode:
@@ -356,9 +358,9 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild
         
         private void RotationActions()
         {
-            // Needs rendererToEvaluate to be set; isVisible is true when any camera renders it,
-            // including the scene view.
-            if (!rendererToEvaluate.isVisible && activationModeOption == ActivationModeOption.ByMeshRenderer) return;
+            // isVisible is true when any camera renders it, including the scene view; with no
+            // renderer found there is nothing to wait for, and it rotates.
+            if (rendererToEvaluate != null && !rendererToEvaluate.isVisible && activationModeOption == ActivationModeOption.ByMeshRenderer) return;
 
             ExecuteRotation();
         }
@@ -377,7 +379,8 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild
 
             var rotJob = new RotateObjectsJob()
             {
-                TimeGame = Time.deltaTime,
+                // The time since the last tick, so every tick rate turns at the same speed.
+                TimeGame = _tickTime,
                 SpeedRotation = speedRotationAreas,
                 RotationDirection = rotationPositionAreas,
                 CanExecutes = canExecutesAreas

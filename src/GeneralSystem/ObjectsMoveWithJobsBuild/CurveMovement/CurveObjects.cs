@@ -31,7 +31,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
 
         /// <summary>
         /// -1 means no slot has been taken yet. A Bezier slot is reused by every reactivation; a
-        /// Normal curve gets a new entry each time.
+        /// Normal curve takes its own entry again, sampled anew.
         /// </summary>
         public int idJob = -1;
         private Vector3 _finalPosition;
@@ -104,8 +104,9 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
                         CurvedMovementManager.Instance
                             .target.position;
                     // Curve resolution grows with the offset length; for example an offset of
-                    // magnitude 2.5 gives 80 samples.
-                    longCurve = (int)(offset.magnitude * 32);
+                    // magnitude 2.5 gives 80 samples. A short or zero offset still gets two, the
+                    // start and the target.
+                    longCurve = Mathf.Max(2, (int)(offset.magnitude * 32));
                     // Registration waits one frame, so transform.position is read after any
                     // placement done in the same frame as enabling.
                     StartCoroutine(AddThisToJob());

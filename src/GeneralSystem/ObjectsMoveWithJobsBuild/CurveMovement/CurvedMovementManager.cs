@@ -156,12 +156,11 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
         /// <summary>
         /// Samples the whole curve once, up front, against the target position at this moment, so
         /// later player movement does not bend the path. Returns the entry's index for StopObject.
+        /// An object that already has an entry (a pooled one coming back) takes that entry again.
         /// </summary>
         public int AddObject(Transform curveObject, int curveLong, Vector3 offset, Vector3 positionInitial,
             float speed, float distanceTarget)
         {
-            speedObjects.Add(speed);
-            distanceToTarget.Add(distanceTarget);
             // curveLong points are sampled; with zero the list is empty and indexing it in
             // ExecuteJob fails.
             var allPositions = new NativeArray<Vector3>(curveLong, Allocator.TempJob);
@@ -178,9 +177,22 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
             var jobHandle = curveCalculation.Schedule();
             jobHandle.Complete();
             var convertedList = allPositions.ToList();
-            positionList.Add(convertedList);
 
             allPositions.Dispose();
+            var id = curveObjectsList.IndexOf(curveObject);
+            if (id != -1)
+            {
+                speedObjects[id] = speed;
+                distanceToTarget[id] = distanceTarget;
+                positionList[id] = convertedList;
+                currentCounter[id] = 0;
+                longCurve[id] = curveLong;
+                return id;
+            }
+
+            speedObjects.Add(speed);
+            distanceToTarget.Add(distanceTarget);
+            positionList.Add(convertedList);
             curveObjectsList.Add(curveObject);
             currentCounter.Add(0);
             // The sample count is stored, so movement stops once the last sample is reached.

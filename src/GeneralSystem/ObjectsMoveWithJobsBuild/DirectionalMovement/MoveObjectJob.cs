@@ -58,9 +58,12 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
                 _fromTarget = transform;
             }
 
-            // Overwrites any inspector renderer with the one on this object; it is null if there
-            // is none, and Activate then fails.
-            meshRenderer = GetComponent<MeshRenderer>();
+            // A renderer assigned in the inspector (for example on a child) is kept; otherwise the
+            // one on this object is taken, if any.
+            if (meshRenderer == null)
+            {
+                meshRenderer = GetComponent<MeshRenderer>();
+            }
 
         }
 
@@ -111,7 +114,11 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
                 moveObjectJobManage.positionsToGo[idObjectInJob] = ObjectTargetPlayerManager.Instance.GetPlayerPosition(transform.position);
             }
 
-            meshRenderer.enabled = true;
+            // A mover with no renderer of its own and none assigned has nothing to show.
+            if (meshRenderer != null)
+            {
+                meshRenderer.enabled = true;
+            }
         }
 
         private void OnDisable()

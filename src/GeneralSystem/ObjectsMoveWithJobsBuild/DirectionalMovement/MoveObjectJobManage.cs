@@ -195,8 +195,8 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
             var speedMovementsArray = new NativeArray<float>(speedMovements.ToArray(), Allocator.TempJob);
             var speedRotationsArray = new NativeArray<float>(speedRotations.ToArray(), Allocator.TempJob);
             // Filled by the job with the indices of objects that reached their destination this
-            // run.
-            var objectsInWaitingArray = new NativeList<int>(Allocator.TempJob);
+            // run; one place per object, since worker threads add without growing the list.
+            var objectsInWaitingArray = new NativeList<int>(objetsTransforms.Count, Allocator.TempJob);
             
 
             var moveJobTransformsStruct = new Struct.MoveJobTransformsStruct()
@@ -208,7 +208,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
                 DirectionMoves = directionMovesArray,
                 SpeedMovements = speedMovementsArray, 
                 SpeedRotations = speedRotationsArray,
-                ObjectInWaiting = objectsInWaitingArray,
+                ObjectInWaiting = objectsInWaitingArray.AsParallelWriter(),
                 TimeGame = Time.deltaTime
             };
 
@@ -217,6 +217,8 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
             TransformAccessArray transformAccessArray = new TransformAccessArray(objetsTransforms.ToArray(), 16);
             JobHandle jobHandle = moveJobTransformsStruct.Schedule(transformAccessArray);
               jobHandle.Complete();
+            // Workers add in any order; sorted, so the loop below can go from the highest index.
+            objectsInWaitingArray.Sort();
 
                
 

@@ -25,8 +25,8 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
         [Header("Visualization Mode")]
         [SerializeField] private ActivationModeOption activationModeOption;
         /// <summary>
-        /// In ByMeshRenderer mode this must resolve to a renderer, since the update reads its
-        /// visibility without a null check.
+        /// In ByMeshRenderer mode the object moves only while this renderer is visible; with no
+        /// renderer found it always moves.
         /// </summary>
         [SerializeField] private Renderer rendererToEvaluate;
         [SerializeField] private ActivationMode _activationMode;
@@ -59,12 +59,10 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
                     }
                     break;
                 case ActivationModeOption.ByTriggerArea:
-                    // The ActivationMode must be on this same object; without it trigger mode
-                    // never becomes active.
-                    if (TryGetComponent(out ActivationMode activationMode))
+                    // An ActivationMode assigned in the inspector is used, else the one on this
+                    // same object; without either trigger mode never becomes active.
+                    if (_activationMode != null || TryGetComponent(out _activationMode))
                     {
-                        _activationMode = activationMode;
-
                         _activationMode.OnEnterWithActivator += OnEnterWithActivator;
                         _activationMode.OnExitWithActivator += OnExitWithActivator;
                     }
@@ -84,11 +82,20 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
         {
             // Copied in Start, after Awake has resolved the renderer.
             _mRenderer = rendererToEvaluate;
-            FrameRateAdministration();
-            // Started once in Start and never stopped, so it runs while the object is active and
-            // restarts nothing on re-enable.
-            StartCoroutine(CustomUpdate());
+        }
 
+        private void OnEnable()
+        {
+            FrameRateAdministration();
+            // Deactivating stops the coroutines, a restore wait too, so the loop starts again here
+            // and a cut wait is taken again.
+            _isWaiting = false;
+            StartCoroutine(CustomUpdate());
+        }
+
+        private void OnDisable()
+        {
+            StopAllCoroutines();
         }
 
         private void OnDestroy()
@@ -154,11 +161,16 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
 
         private float _currentFrameRate = 1f;
 
+        /// <summary>Seconds between the last two ticks, the time one step covers.</summary>
+        private float _tickTime;
+
         IEnumerator CustomUpdate()
         {
             while (true)
             {
+                var tickStart = Time.time;
                 yield return new WaitForSeconds(_currentFrameRate);
+                _tickTime = Time.time - tickStart;
        
                 switch (activationModeOption)
                 {
@@ -196,7 +208,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
 
         void ActionObstacleMovable()
         {
-            if(!_mRenderer.isVisible) return;
+            if(_mRenderer != null && !_mRenderer.isVisible) return;
             ExecuteAction();
         }
         
@@ -204,9 +216,9 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
         {
             if (_isWaiting) return;
 
-            // Uses the last frame's deltaTime, not the wait interval, so lower update rates make
-            // the object move slower overall.
-            var movementToMove = speedMovables * Time.deltaTime;
+            // Covers the time since the last tick, so every update rate moves at speedMovables per
+            // second.
+            var movementToMove = speedMovables * _tickTime;
 
             if (!_arriveToPosition)
             {

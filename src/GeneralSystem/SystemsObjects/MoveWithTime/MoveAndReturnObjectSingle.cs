@@ -17,8 +17,8 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
         [SerializeField] private Transform toTarget;
 
         /// <summary>
-        /// Distance covered per step is speedMovables times Time.deltaTime, so at 5 units per
-        /// second and 0.016 s deltaTime one step moves about 0.08 units.
+        /// Distance covered per step is speedMovables times the time since the last step, so at 5
+        /// units per second and 0.016 s between steps one step moves about 0.08 units.
         /// </summary>
         [SerializeField] [Range(0.01f, 20)] private float speedMovables = 5;
 
@@ -46,9 +46,12 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
         private bool _isInTrigger;
         private bool _isWaiting;
 
+        /// <summary>Seconds between the last two ticks, the time one step covers.</summary>
+        private float _tickTime;
+
         /// <summary>
-        /// Resolves the activation source before Start, so the first CustomUpdate tick already has
-        /// a renderer or trigger subscription to read.
+        /// Resolves the activation source before OnEnable starts the loop, so the first CustomUpdate
+        /// tick already has a renderer or trigger subscription to read.
         /// </summary>
         private void Awake()
         {
@@ -65,11 +68,10 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
                     }
                     break;
                 case ActivationModeOption.ByTriggerArea:
-                    // The ActivationMode has to sit on this same GameObject; one on a child or
-                    // parent is not found, and the object then never moves in trigger mode.
-                    if (TryGetComponent<ActivationMode>(out var activationMode))
+                    // An ActivationMode assigned in the inspector is used, else the one on this
+                    // same GameObject; without either the object never moves in trigger mode.
+                    if (_activationMode != null || TryGetComponent(out _activationMode))
                     {
-                        _activationMode = activationMode;
                         _activationMode.OnEnterWithActivator += OnEnterWithActivator;
                         _activationMode.OnExitWithActivator += OnExitWithActivator;
                     }
@@ -89,10 +91,18 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
             }
         }
         
-        private void Start()
+        private void OnEnable()
         {
             FrameRateAdministration();
+            // Deactivating stops the coroutines, a pause too, so the loop starts again here and
+            // a cut pause ends.
+            _isWaiting = false;
             StartCoroutine(CustomUpdate());
+        }
+
+        private void OnDisable()
+        {
+            StopAllCoroutines();
         }
 
         private void OnDestroy()
@@ -170,9 +180,11 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
         {
             while (true)
             {
+                var tickStart = Time.time;
                 // The wait value is read on every pass, so changes to _currentFrameRate take
                 // effect on the next step.
                 yield return new WaitForSeconds(_currentFrameRate);
+                _tickTime = Time.time - tickStart;
                 switch (activationModeOption)
                 {
                     case ActivationModeOption.ByMeshRenderer:
@@ -211,7 +223,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
         {
             // Movement is skipped while no camera renders the object, so the platform stays paused
             // while it is off screen.
-            if (!rendererToEvaluate.isVisible &&  activationModeOption == ActivationModeOption.ByMeshRenderer) return;
+            if (rendererToEvaluate != null && !rendererToEvaluate.isVisible &&  activationModeOption == ActivationModeOption.ByMeshRenderer) return;
             ExecuteMovable();
         }
 
@@ -223,9 +235,8 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
             // Steps are ignored while the pause at an end point is still running.
             if (_isWaiting) return;
           
-            // Time.deltaTime is the last frame's duration, not the coroutine interval, so the
-            // distance per step does not grow when steps are spaced further apart.
-            var targetHeightDash =  speedMovables * Time.deltaTime;
+            // The time since the last tick, so steps spaced further apart cover more distance.
+            var targetHeightDash =  speedMovables * _tickTime;
            
             if (!_arriveToPosition)
             {

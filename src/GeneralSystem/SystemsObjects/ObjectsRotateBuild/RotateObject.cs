@@ -169,8 +169,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild
         {
             rotateObjectsManage.RemoveRotateObject(idObject);
             
-            // This is an all-zero quaternion, not identity (0,0,0,1).
-            gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+            gameObject.transform.rotation = Quaternion.identity;
         }
     }
 }

@@ -115,6 +115,8 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild
         
         //Private variables for the execution of actions
         private bool _isInTrigger;
+        /// <summary>Seconds between the last two ticks, the time one rotation step covers.</summary>
+        private float _tickTime;
         private Coroutine _customUpdateRoutine;
         
         
@@ -169,46 +171,46 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild
                     default:
                         throw new ArgumentOutOfRangeException();
                 }
-                
-                switch (activationModeOption)
-                {
-                    case ActivationModeOption.ByMixerMode:
-                        
-                        break;
-                    case ActivationModeOption.Disable:
-                        break;
-                    case ActivationModeOption.ByMeshRenderer:
-                        // ByMeshRenderer is the 0 value here, so the check reduces to the renderer
-                        // being unassigned; falls back to this object's Renderer, then a child
-                        // MeshRenderer.
-                        if (activationModeOption == 0 && rendererToEvaluate == null)
-                        {
-                            rendererToEvaluate = GetComponent<Renderer>();
-                            //For comproved the any renderer having is component
-                            if (rendererToEvaluate == null)
-                            {
-                                rendererToEvaluate = gameObject.GetComponentInChildren<MeshRenderer>();
-                            }
-                        }
-                        break;
-                    case ActivationModeOption.ByTriggerArea:
-                        // The ActivationMode must sit on this same object; an assigned one
-                        // elsewhere is replaced or, if none is found here, left unsubscribed.
-                        if (TryGetComponent(out ActivationMode activationMode))
-                        {
-                            _activationMode = activationMode;
+            }
 
-                            _activationMode.OnEnterWithActivator += OnEnterWithActivator;
-                            _activationMode.OnExitWithActivator += OnExitWithActivator;
-                        }
-                        else
+            // Both modes read the activation option, so individual rotation also follows the
+            // trigger area.
+            switch (activationModeOption)
+            {
+                case ActivationModeOption.ByMixerMode:
+                    
+                    break;
+                case ActivationModeOption.Disable:
+                    break;
+                case ActivationModeOption.ByMeshRenderer:
+                    // ByMeshRenderer is the 0 value here, so the check reduces to the renderer
+                    // being unassigned; falls back to this object's Renderer, then a child
+                    // MeshRenderer.
+                    if (activationModeOption == 0 && rendererToEvaluate == null)
+                    {
+                        rendererToEvaluate = GetComponent<Renderer>();
+                        //For comproved the any renderer having is component
+                        if (rendererToEvaluate == null)
                         {
-                            GameLog.LogError("Falta el componente de activation!!");
+                            rendererToEvaluate = gameObject.GetComponentInChildren<MeshRenderer>();
                         }
-                        break;
-                    default:
-                        throw new ArgumentOutOfRangeException();
-                }
+                    }
+                    break;
+                case ActivationModeOption.ByTriggerArea:
+                    // An ActivationMode assigned in the inspector is used; otherwise the one on
+                    // this same object. With neither it is left unsubscribed.
+                    if (_activationMode != null || TryGetComponent(out _activationMode))
+                    {
+                        _activationMode.OnEnterWithActivator += OnEnterWithActivator;
+                        _activationMode.OnExitWithActivator += OnExitWithActivator;
+                    }
+                    else
+                    {
+                        GameLog.LogError("Falta el componente de activation!!");
+                    }
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException();
             }
         }
 
@@ -346,9 +348,11 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild
         {
             while (true)
             {
+                var tickStart = Time.time;
                 // Waits before the first update, so nothing moves during the first interval after
                 // enabling.
                 yield return new WaitForSeconds(_currentFrameRate);
+                _tickTime = Time.time - tickStart;
        
                 switch (activationModeOption)
                 {
@@ -407,7 +411,8 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild
             RotateObjectsJob job = new RotateObjectsJob()
             {
                 TypeRotationObject = nRotateTypes,
-                TimeGame = Time.deltaTime,
+                // The time since the last tick, so every tick rate turns at the same speed.
+                TimeGame = _tickTime,
                 SpeedRotation = nSpeedRotation,
                 RotationDirection = nRotationDirection,
                 CanExecutes = nCanExecutes,

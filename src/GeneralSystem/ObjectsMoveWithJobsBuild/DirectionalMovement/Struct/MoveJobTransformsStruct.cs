@@ -20,7 +20,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
         [NativeDisableParallelForRestriction] public NativeArray<float> SpeedRotations;
         [NativeDisableParallelForRestriction] public NativeArray<DirectionMove> DirectionMoves;
         [NativeDisableParallelForRestriction] public NativeArray<bool> CanExecutes;
-        [NativeDisableParallelForRestriction] public NativeList<int> ObjectInWaiting;
+        public NativeList<int>.ParallelWriter ObjectInWaiting;
         public float TimeGame;
 
         public void Execute(int index, TransformAccess transform)
@@ -54,7 +54,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
                 // is within that distance.
                 if (Vector3.Distance(transform.position, destinationPosition) < .2f)
                 { 
-                    ObjectInWaiting.Add(index);
+                    ObjectInWaiting.AddNoResize(index);
                 }
             }
             

@@ -58,7 +58,8 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
             var maxDistanceArray = new NativeArray<float>(maxDistance.ToArray(), Allocator.TempJob);
             var speedObjectRotationArray =
                 new NativeArray<float>(speedObjectsRotation.ToArray(), Allocator.TempJob);
-            var objectsInWaitingArray = new NativeList<int>(Allocator.TempJob);
+            // One place per object, since worker threads add without growing the list.
+            var objectsInWaitingArray = new NativeList<int>(objectTransforms.Count, Allocator.TempJob);
            
             MoveEntityJobs moveEntityJobs = new MoveEntityJobs()
             {
@@ -66,7 +67,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
                 SpeedMovement = speedObjectArray,
                 SpeedRotation = speedObjectRotationArray,
                 Nodes = positionTransformAccessArray, 
-                ObjectToArrive = objectsInWaitingArray,
+                ObjectToArrive = objectsInWaitingArray.AsParallelWriter(),
                 MaxDistance = maxDistanceArray
                 
                
@@ -74,6 +75,8 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
             TransformAccessArray transformAccessArray = new TransformAccessArray(objectTransforms.ToArray(), 16);
             JobHandle jobHandle = moveEntityJobs.Schedule(transformAccessArray);
                 jobHandle.Complete();
+                // Workers add in any order; sorted, so the loop below can go from the highest index.
+                objectsInWaitingArray.Sort();
 
                 // Copied out so the native list can be disposed before the arrival handling edits
                 // the managed lists.
@@ -155,7 +158,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
         [NativeDisableParallelForRestriction] public NativeArray<float> SpeedMovement;
         [NativeDisableParallelForRestriction] public NativeArray<float> SpeedRotation;
         [NativeDisableParallelForRestriction] public NativeArray<float> MaxDistance;
-        [NativeDisableParallelForRestriction] public NativeList<int> ObjectToArrive;
+        public NativeList<int>.ParallelWriter ObjectToArrive;
 
         public void Execute(int index, TransformAccess transform)
         {
@@ -178,7 +181,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
             // larger than that, MoveTowards still stops right on the node.
             if (Vector3.Distance(transform.position, Nodes[index]) < MaxDistance[index])
             {
-                ObjectToArrive.Add(index);
+                ObjectToArrive.AddNoResize(index);
             }
         }
     }

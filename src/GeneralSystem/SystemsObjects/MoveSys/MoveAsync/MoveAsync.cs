@@ -48,7 +48,8 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveAsync
             // All native containers here are TempJob allocations and are disposed within this
             // call, after the job has completed.
             var _objectsNodeIndexes = new NativeArray<int>(_objectApplyFollow.Count, Allocator.TempJob);
-            var _objectToRemove = new NativeList<int>(Allocator.TempJob);
+            // One place per object, since worker threads add without growing the list.
+            var _objectToRemove = new NativeList<int>(_objectApplyFollow.Count, Allocator.TempJob);
             var _nodesPositions = new NativeArray<Vector3>(_nodePositions, Allocator.TempJob);
 
             for (var x = 0; x < _objectsNodeIndexes.Length; x++)
@@ -61,7 +62,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveAsync
                 SpeedRotation = 1,
                 ObjectsNodeIndexes = _objectsNodeIndexes,
                 Nodes = _nodesPositions,
-                ObjectToRemove = _objectToRemove
+                ObjectToRemove = _objectToRemove.AsParallelWriter()
             };
             // The transforms are copied in list order, so job index x matches
             // _objectApplyFollow[x] and _objectTransforms[x].
@@ -69,6 +70,8 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveAsync
             var jobHandle = job.Schedule(transformAccessArray);
             // Completes at once, so the native data can be read back in this same step.
             jobHandle.Complete();
+            // Workers add in any order; sorted, so the removal below can go from the highest index.
+            _objectToRemove.Sort();
 
             for (var x = 0; x < _objectsNodeIndexes.Length; x++)
             {
@@ -140,7 +143,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveAsync
         public float SpeedRotation;
         [NativeDisableParallelForRestriction] public NativeArray<Vector3> Nodes;
         [NativeDisableParallelForRestriction] public NativeArray<int> ObjectsNodeIndexes;
-        [NativeDisableParallelForRestriction] public NativeList<int> ObjectToRemove;
+        public NativeList<int>.ParallelWriter ObjectToRemove;
 
         public void Execute(int index, TransformAccess transform)
         {
@@ -162,7 +165,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveAsync
             // removal.
             if (ObjectsNodeIndexes[index] != Nodes.Length) return;
             
-            ObjectToRemove.Add(index);
+            ObjectToRemove.AddNoResize(index);
         }
     }
 }

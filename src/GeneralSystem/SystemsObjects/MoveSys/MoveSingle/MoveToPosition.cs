@@ -27,7 +27,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
         [SerializeField] private ActivationMode _activationMode;
         
         /// <summary>
-        /// Seconds between steps; FrameRateAdministration in Awake replaces the default of 1.
+        /// Seconds between steps; FrameRateAdministration in OnEnable replaces the default of 1.
         /// </summary>
         private float _currentFrameRate = 1;
         
@@ -35,9 +35,12 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
 
         private bool _movableAction;
 
+        /// <summary>Seconds between the last two ticks, the time one step covers.</summary>
+        private float _tickTime;
+
         /// <summary>
-        /// Unlike MoveAndReturnObjectSingle, this one starts its loop from Awake, and it always
-        /// uses frameRateOptions with no global rate to fall back on.
+        /// Unlike MoveAndReturnObjectSingle, this one always uses frameRateOptions with no global
+        /// rate to fall back on.
         /// </summary>
         private void Awake()
         {
@@ -54,10 +57,10 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
                     }
                     break;
                 case ActivationModeOption.ByTriggerArea:
-                    // Only an ActivationMode on this same GameObject is found.
-                    if (TryGetComponent<ActivationMode>(out var activationMode))
+                    // An ActivationMode assigned in the inspector is used, else the one on this
+                    // same GameObject.
+                    if (_activationMode != null || TryGetComponent(out _activationMode))
                     {
-                        _activationMode = activationMode;
                         _activationMode.OnEnterWithActivator += OnEnterWithActivator;
                         _activationMode.OnExitWithActivator += OnExitWithActivator;
                     }
@@ -73,8 +76,18 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
                 default:
                     throw new ArgumentOutOfRangeException();
             }
+        }
+
+        private void OnEnable()
+        {
+            // Deactivating stops the coroutine, so the loop starts again on each enable.
             FrameRateAdministration();
             StartCoroutine(CustomUpdate());
+        }
+
+        private void OnDisable()
+        {
+            StopAllCoroutines();
         }
 
         /// <summary>
@@ -132,7 +145,9 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
         {
             while (true)
             {
+                var tickStart = Time.time;
                 yield return new WaitForSeconds(_currentFrameRate);
+                _tickTime = Time.time - tickStart;
                 switch (activationModeOption)
                 {
                     case ActivationModeOption.ByMeshRenderer:
@@ -160,16 +175,16 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
         private void MoveActions()
         {
             // Steps are skipped while the renderer is not visible to any camera.
-            if (!rendererToEvaluate.isVisible &&  activationModeOption == ActivationModeOption.ByMeshRenderer) return;
+            if (rendererToEvaluate != null && !rendererToEvaluate.isVisible &&  activationModeOption == ActivationModeOption.ByMeshRenderer) return;
             ExecuteAction();
         }
         /// <summary>
-        /// One step of length speedMovables times Time.deltaTime toward the current target; the
-        /// direction changes as soon as that target is within 0.001.
+        /// One step of length speedMovables times the time since the last tick toward the current
+        /// target; the direction changes as soon as that target is within 0.001.
         /// </summary>
         private void ExecuteAction()
         {
-            var targetHeightDash = speedMovables * Time.deltaTime;
+            var targetHeightDash = speedMovables * _tickTime;
 
             if (!_movableAction)
             {

@@ -70,7 +70,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.ObjectsRotateBuild.Struc
             Quaternion rot = Quaternion.Euler(CurrentRotation[index]);
             
             // The target rotation is the accumulated angle; Slerp moves toward it with a factor of
-            // deltaTime times speed times 100, e.g. 0.016 times 5 times 100 = 8, which Unity
+            // the tick time times speed times 100, e.g. 0.016 times 5 times 100 = 8, which Unity
             // clamps to 1, so the rotation usually snaps straight to the target.
             switch (TypeRotationObject[index])
             {
