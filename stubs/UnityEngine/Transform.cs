@@ -79,15 +79,17 @@ namespace UnityEngine
             parentRaw = null;
         }
 
-        // A negative or too large index puts the object last (in front of its siblings).
+        // The index is clamped as in Unity: a negative one puts the object first, a too large one last (in front
+        // of its siblings).
         public void SetSiblingIndex(int index)
         {
             if (parentRaw == null) return;
             List<Transform> list = parentRaw.children;
             list.Remove(this);
-            if (index < 0 || index > list.Count) index = list.Count;
-            list.Insert(index, this);
+            list.Insert(Mathf.Clamp(index, 0, list.Count), this);
         }
+
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 

@@ -303,11 +303,14 @@ namespace RaldaLor.Tests
         {
             var scene = SubtitleScene();
             var speaker = Inactive("speaker");
-            Make<SubtitleComponent>(c =>
+            var component = Make<SubtitleComponent>(c =>
             {
                 Set(c, "selfAdministered", true);
                 Set(c, "subtitleInfos", new[] { Info("A", "one", speaker, at: 1f), Info("B", "two", speaker, at: 2f) });
             });
+            EngineLoop.Run(0.5f);
+            component.gameObject.SetActive(false); // switched off and on before its first line: the list starts over
+            component.gameObject.SetActive(true);
 
             EngineLoop.Run(1.1f);
             Assert.Equal(1, scene.Manager.content.childCount);
@@ -328,6 +331,10 @@ namespace RaldaLor.Tests
         public void RefusedUpgradesShowTheirMessageOnPopupPanelsUsedInTurn()
         {
             var panels = new[] { new GameObject("popup0"), new GameObject("popup1") };
+            var canvas = new GameObject("canvas").transform;
+            panels[0].transform.SetParent(canvas);
+            panels[1].transform.SetParent(canvas);
+            NewChild(canvas.gameObject, "backdrop");
             var probes = new[] { panels[0].AddComponent<PanelProbe>(), panels[1].AddComponent<PanelProbe>() };
             var texts = new[] { NewChild(panels[0], "text").AddComponent<TextMeshProUGUI>(),
                 NewChild(panels[1], "text").AddComponent<TextMeshProUGUI>() };
@@ -343,6 +350,7 @@ namespace RaldaLor.Tests
             Assert.Equal(3, probes[0].Opened);
             Assert.Equal(2, probes[1].Opened);
             Assert.True(panels[0].activeSelf && panels[1].activeSelf);
+            Assert.Same(panels[0].transform, canvas.GetChild(2)); // the panel shown last is in front
         }
 
         [Fact]

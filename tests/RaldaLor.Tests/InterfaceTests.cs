@@ -7,6 +7,7 @@ using RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships;
 using RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild;
 using RaldaLor.Scripts.GeneralSystem.InterfaceBuild;
 using RaldaLor.Scripts.GeneralSystem.InterfaceBuild.CollectingAnimation;
+using RaldaLor.Scripts.GeneralSystem.LocalizationBuild;
 using RaldaLor.Scripts.GeneralSystem.ProfileDataBuild;
 using RaldaLor.Scripts.GeneralSystem.SceneBuild;
 using RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemAudioBuild;
@@ -15,6 +16,7 @@ using RaldaLor.Scripts.UtilsBuild;
 using FMODUnity;
 using TMPro;
 using UnityEngine;
+using UnityEngine.AddressableAssets;
 using UnityEngine.UI;
 using Xunit;
 
@@ -372,6 +374,51 @@ namespace RaldaLor.Tests
             Assert.True(glow.activeSelf);
             panel.gameObject.SetActive(false);
             Assert.False(glow.activeSelf);
+        }
+
+        [Fact]
+        public void ProfilePhotosFillTheContainerWithOneSlotPerPhoto()
+        {
+            var reference = new AssetReference("photo-" + System.Guid.NewGuid().ToString("N"));
+            Addressables.RegisterAsset(reference, new GameObject("slot", typeof(RectTransform)));
+            var container = new GameObject("photos").transform;
+            var bk = Make<InterfaceManagerBk>(b =>
+            {
+                Set(b, "containerPhoto", container);
+                Set(b, "profilePhotosPlayer", new Sprite[3]);
+                Set(b, "prefabContainerPhoto", reference);
+            });
+
+            var load = bk.LoadAllPhoto();
+            EngineLoop.Step(0.1f);
+            Assert.True(load.IsCompleted);
+            Assert.Equal(3, container.childCount);
+        }
+
+        [Fact]
+        public void LanguageBankBindsAnEntryWithOnlyImageTargets()
+        {
+            var flags = new[] { new Sprite(), new Sprite() };
+            Localization Flag(Language lang, Sprite sprite) =>
+                new Localization { languageComponent = lang, typeLocation = TypeLocation.Image, useImage = true, imageTranslate = sprite };
+            var images = ScriptableObject.CreateInstance<LocalizationComponent>();
+            images.Localizations = new List<Localization> { Flag(Language.English, flags[0]), Flag(Language.Spanish, flags[1]) };
+            var group = ScriptableObject.CreateInstance<LocalizationGroup>();
+            group.localizationComponents = new[] { images };
+            var languages = ScriptableObject.CreateInstance<LocalizationLanguage>();
+            languages.localizationGroups = new[] { group };
+            var manager = Make<LocalizationManager>(m => m.langComponents = languages);
+            var flag = Make<Image>();
+            Make<InterfaceBankComponents>(b => Set(b, "interfaceLangComponents", new[]
+            {
+                new InterfaceLangComponent { textAffect = new TextMeshProUGUI[0], imageAffect = new[] { flag }, localizationComponent = images }
+            }));
+
+            EngineLoop.Run(0.1f);
+            Assert.Same(flags[0], flag.sprite);
+            manager.langCurrent = Language.Spanish;
+            EngineLoop.Run(0.1f);
+            Assert.Same(flags[1], flag.sprite);
         }
     }
 }

@@ -82,6 +82,12 @@ namespace RaldaLor.Tests
             picker.Age.EndEditAgeText();
             Assert.Equal(80f, picker.Slider.value);
             Assert.Equal("65+", picker.Text.text);
+            picker.Age.EndEditAgeText(); // the "65+" label itself
+            Assert.Equal(80f, picker.Slider.value);
+
+            picker.Text.text = ""; // a cleared field
+            picker.Age.EndEditAgeText();
+            Assert.Equal(0f, picker.Slider.value);
 
             picker.Slider.value = 0f;
             picker.Age.UpdateAge();

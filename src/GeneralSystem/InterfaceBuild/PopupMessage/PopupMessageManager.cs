@@ -133,7 +133,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild.PopupMessage
                 _currentPopupToShow = 0;
             }
             //Acomodar y mandar el objeto hasta delante de la profundidad
-            objectsPopup[_currentPopupToShow].gameObject.transform.SetSiblingIndex(-1);
+            objectsPopup[_currentPopupToShow].gameObject.transform.SetAsLastSibling();
             //apagar y luego prender para obligar a la maquina de estados que se resetee
             objectsPopup[_currentPopupToShow].gameObject.SetActive(false);
             objectsPopup[_currentPopupToShow].gameObject.SetActive(true);

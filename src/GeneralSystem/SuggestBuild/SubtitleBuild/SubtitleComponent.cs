@@ -23,7 +23,9 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.SubtitleBuild
             if (!selfAdministered) return; 
             
             // All Invokes are scheduled in the same frame, each with its own timeExecuteNext
-            // measured from enable, not from the previous subtitle.
+            // measured from enable, not from the previous subtitle. Lines still pending from an
+            // earlier enable are dropped, as the list starts over.
+            CancelInvoke(nameof(ExecuteSpeech));
             _currentSubtitleIndex = -1;
             for (var i = 0; i < subtitleInfos.Length; i++)
             {

@@ -97,8 +97,13 @@ namespace RaldaLor.Scripts.GeneralSystem.ToolsBuild.Android
         /// </summary>
         public void EndEditAgeText()
         {
-            // Empty or non-numeric text throws here.
-            sliderAge.value = Convert.ToInt32(ageContainerEditText.text);
+            // "65+" is the label of a slider above 65, so it leaves the slider where it is; empty or
+            // non-numeric text reads as 0.
+            if (ageContainerEditText.text != 65 + "+")
+            {
+                int.TryParse(ageContainerEditText.text, out var typedAge);
+                sliderAge.value = typedAge;
+            }
 
             if (sliderAge.value > 65)
             {
