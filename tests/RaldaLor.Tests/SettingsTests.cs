@@ -11,6 +11,7 @@ using RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemGraphicsBuild;
 using RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemLocalizationBuild;
 using RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemPrivacyBuild;
 using RaldaLor.Scripts.UtilsBuild;
+using RaldaLor.Scripts.UtilsBuild.Debugger_Tools;
 using TMPro;
 using Unity.Cinemachine;
 using UnityEngine;
@@ -310,6 +311,43 @@ namespace RaldaLor.Tests
             EngineLoop.Run(0.6f);
             Assert.False(targets[0].activeSelf);
             Assert.False(targets[1].activeSelf);
+        }
+
+        private static TMP_Dropdown Dropdown(string option)
+        {
+            var dropdown = Make<TMP_Dropdown>();
+            dropdown.options.Add(new TMP_Dropdown.OptionData(option));
+            return dropdown;
+        }
+
+        [Fact]
+        public void DeveloperPanelApplySavesItsSizeAndAnEmptySizeFieldKeepsTheSavedOne()
+        {
+            var tools = Wired<ToolsUiSystemInformation>(t =>
+            {
+                foreach (var field in new[] { "canvasCpuInformation", "canvasRenderingInformation", "canvasMemoryInformation", "consoleRectTransform" })
+                    Set(t, field, new GameObject(field, typeof(RectTransform)).GetComponent<RectTransform>());
+                t.cpuToggle = Make<UnityEngine.UI.Toggle>();
+                t.renderToggle = Make<UnityEngine.UI.Toggle>();
+                t.memoryToggle = Make<UnityEngine.UI.Toggle>();
+                t.consoleToggle = Make<UnityEngine.UI.Toggle>();
+                t.cpuDeveloperDropdownVertical = Dropdown("Top");
+                t.cpuDeveloperDropdownHorizontal = Dropdown("Left");
+                t.sizeXInput = Make<TMP_InputField>();
+                t.sizeYInput = Make<TMP_InputField>();
+            });
+            var cpu = (RectTransform)Get(tools, "canvasCpuInformation");
+
+            tools.sizeXInput.text = "200";
+            tools.sizeYInput.text = "90";
+            tools.SetAnchorButtonApply(0);
+            Assert.Equal(new Vector2(200f, 90f), cpu.sizeDelta);
+
+            tools.sizeXInput.text = "";
+            tools.cpuToggle.isOn = false;
+            tools.SetAnchorButtonApply(0);
+            Assert.Equal(new Vector2(200f, 90f), cpu.sizeDelta);
+            Assert.False(cpu.gameObject.activeSelf);
         }
     }
 }

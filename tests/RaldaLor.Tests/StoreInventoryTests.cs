@@ -48,7 +48,7 @@ namespace RaldaLor.Tests
             var rolled = inventory.Container.Items[1].item.Buffs[0].value;
             Application.Quit();
 
-            Assert.True(File.Exists(Application.dataPath + "/inventory.json"));
+            Assert.True(File.Exists(Application.persistentDataPath + "/inventory.json"));
             Assert.Empty(inventory.Container.Items);
 
             EngineLoop.Reset();

@@ -623,10 +623,9 @@ namespace RaldaLor.Scripts.UtilsBuild.Debugger_Tools
                         cpuDeveloperDropdownHorizontal.options[cpuDeveloperDropdownHorizontal.value].text);
 
                     SaveState("isEnabledCpuDebugger", cpuToggle.isOn ? 1 : 0);
-                    // float.Parse follows the current culture and throws FormatException on empty
-                    // or non-numeric text. By then the position and state are already set in
-                    // PlayerPrefs, but they are not yet flushed.
-                    SaveSize("Cpu", float.Parse(sizeXInput.text), float.Parse(sizeYInput.text));
+                    // A size field that is not a number in the current culture, such as an empty
+                    // one, keeps that panel's saved size.
+                    SaveSize("Cpu", sizeXInput.text, sizeYInput.text);
                     break;
                 case 1:
                     SetAnchorButton(canvasRenderingInformation,
@@ -641,7 +640,7 @@ namespace RaldaLor.Scripts.UtilsBuild.Debugger_Tools
                         renderDeveloperDropdownHorizontal.options[renderDeveloperDropdownHorizontal.value].text);
 
                     SaveState("isEnabledRenderingDebugger", renderToggle.isOn ? 1 : 0);
-                    SaveSize("Render", float.Parse(sizeXInput.text), float.Parse(sizeYInput.text));
+                    SaveSize("Render", sizeXInput.text, sizeYInput.text);
                     break;
                 case 2:
                     SetAnchorButton(canvasMemoryInformation,
@@ -656,7 +655,7 @@ namespace RaldaLor.Scripts.UtilsBuild.Debugger_Tools
                         memoryDeveloperDropdownHorizontal.options[memoryDeveloperDropdownHorizontal.value].text);
 
                     SaveState("isEnabledMemoryDebugger", memoryToggle.isOn ? 1 : 0);
-                    SaveSize("Memory", float.Parse(sizeXInput.text), float.Parse(sizeYInput.text));
+                    SaveSize("Memory", sizeXInput.text, sizeYInput.text);
                     break;
                 case 3:
                     SetAnchorButton(consoleRectTransform,
@@ -671,7 +670,7 @@ namespace RaldaLor.Scripts.UtilsBuild.Debugger_Tools
                         consoleDeveloperDropdownHorizontal.options[consoleDeveloperDropdownHorizontal.value].text);
 
                     SaveState("isEnableConsoleLog", consoleToggle.isOn ? 1 : 0);
-                    SaveSize("Console", float.Parse(sizeXInput.text), float.Parse(sizeYInput.text));
+                    SaveSize("Console", sizeXInput.text, sizeYInput.text);
 
                     break;
                 default:
@@ -692,10 +691,10 @@ namespace RaldaLor.Scripts.UtilsBuild.Debugger_Tools
             ValidateSavedState();
         }
 
-        private void SaveSize(string nameParam, float x, float y)
+        private void SaveSize(string nameParam, string x, string y)
         {
-            PlayerPrefs.SetFloat("width" + nameParam, x);
-            PlayerPrefs.SetFloat("height" + nameParam, y);
+            if (float.TryParse(x, out var sizeX)) PlayerPrefs.SetFloat("width" + nameParam, sizeX);
+            if (float.TryParse(y, out var sizeY)) PlayerPrefs.SetFloat("height" + nameParam, sizeY);
         }
 
         private static void SaveSetPosition(string nameX, string valueX, string nameY, string valueY)
@@ -793,16 +792,16 @@ namespace RaldaLor.Scripts.UtilsBuild.Debugger_Tools
                 renderThreadTimeRecorderText.text =
                     renderThreadValue.ToString(CultureInfo.InvariantCulture);
 
-                behaviourUpdateText.text = (_behaviourUpdate.CurrentValue / 100000f).ToString(CultureInfo
+                behaviourUpdateText.text = (_behaviourUpdate.CurrentValue / 1000000f).ToString(CultureInfo
                     .InvariantCulture) + " ms";
 
                 fixedBehaviourUpdateText.text =
-                    (_fixedBehaviourUpdate.CurrentValue / 100000f).ToString(CultureInfo.InvariantCulture) + " ms";
+                    (_fixedBehaviourUpdate.CurrentValue / 1000000f).ToString(CultureInfo.InvariantCulture) + " ms";
 
                 physicsFixedUpdateText.text =
-                    (_physicsFixedUpdate.CurrentValue / 100000f).ToString(CultureInfo.InvariantCulture) + " ms";
+                    (_physicsFixedUpdate.CurrentValue / 1000000f).ToString(CultureInfo.InvariantCulture) + " ms";
 
-                lateBehaviourUpdateText.text = (_lateBehaviourUpdate.LastValue / 100000f).ToString(CultureInfo
+                lateBehaviourUpdateText.text = (_lateBehaviourUpdate.LastValue / 1000000f).ToString(CultureInfo
                     .InvariantCulture) + " ms";
             }
 
@@ -818,7 +817,7 @@ namespace RaldaLor.Scripts.UtilsBuild.Debugger_Tools
                 // 123,456 triangles becomes 123.456, which the "0 K" format prints as "123 K".
                 trianglesCountText.text = (_trianglesCount.LastValue / 1000f).ToString("0 K");
 
-                usedTexturesCountText.text = (_usedTexturesCount.LastValue / 1000).ToString();
+                usedTexturesCountText.text = _usedTexturesCount.LastValue.ToString();
 
                 usedTexturesBytesText.text = ResultConvert(_usedTexturesBytes.LastValue);
             }

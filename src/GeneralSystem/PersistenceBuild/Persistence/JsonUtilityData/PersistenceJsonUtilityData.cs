@@ -6,8 +6,8 @@ namespace RaldaLor.Scripts.GeneralSystem.PersistenceBuild.Persistence.JsonUtilit
 {
     
     /// <summary>
-    /// Builds file paths under the project data folder and routes every read and write through AES
-    /// encryption, keeping a recovery copy beside each file.
+    /// Builds file paths under the player's writable data folder and routes every read and write
+    /// through AES encryption, keeping a recovery copy beside each file.
     /// </summary>
     public static class PersistenceJsonUtilityData
     {
@@ -15,14 +15,14 @@ namespace RaldaLor.Scripts.GeneralSystem.PersistenceBuild.Persistence.JsonUtilit
         
         private static string GetPathFile(string pathFolder, string dataPath) 
         {
-            return Application.dataPath + InternalPathGame +
+            return Application.persistentDataPath + InternalPathGame +
                    Path.AltDirectorySeparatorChar + pathFolder + 
                    Path.AltDirectorySeparatorChar + dataPath + ".json";
         }
         
         private static string GetPathSystem()
         {
-            return Application.dataPath;
+            return Application.persistentDataPath;
         }
         
         /// <summary>

@@ -43,17 +43,17 @@ namespace RaldaLor.Scripts.GeneralSystem.SubSystem_Core.InventoryPlayer.Invetory
         public void Save()
         {
             var json = JsonUtility.ToJson(Container);
-            // The path is savePath appended directly to Application.dataPath, so savePath needs
-            // its own leading separator.
-            File.WriteAllText(Application.dataPath + savePath, json);
+            // The path is savePath appended directly to Application.persistentDataPath, so savePath
+            // needs its own leading separator.
+            File.WriteAllText(Application.persistentDataPath + savePath, json);
         }
 
         public void Load()
         {
             // With no save file the current Container is kept unchanged.
-            if (!File.Exists(Application.dataPath + savePath)) return;
+            if (!File.Exists(Application.persistentDataPath + savePath)) return;
 
-            var json = File.ReadAllText(Application.dataPath + savePath);
+            var json = File.ReadAllText(Application.persistentDataPath + savePath);
             // Replaces the whole Container with new slot objects.
             Container = JsonUtility.FromJson<Inventory>(json);
         }
