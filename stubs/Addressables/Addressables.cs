@@ -1,4 +1,4 @@
-// Stand-in for the Addressables package (UnityEngine.AddressableAssets): Addressables (LoadAssetAsync,
+// Stand-in for the Addressables package (UnityEngine.AddressableAssets): Addressables (LoadAssetAsync, Release,
 // InstantiateAsync, ReleaseInstance, LoadSceneAsync, UnloadSceneAsync, LoadResourceLocationsAsync) and
 // AssetReference. There is no content catalog: a key resolves only when the host or a test registered it with the
 // stand-in-only RegisterAsset(key, asset) or RegisterScene(key, sceneName); the scene's content comes from the
@@ -52,6 +52,13 @@ namespace UnityEngine.AddressableAssets
                     operation.Fail(new InvalidKeyException(Evaluate(key), typeof(TObject)));
             });
             return new AsyncOperationHandle<TObject>(operation);
+        }
+
+        /// <summary>Releases a load handle: it becomes invalid (the package frees the asset once no handle holds it).</summary>
+        public static void Release<TObject>(AsyncOperationHandle<TObject> handle)
+        {
+            if (!handle.IsValid()) throw new Exception("Attempting to use an invalid operation handle");
+            handle.Operation.Released = true;
         }
 
         /// <summary>Loads the registered prefab and instantiates a copy of it; the copy is tracked for ReleaseInstance.</summary>

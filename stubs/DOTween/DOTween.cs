@@ -1,6 +1,6 @@
 // Stand-in for DOTween (DG.Tweening): DOTween.Sequence/KillAll, DOVirtual.Float/Int, the shortcut tweens src calls
-// (Transform.DOMove/DOScale, RectTransform.DOSizeDelta, Graphic.DOFade), the chained settings (SetEase, SetDelay,
-// SetLoops, OnComplete), Play/Pause, and the Ease curves. The tweens run on the frame loop (see Core.cs).
+// (Transform.DOMove/DOScale, RectTransform.DOSizeDelta, Graphic.DOFade) and DOKill, the chained settings (SetEase,
+// SetDelay, SetLoops, OnComplete), Play/Pause, and the Ease curves. The tweens run on the frame loop (see Core.cs).
 using System;
 using DG.Tweening.Core;
 using UnityEngine;
@@ -39,6 +39,19 @@ namespace DG.Tweening
         {
             t.target = target;
             return t;
+        }
+
+        // Kills the tweens made on this target (not those nested in a sequence) and returns how many.
+        public static int DOKill(this Component target)
+        {
+            int killed = 0;
+            foreach (Tween t in TweenManager.All())
+            {
+                if (!ReferenceEquals(t.target, target) || !t.active || t.parent != null) continue;
+                t.KillNow();
+                killed++;
+            }
+            return killed;
         }
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DG.Tweening;
 using RaldaLor.Scripts.GameplaySystem.BossDesignBuild;
 using RaldaLor.Scripts.GeneralSystem.CameraBuild.CameraZone.CameraLobby;
 using RaldaLor.Scripts.GeneralSystem.CinematicBuild;
@@ -13,6 +14,8 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using EnabledCinematic = RaldaLor.Levels.CutScenes.Scripts.EnabledCinematic;
+using MoveCinematic = RaldaLor.Levels.CutScenes.Scripts.MoveCinematic;
 
 namespace RaldaLor.Tests
 {
@@ -184,7 +187,7 @@ namespace RaldaLor.Tests
         public void CreditsScrollAfterTheDelayStopAtTheEndAndRestartTenSecondsLater()
         {
             var text = (RectTransform)new GameObject("Credits", typeof(RectTransform)).transform;
-            Make<CreditsScroll>(c =>
+            var credits = Make<CreditsScroll>(c =>
             {
                 c.creditsText = text;
                 c.scrollSpeed = 1000f;
@@ -200,6 +203,52 @@ namespace RaldaLor.Tests
 
             EngineLoop.Run(1f); // the reset comes 10 s after the end and the scroll starts again from 0
             Assert.InRange(text.anchoredPosition.y, 1f, 1000f);
+
+            Time.timeScale = 0f; // opened again while the game is paused: the delay runs in unscaled time too
+            credits.gameObject.SetActive(false);
+            credits.gameObject.SetActive(true);
+            EngineLoop.Run(2.1f);
+            Assert.InRange(text.anchoredPosition.y, 1f, 1000f);
+        }
+
+        [Fact]
+        public void CutSceneMoveFacesItsTargetAndBothCutSceneStepsStopWhenDisabled()
+        {
+            var target = new GameObject("Target").transform;
+            target.position = new Vector3(0f, 0f, 10f);
+            var ship = new GameObject("Ship").transform;
+            ship.position = new Vector3(10f, 0f, 0f);
+            var move = Make<MoveCinematic>(m =>
+            {
+                m.useCustomTransform = true;
+                m.customTransform = ship;
+                m.positionToGo = target;
+                m.timeDuration = 1f;
+                m.typeEase = Ease.Linear;
+            });
+
+            EngineLoop.Run(0.5f);
+            Assert.True(Vector3.Dot(ship.forward, new Vector3(-1f, 0f, 1f).normalized) > 0.999f);
+            move.enabled = false; // mid-move: the ship goes back to its own start and stays there
+            Assert.Equal(new Vector3(10f, 0f, 0f), ship.position);
+            EngineLoop.Run(1f);
+            Assert.Equal(new Vector3(10f, 0f, 0f), ship.position);
+
+            move.useDelay = true;
+            move.timeToStart = 0.5f;
+            var hidden = new GameObject("Hidden");
+            var show = Make<EnabledCinematic>(c =>
+            {
+                c.useDelay = true;
+                c.timeToEnable = 0.5f;
+                c.objectToInteract = hidden;
+            });
+            move.enabled = true;
+            move.enabled = false;
+            show.enabled = false; // both before their delay
+            EngineLoop.Run(1f);
+            Assert.Equal(new Vector3(10f, 0f, 0f), ship.position);
+            Assert.False(hidden.activeSelf);
         }
     }
 }

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
+using RaldaLor.Scripts.GeneralSystem;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild;
 using RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships;
+using RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.AddressableOptions;
 using RaldaLor.Scripts.GeneralSystem.GlobeSelectorBuild.Scripts;
 using RaldaLor.Scripts.GeneralSystem.InterfaceBuild;
 using RaldaLor.Scripts.GeneralSystem.MilestoneBuild;
@@ -13,6 +16,7 @@ using RaldaLor.Scripts.GeneralSystem.SceneBuild.WorldSelector;
 using RaldaLor.Scripts.UtilsBuild;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
+using UnityEngine.ResourceManagement.AsyncOperations;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -200,6 +204,54 @@ namespace RaldaLor.Tests
             Assert.False(SceneManager.GetSceneByName("Wreck").IsValid());
             Assert.True(partial == null);
             Assert.True(load.isTakeTrigger);
+        }
+
+        [Fact]
+        public void AZoneEnabledBeforeItsLoaderSendsNothingAndLoadsWhenEnabledAgain()
+        {
+            BootObjects();
+            var exceptions = 0;
+            Application.LogCallback count = (_, _, type) => exceptions += type == LogType.Exception ? 1 : 0;
+            Application.logMessageReceived += count;
+            var zone = Make<SceneActions>(z =>
+            {
+                Set(z, "actionTriggerScene", ActionTriggerScene.Load);
+                Set(z, "modeActive", MoveActiveScene.Enabled);
+            });
+            Application.logMessageReceived -= count;
+            Assert.Equal(0, exceptions);
+
+            PartialLoad("flow-grotto", "Grotto", true, zone);
+            zone.gameObject.SetActive(false);
+            zone.gameObject.SetActive(true);
+            EngineLoop.Run(0.2f);
+            Assert.Equal(new[] { "GrottoRock" }, Roots("Grotto"));
+        }
+
+        [Fact]
+        public void UnloadingLoadedAssetsReleasesTheirLoadHandles()
+        {
+            var prefab = new GameObject("Crate");
+            var keys = new List<AssetReference> { new AssetReference("crate-a"), new AssetReference("crate-b") };
+            keys.ForEach(k => Addressables.RegisterAsset(k, prefab));
+            var life = Make<AssetManagerLifeCycle>();
+            AsyncOperationHandle<GameObject> Load(AssetReference key) =>
+                AssetManagerLifeCycle.LoadAssetOperation(key, new AsyncOperationHandle<GameObject>());
+            var immediate = new OptionsAssets { unloadOptionsAssets = UnloadOptionsAssets.Immediate };
+            var progressive = new OptionsAssets { unloadOptionsAssets = UnloadOptionsAssets.Progressive };
+            var one = Load(keys[0]);
+            var later = Load(keys[0]);
+            var list = keys.ConvertAll(Load);
+            EngineLoop.Step(0.1f);
+
+            life.UnloadAssetOperation(keys[0], one, immediate);
+            life.UnloadAssetOperation(keys[0], later, progressive);
+            life.UnloadAssetsOperation(keys, list, immediate);
+            Assert.False(one.IsValid());
+            Assert.All(list, h => Assert.False(h.IsValid()));
+            Assert.True(later.IsValid());
+            EngineLoop.Run(GameConfiguration.TimeToUnloadAssets + 0.1f);
+            Assert.False(later.IsValid());
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using UnityEngine;
 
 namespace RaldaLor.Scripts.GeneralSystem.CreditsBuild
@@ -29,14 +31,14 @@ namespace RaldaLor.Scripts.GeneralSystem.CreditsBuild
             creditsText.anchoredPosition += new Vector2(0, scrollSpeed * Time.unscaledDeltaTime);
 
             if (!(creditsText.anchoredPosition.y >= endPositionY)) return;
-            Invoke(nameof(ResetCredits), 10f);
+            StartCoroutine(InvokeRealtime(ResetCredits, 10f));
             runCredits = false;
         }
 
         void OnEnable()
         {
             creditsText.anchoredPosition = new Vector2(0, 0);
-            Invoke(nameof(Execute), timeDelay);
+            StartCoroutine(InvokeRealtime(Execute, timeDelay));
         }
 
         void OnDisable()
@@ -47,6 +49,16 @@ namespace RaldaLor.Scripts.GeneralSystem.CreditsBuild
         void Execute()
         {
             runCredits = true;
+        }
+
+        /// <summary>
+        /// Waits in unscaled time like the scroll, so the credits also start and reset while
+        /// timeScale is 0.
+        /// </summary>
+        IEnumerator InvokeRealtime(Action action, float time)
+        {
+            yield return new WaitForSecondsRealtime(time);
+            action();
         }
 
         void ResetCredits()

@@ -29,9 +29,9 @@ namespace RaldaLor.Scripts.GeneralSystem.SceneBuild.LoaderSceneBuild
             if(modeActive != MoveActiveScene.Enabled)
                 return;
 
-            // This is invoked without a null check, so a subscriber must be attached before this
-            // object is enabled. Because of ExecuteInEditMode, this also runs in the editor.
-            OnTriggerWhenScene(actionTriggerScene);
+            // Enabled before ScenePartialLoad subscribes (or in the editor, because of
+            // ExecuteInEditMode) there is no subscriber, and nothing is sent.
+            OnTriggerWhenScene?.Invoke(actionTriggerScene);
             isTakeTrigger = true;
         }
 

@@ -148,7 +148,7 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
             {
                 if (unloadOptionsAssets.unloadOptionsAssets == UnloadOptionsAssets.Immediate)
                 {
-                    assetToUnload.ReleaseInstance(assetInMemory.Result);
+                    Addressables.Release(assetInMemory);
                 }
                 if (unloadOptionsAssets.unloadOptionsAssets == UnloadOptionsAssets.Progressive)
                 {
@@ -167,12 +167,12 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
         }
 
         /// <summary>
-        /// timeToCreate is the delay before release; Result is read only after the wait.
+        /// timeToCreate is the delay before the load handle is released.
         /// </summary>
         IEnumerator UnloadAssetProgressive(AssetReference assetToUnload,AsyncOperationHandle<GameObject> assetInMemory,float timeToCreate)
         {
             yield return new WaitForSeconds(timeToCreate);
-            assetToUnload.ReleaseInstance(assetInMemory.Result);
+            Addressables.Release(assetInMemory);
         }
 
         public void UnloadAssetsOperation(List<AssetReference> assetsToUnload,List<AsyncOperationHandle<GameObject>> assetsInMemory,OptionsAssets unloadOptionsAssets)
@@ -187,7 +187,7 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
                 {
                     if (unloadOptionsAssets.unloadOptionsAssets == UnloadOptionsAssets.Immediate)
                     {
-                        assetsToUnload[i].ReleaseInstance(assetsInMemory[i].Result);
+                        Addressables.Release(assetsInMemory[i]);
                     }
                     if (unloadOptionsAssets.unloadOptionsAssets == UnloadOptionsAssets.Progressive)
                     {

@@ -24,8 +24,8 @@ namespace RaldaLor.Levels.CutScenes.Scripts
         {
             if (useDelay)
             {
-                // A pending delayed Execute is not cancelled by OnDisable, so it can still show
-                // the object after this has been disabled.
+                // OnDisable cancels a pending delayed Execute, so it cannot show the object after
+                // this has been disabled.
                 Invoke(nameof(Execute), timeToEnable);
             }
             else
@@ -36,6 +36,7 @@ namespace RaldaLor.Levels.CutScenes.Scripts
 
         private void OnDisable()
         {
+            CancelInvoke(nameof(Execute));
             objectToInteract.SetActive(false);
         }
 

@@ -28,9 +28,9 @@ namespace RaldaLor.Levels.CutScenes.Scripts
         private Transform _transformToUse;
         private void Awake()
         {
-            // Captured once in Awake from this object, so a re-enable returns to this spot even if
-            // customTransform is the one that moved.
-            _originalPosition = transform.position;
+            // Captured once in Awake from the transform that moves, so a re-enable returns it to
+            // this spot.
+            _originalPosition = (useCustomTransform ? customTransform : transform).position;
         }
         private void OnEnable()
         {
@@ -47,15 +47,16 @@ namespace RaldaLor.Levels.CutScenes.Scripts
         private void Update()
         {
             if (!lookToPosition || _transformToUse == null) return;
-            // The rotation is taken from the target's world position turned into a direction, not
-            // from the vector between the two objects.
-            _transformToUse.transform.localRotation = Quaternion.LookRotation(-positionToGo.position);
+            _transformToUse.transform.LookAt(positionToGo);
         }
 
         private void OnDisable()
         {
+           // A pending delayed start and a running move are stopped, so the position put back
+           // stays; OnEnable starts them again.
+           CancelInvoke(nameof(Execute));
            if (_transformToUse == null) return;
-           // Only the position is put back; a tween still running is not killed here.
+           _transformToUse.DOKill();
            _transformToUse.position = _originalPosition;
         }
 
