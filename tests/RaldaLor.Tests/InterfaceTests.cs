@@ -396,9 +396,8 @@ namespace RaldaLor.Tests
                 Set(b, "prefabContainerPhoto", reference);
             });
 
-            var load = bk.LoadAllPhoto();
-            EngineLoop.Step(0.1f);
-            Assert.True(load.IsCompleted);
+            bk.SendMessage("LoadAllPhoto"); // as a script call: the await comes back on the frame loop
+            EngineLoop.Run(0.1f);
             Assert.Equal(3, container.childCount);
         }
 
