@@ -29,8 +29,6 @@ namespace Temp
 
         public float originalMoveSpeed;
 
-        private float lastCameraRotationY;
-
         public float dashDistance = 10f;
 
         private bool canUseDash = true;
@@ -48,7 +46,6 @@ namespace Temp
             // Passes the speed at Awake time; later speed changes are not forwarded to
             // RotationPlayer.
             rotationPlayer.Set(cameraTransform, _moveSpeed);
-            lastCameraRotationY = cameraTransform.eulerAngles.y;
             originalMoveSpeed = _moveSpeed;
         }
 
@@ -127,7 +124,6 @@ namespace Temp
 
                     playerBody.rotation = Quaternion.Slerp(playerBody.rotation,
                         targetRotation, Time.deltaTime * 5.0f);
-                    lastCameraRotationY = currentCameraRotationY;
                 }
             }
         }

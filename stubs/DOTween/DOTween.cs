@@ -41,17 +41,13 @@ namespace DG.Tweening
             return t;
         }
 
-        // Kills the tweens made on this target (not those nested in a sequence) and returns how many.
-        public static int DOKill(this Component target)
+        // Kills the tweens made on this target (not those nested in a sequence).
+        public static void DOKill(this Component target)
         {
-            int killed = 0;
             foreach (Tween t in TweenManager.All())
             {
-                if (!ReferenceEquals(t.target, target) || !t.active || t.parent != null) continue;
-                t.KillNow();
-                killed++;
+                if (ReferenceEquals(t.target, target) && t.active && t.parent == null) t.KillNow();
             }
-            return killed;
         }
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>

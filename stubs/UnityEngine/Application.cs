@@ -1,7 +1,6 @@
 // Stand-in for Unity's Application (UnityEngine core module): data folders of this machine, targetFrameRate,
 // isMobilePlatform, Quit and the log-message events that Debug raises.
-// Stand-in only: SetDataFolder(string) points persistentDataPath at a folder (tests use a temporary one) and dataPath at
-// its "Game_Data" sub-folder;
+// Stand-in only: SetDataFolder(string) points persistentDataPath at a folder (tests use a temporary one);
 // HasQuit tells the host that Quit() was called.
 using System;
 using System.IO;
@@ -24,16 +23,12 @@ namespace UnityEngine
 
         public static bool isMobilePlatform => false;
 
-        // The game's own data folder (its install folder in a built game, read-only on some platforms) is a folder of
-        // its own here, inside the writable folder.
-        public static string dataPath => Directory.CreateDirectory(Path.Combine(DataFolder, "Game_Data")).FullName;
-
         public static string persistentDataPath => DataFolder;
 
         // Stand-in only: true once Quit() was called (until the next SetDataFolder).
         public static bool HasQuit { get; private set; }
 
-        // Stand-in only: where persistentDataPath and dataPath's folder point (created if missing).
+        // Stand-in only: where persistentDataPath points (created if missing).
         public static void SetDataFolder(string folder)
         {
             _dataFolder = Path.GetFullPath(folder);

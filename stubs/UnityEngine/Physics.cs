@@ -60,7 +60,7 @@ namespace UnityEngine
     // nothing else is simulated.
     public class Rigidbody : Component
     {
-        public float mass { get; set; } = 1f;
+        public float mass { get; } = 1f;
 
         public Vector3 linearVelocity { get; set; }
 
