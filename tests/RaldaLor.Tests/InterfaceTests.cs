@@ -236,9 +236,13 @@ namespace RaldaLor.Tests
             var errors = new List<string>();
             Application.LogCallback log = (m, _, type) => { if (type == LogType.Error) errors.Add(m); };
             Application.logMessageReceived += log;
-            FeelMinimal(objects[0], null).ExecuteFeeling(true); // an unassigned target
+            Set(minimal, "typeInteraction", InteractionFeelMinimal.TypeInteraction.Generic);
+            minimal.gameObjectsGeneric = new[] { null, objects[0], objects[1] }; // unassigned first targets
+            minimal.monoBehaviours = new MonoBehaviour[] { null, script };
+            minimal.ExecuteFeeling(true);
             Application.logMessageReceived -= log;
-            Assert.Contains(errors, m => m.EndsWith(nameof(InteractionFeelMinimal)));
+            Assert.True(All()); // the targets after them still switch
+            Assert.Equal(2, errors.FindAll(m => m.EndsWith(nameof(InteractionFeelMinimal))).Count);
         }
 
         private static PLAYBACK_STATE Playback(object feel)

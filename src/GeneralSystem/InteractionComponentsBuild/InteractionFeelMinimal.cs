@@ -106,8 +106,9 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 
 		private void GenericActions(bool state)
 		{
-			// Exceptions here, including missing references, are caught and logged as errors
-			// along with the object name, so a bad setup does not stop the caller.
+			// An unassigned target is logged and skipped, so the targets after it still switch.
+			// Other exceptions are caught and logged as errors along with the object name, so a
+			// bad setup does not stop the caller.
 			try
 			{
 				if (hasInvokeGameObjectGenericInteraction)
@@ -127,14 +128,16 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 							{
 								foreach (GameObject go in gameObjectsGeneric)
 								{
-									go.SetActive(state);
+									if (go != null) go.SetActive(state);
+									else GameLog.LogError("Missing target in " + gameObject.name, gameObject);
 								}
 							}
 							if (typeGenericActions != TypeGenericActions.GameObjects)
 							{
 								foreach (MonoBehaviour mono in monoBehaviours)
 								{
-									mono.enabled = state;
+									if (mono != null) mono.enabled = state;
+									else GameLog.LogError("Missing target in " + gameObject.name, gameObject);
 								}
 							}
 
