@@ -207,7 +207,7 @@ namespace RaldaLor.Tests
         }
 
         [Fact]
-        public void AZoneEnabledBeforeItsLoaderSendsNothingAndLoadsWhenEnabledAgain()
+        public void AZoneEnabledBeforeItsLoaderSendsItsActionOnceTheLoaderSubscribed()
         {
             BootObjects();
             var exceptions = 0;
@@ -221,11 +221,12 @@ namespace RaldaLor.Tests
             Application.logMessageReceived -= count;
             Assert.Equal(0, exceptions);
 
+            Assert.False(zone.isTakeTrigger);
+
             PartialLoad("flow-grotto", "Grotto", true, zone);
-            zone.gameObject.SetActive(false);
-            zone.gameObject.SetActive(true);
             EngineLoop.Run(0.2f);
             Assert.Equal(new[] { "GrottoRock" }, Roots("Grotto"));
+            Assert.True(zone.isTakeTrigger);
         }
 
         [Fact]

@@ -26,13 +26,20 @@ namespace RaldaLor.Scripts.GeneralSystem.SceneBuild.LoaderSceneBuild
         public System.Action<ActionTriggerScene> OnTriggerWhenScene;
         private void OnEnable()
         {
-            if(modeActive != MoveActiveScene.Enabled)
+            // Enabled before ScenePartialLoad subscribes (or in the editor, because of
+            // ExecuteInEditMode) there is no subscriber: nothing is sent or marked as taken, and
+            // Start sends it once a loader enabled in the same load has subscribed.
+            if(modeActive != MoveActiveScene.Enabled || OnTriggerWhenScene == null)
                 return;
 
-            // Enabled before ScenePartialLoad subscribes (or in the editor, because of
-            // ExecuteInEditMode) there is no subscriber, and nothing is sent.
-            OnTriggerWhenScene?.Invoke(actionTriggerScene);
+            OnTriggerWhenScene(actionTriggerScene);
             isTakeTrigger = true;
+        }
+
+        private void Start()
+        {
+            if(!isTakeTrigger)
+                OnEnable();
         }
 
         private void OnTriggerEnter(Collider other)
