@@ -181,9 +181,9 @@ namespace RaldaLor.Tests
         }
 
         [Theory]
-        [InlineData(1f)] // 32 samples
-        [InlineData(0f)] // a straight line: the start and the target
-        public void SampledCurveObjectSpawnedAtOnceReachesThePlayerAndGoesBackToThePool(float offset)
+        [InlineData(1f, 32)]
+        [InlineData(0f, 16)] // a straight line, sampled as often as the inspector's longCurve says
+        public void SampledCurveObjectSpawnedAtOnceReachesThePlayerAndGoesBackToThePool(float offset, int samples)
         {
             var player = new GameObject("Player") { transform = { position = new Vector3(0, 0, 20) } };
             Make<ObjectTargetPlayerManager>(m => m.playerTransform = player.transform);
@@ -193,6 +193,7 @@ namespace RaldaLor.Tests
                 p.AddComponent<RecycleObject>();
                 var curve = p.AddComponent<CurveObjects>();
                 curve.speed = 20f;
+                curve.longCurve = 16;
                 Set(curve, "offset", new Vector3(offset, 0, 0));
             }), 1);
             var manager = PoolManager<ObjectManagerPlayer>(pool);
@@ -201,6 +202,7 @@ namespace RaldaLor.Tests
             var mine = manager.Request(pool, Vector3.zero).ObjectPool;
             EngineLoop.Run(0.5f);
             Assert.True(mine.activeSelf && mine.transform.position.z > 5f);
+            Assert.Equal(samples, ((List<List<Vector3>>)Get(curves, "positionList"))[0].Count);
             for (var i = 0; i < 120 && mine.activeSelf; i++) EngineLoop.Step(1f / 60f); // the last sample is the player's place
             Assert.False(mine.activeSelf);
             var parked = mine.transform.position;

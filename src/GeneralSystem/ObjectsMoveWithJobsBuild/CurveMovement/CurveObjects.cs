@@ -103,10 +103,6 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
                     _finalPosition =
                         CurvedMovementManager.Instance
                             .target.position;
-                    // Curve resolution grows with the offset length; for example an offset of
-                    // magnitude 2.5 gives 80 samples. A short or zero offset still gets two, the
-                    // start and the target.
-                    longCurve = Mathf.Max(2, (int)(offset.magnitude * 32));
                     // Registration waits one frame, so transform.position is read after any
                     // placement done in the same frame as enabling.
                     StartCoroutine(AddThisToJob());
@@ -135,8 +131,12 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
         private IEnumerator AddThisToJob()
         {
             yield return null;
+            // Curve resolution grows with the offset length; for example an offset of magnitude
+            // 2.5 gives 80 samples. An offset too short for two samples takes the inspector's
+            // longCurve.
+            var samples = (int)(offset.magnitude * 32);
             idJob = CurvedMovementManager.Instance.AddObject(transform,
-                longCurve, offset, transform.position, speed,
+                samples < 2 ? longCurve : samples, offset, transform.position, speed,
                 DistanceToTarget);
         }
     }
