@@ -240,9 +240,12 @@ namespace RaldaLor.Tests
             minimal.gameObjectsGeneric = new[] { null, objects[0], objects[1] }; // unassigned first targets
             minimal.monoBehaviours = new MonoBehaviour[] { null, script };
             minimal.ExecuteFeeling(true);
-            Application.logMessageReceived -= log;
             Assert.True(All()); // the targets after them still switch
-            Assert.Equal(2, errors.FindAll(m => m.EndsWith(nameof(InteractionFeelMinimal))).Count);
+            Set(minimal, "typeInteraction", InteractionFeelMinimal.TypeInteraction.Feel);
+            minimal.ExecuteFeeling(true);
+            Application.logMessageReceived -= log;
+            Assert.False(Any()); // and flip in Feel mode too
+            Assert.Equal(4, errors.FindAll(m => m.EndsWith(nameof(InteractionFeelMinimal))).Count);
         }
 
         private static PLAYBACK_STATE Playback(object feel)

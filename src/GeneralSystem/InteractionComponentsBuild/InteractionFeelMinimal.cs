@@ -83,14 +83,16 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 					case TypeInteractionGameObjectGeneric.Multiple:
 						foreach (GameObject go in gameObjectsGeneric)
 						{
-							go.SetActive(!go.activeSelf);
+							if (go != null) go.SetActive(!go.activeSelf);
+							else GameLog.LogError("Missing target in " + gameObject.name, gameObject);
 						}
 
 						if (typeGenericActions != TypeGenericActions.GameObjects)
 						{
 							foreach (MonoBehaviour mono in monoBehaviours)
 							{
-								mono.enabled = !mono.enabled;
+								if (mono != null) mono.enabled = !mono.enabled;
+								else GameLog.LogError("Missing target in " + gameObject.name, gameObject);
 
 							}
 						}
