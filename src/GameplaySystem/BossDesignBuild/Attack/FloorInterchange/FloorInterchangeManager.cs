@@ -26,8 +26,7 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.Attack.FloorInterchang
             
             for (int i = 0; i < quantityGood; i++)
             {
-                int num = Number();
-                listNumber.Add(num);
+                listNumber.Add(Number());
             }
 
             for (int i = 0; i < listNumber.Count ; i++)
@@ -42,14 +41,14 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.Attack.FloorInterchang
         /// </summary>
         public int Number()
         {
-            int num = Random.Range(0, components.Length);
+            int index = Random.Range(0, components.Length);
             
-            while (listNumber.Contains(num))
+            while (listNumber.Contains(index))
             {
-                num = Random.Range(0, components.Length);
+                index = Random.Range(0, components.Length);
             }
 
-            return num;
+            return index;
         }
     }
 }
