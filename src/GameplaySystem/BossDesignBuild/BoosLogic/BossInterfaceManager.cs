@@ -25,13 +25,11 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic
         /// </summary>
         public void UpdateHealthBoss(float valueCurrentLife)
         {
-            float currentBossLife = valueCurrentLife;
-
             foreach (Image bossSlider in bossLifeIndicator)
             {
                 // Example: 2500 of a 10000 maximum gives 0.25.
-                float calculated = currentBossLife / BossControllerManager.Instance.MaxLifeBoss();
-                DOVirtual.Float(bossSlider.fillAmount, calculated, 0.5f, valueFrom =>
+                float fillTarget = valueCurrentLife / BossControllerManager.Instance.MaxLifeBoss();
+                DOVirtual.Float(bossSlider.fillAmount, fillTarget, 0.5f, valueFrom =>
                 {
                     Helpers.UpdateSlow(valueFrom, bossSlider);
                 });
