@@ -165,17 +165,17 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic
 
         public void TakeDamage(float damage)
         {
-            float newPercent = bossHealth.TakeDamage(damage);
+            float newHealth = bossHealth.TakeDamage(damage);
             // Invoked without a null check, so calling this before DelayOnEnable adds a subscriber
             // throws.
-            OnChangeHealthBoss.Invoke(newPercent);
+            OnChangeHealthBoss.Invoke(newHealth);
         }
 
         public void TakeHealth(int health)
         {
             // BossHealth heals on negative damage.
-            float newPercent = bossHealth.TakeDamage(-health);
-            OnChangeHealthBoss.Invoke(newPercent);
+            float newHealth = bossHealth.TakeDamage(-health);
+            OnChangeHealthBoss.Invoke(newHealth);
         }
         
 
