@@ -167,14 +167,11 @@ namespace Temp
             MoveDirectionY(false);
         }
 
-        private void MoveDirectionY(bool direction)
+        private void MoveDirectionY(bool up)
         {
-            float directionForce = 0;
+            float directionForce = directionYForce;
 
-
-            directionForce = directionYForce;
-
-            if (!direction)
+            if (!up)
             {
                 directionForce = -directionYForce;
             }
@@ -187,9 +184,7 @@ namespace Temp
             playerVel = new Vector3(playerVel.x, 0, playerVel.z);
             _rb.linearVelocity = playerVel;
 
-            float calcForce = directionForce;
-
-            _rb.linearVelocity += transform.up * (calcForce / _rb.mass);
+            _rb.linearVelocity += transform.up * (directionForce / _rb.mass);
         }
 
         IEnumerator ResetCoolDown()
