@@ -21,10 +21,10 @@ namespace RaldaLor.Levels.CutScenes.Scripts
         {
             // Every entry is reset, skipped ones too, so enabledSequence must be set even on steps
             // marked skip.
-            foreach (var c in component)
+            foreach (var sequencer in component)
             {
-               c.step.enabledSequence.ExecuteFeeling(false);
-               if (c.step.disableSequence != null) c.step.disableSequence.ExecuteFeeling(false);
+               sequencer.step.enabledSequence.ExecuteFeeling(false);
+               if (sequencer.step.disableSequence != null) sequencer.step.disableSequence.ExecuteFeeling(false);
             }
             // Pending steps are stopped so that a step still waiting cannot fire after the reset
             // above.
@@ -33,12 +33,12 @@ namespace RaldaLor.Levels.CutScenes.Scripts
 
         private void StartCinematic()
         {
-            foreach (var c in component)
+            foreach (var sequencer in component)
             {
-                if (c.skip) continue;
+                if (sequencer.skip) continue;
                 // Each step waits on its own timer from enable, so timeExecute is an offset from
                 // the start rather than from the step before.
-                StartCoroutine(FillExecute(c));
+                StartCoroutine(FillExecute(sequencer));
             }
         }
 
