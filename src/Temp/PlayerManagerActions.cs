@@ -87,9 +87,9 @@ namespace Temp
                 case GameplayState.LevelStart:
                     // Both arrays are switched on, not the "No" array off; every element must be
                     // non-null.
-                    foreach (var t in feelLevelStartYes)
+                    foreach (var feel in feelLevelStartYes)
                     {
-                        t.SetActive(true);
+                        feel.SetActive(true);
                     }
 
                     for (int i = 0; i < feelLevelStartNo.Length; i++)
