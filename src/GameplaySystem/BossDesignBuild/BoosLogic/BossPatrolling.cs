@@ -38,10 +38,10 @@ namespace RaldaLor.Scripts.GameplaySystem.BossDesignBuild.BoosLogic
             MoveBoss(sequencer.transformPosition.position, sequencer.duration, sequencer.typeEase);
         }
 
-        private void MoveBoss(Vector3 transformPositionPosition, float sequencerDuration, Ease sequencerTypeEase)
+        private void MoveBoss(Vector3 targetPosition, float duration, Ease ease)
         {
-            bossTransform.DOMove(transformPositionPosition, sequencerDuration)
-                .SetEase(sequencerTypeEase);
+            bossTransform.DOMove(targetPosition, duration)
+                .SetEase(ease);
         }
     }
 
