@@ -123,8 +123,8 @@ namespace Temp
                     continue;
                 }
 
-                GameObject target = collider.gameObject;
-                Vector3 directionToTarget = (target.transform.position - playerCamera.transform.position).normalized;
+                GameObject candidate = collider.gameObject;
+                Vector3 directionToTarget = (candidate.transform.position - playerCamera.transform.position).normalized;
 
                 // Check if angle with forward is inside a valid range 
                 float angleToTarget = Vector3.Angle(playerCamera.transform.forward, directionToTarget);
@@ -133,12 +133,12 @@ namespace Temp
                 if (angleToTarget <= aimAngle)
                 {
                     float distanceToTarget =
-                        Vector3.Distance(playerCamera.transform.position, target.transform.position);
+                        Vector3.Distance(playerCamera.transform.position, candidate.transform.position);
 
                     if (distanceToTarget < closestDistance)
                     {
                         closestDistance = distanceToTarget;
-                        closestTarget = target.transform;
+                        closestTarget = candidate.transform;
                     }
                 }
             }
