@@ -236,43 +236,43 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
                 return;
             }
 
-            // This must run before the switch, because OnExitGameplay overwrites
+            // This must run before the switch, because SetCurrentGameplay overwrites
             // currentActionGameplay with the new panel.
-            OnEnterGameplay();
+            DisableCurrentGameplay();
 
             switch (state)
             {
                 case GameManagerStateGameplay.Start:
                     startGameComponents.EnableAction();
-                    OnExitGameplay(startGameComponents);
+                    SetCurrentGameplay(startGameComponents);
 
                     ReturnZoneState(false);
                     break;
 
                 case GameManagerStateGameplay.Restart:
                     restartGameComponents.EnableAction();
-                    OnExitGameplay(restartGameComponents);
+                    SetCurrentGameplay(restartGameComponents);
 
                     break;
 
                 case GameManagerStateGameplay.End:
                     endGameComponents.EnableAction();
-                    OnExitGameplay(endGameComponents);
+                    SetCurrentGameplay(endGameComponents);
                     break;
 
                 case GameManagerStateGameplay.Pause:
                     pauseGameComponents.EnableAction();
-                    OnExitGameplay(pauseGameComponents);
+                    SetCurrentGameplay(pauseGameComponents);
                     break;
 
                 case GameManagerStateGameplay.Resume:
                     resumeGameComponents.EnableAction();
-                    OnExitGameplay(resumeGameComponents);
+                    SetCurrentGameplay(resumeGameComponents);
                     break;
 
                 case GameManagerStateGameplay.CompleteLevel:
                     completeGameComponents.EnableAction();
-                    OnExitGameplay(completeGameComponents);
+                    SetCurrentGameplay(completeGameComponents);
                     break;
 
                 case GameManagerStateGameplay.None:
@@ -298,13 +298,13 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
                 return;
             }
 
-            OnEnterGeneral();
+            DisableCurrentGeneral();
 
             switch (state)
             {
                 case GameManagerStateGeneral.Lobby:
                     lobbyGameComponents.EnableAction();
-                    OnExitGeneral(lobbyGameComponents);
+                    SetCurrentGeneral(lobbyGameComponents);
 
                     // Entering the lobby hides the arrived and complete banners and the start
                     // panel left over from the last level.
@@ -315,18 +315,18 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
 
                 case GameManagerStateGeneral.LobbyWorldSelector:
                     lobbyWorldGameComponents.EnableAction();
-                    OnExitGeneral(lobbyWorldGameComponents);
+                    SetCurrentGeneral(lobbyWorldGameComponents);
                     _blockRenterLevel = false;
                     break;
 
                 case GameManagerStateGeneral.Gameplay:
                     gameplayGameComponents.EnableAction();
-                    OnExitGeneral(gameplayGameComponents);
+                    SetCurrentGeneral(gameplayGameComponents);
                     break;
 
                 case GameManagerStateGeneral.Settings:
                     settingsGameComponents.EnableAction();
-                    OnExitGeneral(settingsGameComponents);
+                    SetCurrentGeneral(settingsGameComponents);
                     break;
 
 
@@ -462,12 +462,12 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
 
         #region ManageActions
 
-        private void OnExitGeneral(InteractionFeelComponent component)
+        private void SetCurrentGeneral(InteractionFeelComponent component)
         {
             currentActionGeneral = component;
         }
 
-        private void OnEnterGeneral()
+        private void DisableCurrentGeneral()
         {
             if (currentActionGeneral != null)
             {
@@ -475,12 +475,12 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
             }
         }
 
-        private void OnExitGameplay(InteractionFeelComponent component)
+        private void SetCurrentGameplay(InteractionFeelComponent component)
         {
             currentActionGameplay = component;
         }
 
-        private void OnEnterGameplay()
+        private void DisableCurrentGameplay()
         {
             if (currentActionGameplay != null)
             {
