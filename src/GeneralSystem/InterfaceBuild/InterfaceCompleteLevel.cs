@@ -190,7 +190,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
             
             float oldSubLevelExp = (oldExp - previousLevelExp) / (nextLevelExp - previousLevelExp) / 1000f;
             // The bar value is measured in levels, so 1500 more experience moves it 1.5 further.
-            float newSubLevelExp = ((float)(newExp - oldExp) / 1000) + oldSubLevelExp;
+            float newSubLevelExp = ((newExp - oldExp) / 1000) + oldSubLevelExp;
             
             Helpers.UpdateImageList(imageListToNextLeve, oldSubLevelExp);
             

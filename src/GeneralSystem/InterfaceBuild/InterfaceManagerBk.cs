@@ -832,7 +832,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
                 // At the cap the counter always animates up from 80 to 100, so a full bar still
                 // shows a short count-up. Example: energy 120 is clamped to 100, then the text
                 // counts 80 to 100 over half a second.
-                int actualEnergy = Convert.ToInt32((ProfileDataManager.Instance.profile.energyPower - 20));
+                int actualEnergy = ProfileDataManager.Instance.profile.energyPower - 20;
                 foreach (var actualIndicator in indicatorEnergy)
                 {
                     DOVirtual.Int(actualEnergy, ProfileDataManager.Instance.profile.energyPower, 0.5f,
@@ -896,7 +896,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
             // Soft counting starts the text 20 below the current energy, so a refill looks like a
             // count-up. Example: energy 45 counts from 25 to 45. Energy under 20 gives a negative
             // start value, such as -5 for 15.
-            int actualEnergyFake = Convert.ToInt32((ProfileDataManager.Instance.profile.energyPower - 20));
+            int actualEnergyFake = ProfileDataManager.Instance.profile.energyPower - 20;
             foreach (var actualIndicator in indicatorEnergy)
             {
                 DOVirtual.Int(actualEnergyFake, ProfileDataManager.Instance.profile.energyPower, 0.5f,
