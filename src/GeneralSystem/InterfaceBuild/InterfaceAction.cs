@@ -108,19 +108,19 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
         /// Formats the incoming value and writes it to textData, which must be assigned in Text
         /// mode.
         /// </summary>
-        private void UpdateData(string obj)
+        private void UpdateData(string value)
         {
             string result;
             switch (typeFormatText)
             {
                 case TypeFormatText.Plain:
-                    result = obj;
+                    result = value;
                     break;
                     
                 case TypeFormatText.Minutes:
                     // Minutes mode expects an integer number of seconds; a non-numeric string
                     // throws a FormatException. For example "125" shows as "02:05".
-                    var time = TimeSpan.FromSeconds(Convert.ToInt32(obj));
+                    var time = TimeSpan.FromSeconds(Convert.ToInt32(value));
 
                     // TotalMinutes is cast to int so times of an hour or more keep counting up,
                     // e.g. 3725 seconds shows as "62:05".
@@ -133,9 +133,9 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
             UpdateText(textData, result);
         }
         
-        private static void UpdateText(TMP_Text t, string v)
+        private static void UpdateText(TMP_Text text, string value)
         {
-            t.text = v;
+            text.text = value;
         }
         
 

@@ -29,9 +29,9 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
         /// true subscribes each Localization's events and tags it with its owner index; false
         /// unsubscribes and resets the tag to -1.
         /// </summary>
-        private void Subscribe(bool obj)
+        private void Subscribe(bool subscribe)
         {
-            if (obj)
+            if (subscribe)
             {
                 for (int i = 0; i < interfaceLangComponents.Length; i++)
                 {
@@ -95,21 +95,21 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
         /// A null sprite falls back to entry 0's sprite. The fallback is written back into the
         /// Localization, so it stays even after a later language switch.
         /// </summary>
-        private void SetImage(Localization obj)
+        private void SetImage(Localization localization)
         {
-            if (obj.imageTranslate == null)
+            if (localization.imageTranslate == null)
             {
-                obj.imageTranslate =
-                    interfaceLangComponents[obj.idObject].localizationComponent.Localizations[0].imageTranslate;
+                localization.imageTranslate =
+                    interfaceLangComponents[localization.idObject].localizationComponent.Localizations[0].imageTranslate;
             }
 
             for (int i = 0; i < interfaceLangComponents.Length; i++)
             {
-                if (obj.idObject != i) continue;
+                if (localization.idObject != i) continue;
 
                 for (int j = 0; j < interfaceLangComponents[i].imageAffect.Length; j++)
                 {
-                    interfaceLangComponents[i].imageAffect[j].sprite = obj.imageTranslate;
+                    interfaceLangComponents[i].imageAffect[j].sprite = localization.imageTranslate;
                 }
             }
         }
@@ -118,22 +118,22 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
         /// "N/D" is the placeholder set by RebuildComponentLang. It is replaced with the first
         /// language's label, and that replacement is stored permanently in the entry.
         /// </summary>
-        private void SetText(Localization obj)
+        private void SetText(Localization localization)
         {
-            if (obj.labelTranslate == "N/D")
+            if (localization.labelTranslate == "N/D")
             {
-                obj.labelTranslate =
-                    interfaceLangComponents[obj.idObject].localizationComponent.Localizations[0].labelTranslate;
+                localization.labelTranslate =
+                    interfaceLangComponents[localization.idObject].localizationComponent.Localizations[0].labelTranslate;
             }
 
             // Scans every entry but writes only to the one whose index equals idObject.
             for (int i = 0; i < interfaceLangComponents.Length; i++)
             {
-                if (obj.idObject != i) continue;
+                if (localization.idObject != i) continue;
 
                 for (int j = 0; j < interfaceLangComponents[i].textAffect.Length; j++)
                 {
-                    interfaceLangComponents[i].textAffect[j].text = obj.labelTranslate;
+                    interfaceLangComponents[i].textAffect[j].text = localization.labelTranslate;
                 }
             }
         }

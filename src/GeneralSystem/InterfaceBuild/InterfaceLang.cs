@@ -75,9 +75,9 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
         /// true attaches the handlers to every entry and false removes them. Audio and Conversation
         /// entries are left alone, and an unknown type throws.
         /// </summary>
-        private void Subscribe(bool obj)
+        private void Subscribe(bool subscribe)
         {
-            if (obj)
+            if (subscribe)
             {
                 foreach (var loc in localizationComponent.Localizations)
                 { 
@@ -125,33 +125,33 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
         /// An entry without a sprite takes the sprite of the first entry and keeps it, so later
         /// uses of that entry get the same fallback.
         /// </summary>
-        private void SetImage(Localization obj)
+        private void SetImage(Localization localization)
         {
-            if (obj.imageTranslate == null)
+            if (localization.imageTranslate == null)
             {
-                obj.imageTranslate = localizationComponent.Localizations[0].imageTranslate;
+                localization.imageTranslate = localizationComponent.Localizations[0].imageTranslate;
             }
             
-            imageLang.sprite = obj.imageTranslate;
+            imageLang.sprite = localization.imageTranslate;
         }
 
-        private void SetText(Localization obj)
+        private void SetText(Localization localization)
         {
             // "N/D" marks a missing translation. It is replaced with the first entry's text, and
             // the entry itself keeps the replacement.
-            if (obj.labelTranslate == "N/D")
+            if (localization.labelTranslate == "N/D")
             {
-                obj.labelTranslate = localizationComponent.Localizations[0].labelTranslate;
+                localization.labelTranslate = localizationComponent.Localizations[0].labelTranslate;
             }
             
             // In message mode the text goes to the message directory and textLabel is never used.
             if (useInMessageSystem)
             {
-                messageDir.textArea = obj.labelTranslate;
+                messageDir.textArea = localization.labelTranslate;
             }
             else
             {
-                textLabel.text = obj.labelTranslate;
+                textLabel.text = localization.labelTranslate;
             }
         }
         #endregion

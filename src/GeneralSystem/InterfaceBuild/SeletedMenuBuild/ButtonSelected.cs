@@ -53,7 +53,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild.SeletedMenuBuild
             isSelectedThisButton(true);
         }
 
-        private void OtherButtonIsSelected(bool obj)
+        private void OtherButtonIsSelected(bool isSelected)
         {
             uISelected.SetActive(false);
         }

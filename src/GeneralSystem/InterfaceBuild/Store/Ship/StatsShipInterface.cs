@@ -20,11 +20,11 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild.Store.Ship
             
         }
 
-        private static void UpdateSlow(float v, Image i)
+        private static void UpdateSlow(float fill, Image image)
         {
-            // Unity clamps fillAmount to 0–1, so v is a fraction; for example, 0.5 fills half the
+            // Unity clamps fillAmount to 0–1, so fill is a fraction; for example, 0.5 fills half the
             // bar.
-            i.fillAmount = v;
+            image.fillAmount = fill;
         }
     }
 }
