@@ -179,14 +179,14 @@ namespace RaldaLor.Scripts.GeneralSystem.InputPlayerBuild
 
 		}
 		
-		public void OnDash(bool context)
+		public void OnDash(bool pressed)
 		{
-			DashEvent?.Invoke(context);
+			DashEvent?.Invoke(pressed);
 		}
 
-		public void OnPunch(bool context)
+		public void OnPunch(bool pressed)
 		{
-			PunchEvent?.Invoke(context);
+			PunchEvent?.Invoke(pressed);
 		}
 
 		private void OnRun(bool option)

@@ -41,9 +41,9 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
 
             // Text is set only when the pooled object has InterfacePopping and both value and
             // colour are given; otherwise it keeps its previous text.
-            if (particle.ObjectPool.TryGetComponent(out InterfacePopping tag))
+            if (particle.ObjectPool.TryGetComponent(out InterfacePopping popping))
                 if (value != null && colorText != null)
-                    tag.SetText(value.Value, colorText.Value);
+                    popping.SetText(value.Value, colorText.Value);
 
             switch (modeEffect)
             {

@@ -42,10 +42,10 @@ namespace RaldaLor.Scripts.GeneralSystem.InterfaceBuild
         }
         
         
-        public void SetText(int text, Color color)
+        public void SetText(int value, Color color)
         {
             uiText.color = color;
-            uiText.text = text.ToString();
+            uiText.text = value.ToString();
         }
     }
 }

@@ -60,7 +60,7 @@ namespace RaldaLor.Scripts.GeneralSystem.LocalizationBuild
         /// </summary>
         private void RebuildComponentLang(LocalizationComponent component)
         {
-            TypeLocation language = component.Localizations[0].typeLocation;
+            TypeLocation locationType = component.Localizations[0].typeLocation;
             // Copy first, because the list is cleared below and old translations are matched from
             // this copy.
             List<Localization> locs = new List<Localization>();
@@ -77,11 +77,11 @@ namespace RaldaLor.Scripts.GeneralSystem.LocalizationBuild
                 {
                     languageComponent = languageSupported[i].languageOption,
 
-                    typeLocation = language
+                    typeLocation = locationType
                 };
                 // New entries start as "N/D" (or a null sprite), the marker SetText and SetImage
                 // treat as missing and replace with entry 0's value.
-                switch (language)
+                switch (locationType)
                 {
                     case TypeLocation.Label:
                         loc.useLabel = true;

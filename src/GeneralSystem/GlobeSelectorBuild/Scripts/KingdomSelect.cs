@@ -233,13 +233,13 @@ namespace RaldaLor.Scripts.GeneralSystem.GlobeSelectorBuild.Scripts
 
             spawnedButton.onClick.AddListener(() => LookAtKingdom(kingdom));
 
-            var textL = spawnedButton.GetComponent<KingdomButton>();
-            textL.textLevel.text = k.configLevel.displayName;
+            var kingdomButton = spawnedButton.GetComponent<KingdomButton>();
+            kingdomButton.textLevel.text = k.configLevel.displayName;
             // The four lists grow together, so index i refers to the same button in each.
-            _imageIsReady.Add(textL.isReady);
-            _imageIsNotReady.Add(textL.isNotReady);
-            _imageIsPerfect.Add(textL.isPerfect);
-            _imageIsLock.Add(textL.isLock);
+            _imageIsReady.Add(kingdomButton.isReady);
+            _imageIsNotReady.Add(kingdomButton.isNotReady);
+            _imageIsPerfect.Add(kingdomButton.isPerfect);
+            _imageIsLock.Add(kingdomButton.isLock);
             
             spawnedButton.gameObject.GetComponent<ScenePartialLoad>().sceneAssetReference = k.configLevel.assetScene;
             k.autoSceneLoad = spawnedButton.gameObject.GetComponent<AutoSceneLoadAndActive>();

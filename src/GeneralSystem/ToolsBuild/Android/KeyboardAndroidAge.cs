@@ -86,9 +86,9 @@ namespace RaldaLor.Scripts.GeneralSystem.ToolsBuild.Android
                 ageContainerEditText.text = sliderAge.value.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 // InvariantCulture output can be parsed back here; a fractional slider value would
                 // make ToInt32 throw, so the slider needs whole numbers.
-                var getValue = Convert.ToInt32(ageContainerEditText.text);
-                sliderAge.value = getValue;
-                _ageSelected = getValue;
+                var age = Convert.ToInt32(ageContainerEditText.text);
+                sliderAge.value = age;
+                _ageSelected = age;
             }
         }
 
