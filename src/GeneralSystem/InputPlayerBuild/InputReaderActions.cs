@@ -325,16 +325,12 @@ namespace RaldaLor.Scripts.GeneralSystem.InputPlayerBuild
 		{
 			// True only in the started phase, so the performed and canceled phases both send
 			// false.
-			var sateButton = context.started;
-			
-			OnPunch(sateButton);
+			OnPunch(context.started);
 		}
 
 		public void OnEastButton(InputAction.CallbackContext context)
 		{
-			var sateButton =  context.started;
-			
-			OnDash(sateButton);
+			OnDash(context.started);
 		}
 
 		public void OnLeftShoulderButton(InputAction.CallbackContext context)
@@ -356,9 +352,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InputPlayerBuild
 
 		public void OnRightShoulderButton(InputAction.CallbackContext context)
 		{
-			var sateButton = context.started;
-			
-			OnRun(sateButton);
+			OnRun(context.started);
 			if (nextAndPriorOption)
 			{
 				switch (context.started)
@@ -378,8 +372,6 @@ namespace RaldaLor.Scripts.GeneralSystem.InputPlayerBuild
 
 		public void OnRightTrigger(InputAction.CallbackContext context)
 		{
-			var activeButton = context.started;
-			
 			OnFire(context);
 		}
 

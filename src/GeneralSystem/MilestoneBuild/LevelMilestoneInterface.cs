@@ -24,8 +24,7 @@ namespace RaldaLor.Scripts.GeneralSystem.MilestoneBuild
                 return;
             }
 
-            string text = data.levelInfo;
-            InterfaceManagerBk.Instance.SetTextMilestoneOnUiGameplay(text);
+            InterfaceManagerBk.Instance.SetTextMilestoneOnUiGameplay(data.levelInfo);
         }
     }
 }

@@ -225,13 +225,11 @@ namespace RaldaLor.Scripts.GeneralSystem.GlobeSelectorBuild.Scripts
 
         private void SpawnKingdomButton(Kingdom k)
         {
-            var kingdom = k;
-
             var spawnedButton = Instantiate(kingdomButtonPrefab, kingdomButtonsContainer)
                 .GetComponent<UnityEngine.UI.Button>();
             buttonsCreated.Add(spawnedButton.gameObject);
 
-            spawnedButton.onClick.AddListener(() => LookAtKingdom(kingdom));
+            spawnedButton.onClick.AddListener(() => LookAtKingdom(k));
 
             var kingdomButton = spawnedButton.GetComponent<KingdomButton>();
             kingdomButton.textLevel.text = k.configLevel.displayName;
