@@ -23,13 +23,13 @@ namespace RaldaLor.Scripts.GeneralSystem.SuggestBuild.DialogBuild
         /// <summary>
         /// Per-letter delay in seconds, used only in ByLetter mode.
         /// </summary>
-        [ConditionalHide("modeType", 0)] [Range(0.01f, 1f)]
+        [ConditionalHide("modeType", (int)TypeMode.ByChar)] [Range(0.01f, 1f)]
         public float typingSpeed = 0.05f;
         
         /// <summary>
         /// Total seconds to type the whole message, used only in ByTime mode.
         /// </summary>
-        [ConditionalHide("modeType", 1)] [Range(0.01f, 20)]
+        [ConditionalHide("modeType", (int)TypeMode.ByTime)] [Range(0.01f, 20)]
         public float totalTime = 5;
     }
 
