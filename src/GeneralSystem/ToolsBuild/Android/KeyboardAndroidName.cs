@@ -62,13 +62,13 @@ namespace RaldaLor.Scripts.GeneralSystem.ToolsBuild.Android
         /// </summary>
         public void UpdateCountCharacter()
         {
-            var countCharacterAtDescriptionContainerEditText = GetCharacterCount(nameContainerEditText);
+            var characterCount = GetCharacterCount(nameContainerEditText);
 
             // 16 appears only in the label; the count itself is not capped here.
-            indicatorCount.text = countCharacterAtDescriptionContainerEditText + "/16";
+            indicatorCount.text = characterCount + "/16";
 
             // At least 4 characters are needed to enable OK; 3 of 16 leaves it disabled.
-            buttonOk.enabled = countCharacterAtDescriptionContainerEditText >= 4;
+            buttonOk.enabled = characterCount >= 4;
         }
         
         private static int GetCharacterCount(TMP_Text textMeshProUGUI)
