@@ -42,9 +42,9 @@ namespace RaldaLor.Scripts.UtilsBuild
                     element.SetActive(false);
                     break;
                 case ModeDisable.Multiple:
-                    foreach (var t in elements)
+                    foreach (var target in elements)
                     {
-                        t.SetActive(false);
+                        target.SetActive(false);
                     }
 
                     break;

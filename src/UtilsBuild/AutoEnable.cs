@@ -5,7 +5,7 @@ namespace RaldaLor.Scripts.UtilsBuild
 {
     /// <summary>
     /// Enables one or several objects on enable, immediately or after timeToDisable seconds; the
-    /// method names say disable but it activates.
+    /// field name says disable but it activates.
     /// </summary>
     public class AutoEnable : MonoBehaviour
     {
@@ -26,16 +26,16 @@ namespace RaldaLor.Scripts.UtilsBuild
         {
             if (useTimeToEnable)
             {
-                Invoke(nameof(ActionDisable), timeToDisable);
+                Invoke(nameof(ActionEnable), timeToDisable);
             }
             else
             {
-                ActionDisable();
+                ActionEnable();
             }
         }
 
 
-        private void ActionDisable()
+        private void ActionEnable()
         {
             switch (mode)
             {
@@ -43,9 +43,9 @@ namespace RaldaLor.Scripts.UtilsBuild
                     element.SetActive(true);
                     break;
                 case ModeEnable.Multiple:
-                    foreach (var t in elements)
+                    foreach (var target in elements)
                     {
-                        t.SetActive(true);
+                        target.SetActive(true);
                     }
 
                     break;
@@ -54,7 +54,7 @@ namespace RaldaLor.Scripts.UtilsBuild
             }
 
             // Clears any pending delayed call so only the latest enable schedules activation.
-            CancelInvoke(nameof(ActionDisable));
+            CancelInvoke(nameof(ActionEnable));
         }
 
         private enum ModeEnable
