@@ -98,10 +98,10 @@ namespace RaldaLor.Scripts.GeneralSystem.PersistenceBuild.DataFlow
             
             if (dataItemType == DataItemType.Vector)
             {
-                Vector3 e = new Vector3(1f, 9.23f, 10.23f);
-                string s = e.ToString();
-                Debug.Log(s);
-                Debug.Log(Helpers.GetVector3(s));
+                Vector3 sampleVector = new Vector3(1f, 9.23f, 10.23f);
+                string vectorText = sampleVector.ToString();
+                Debug.Log(vectorText);
+                Debug.Log(Helpers.GetVector3(vectorText));
             }
             
             if (dataItemType == DataItemType.String)
@@ -111,7 +111,7 @@ namespace RaldaLor.Scripts.GeneralSystem.PersistenceBuild.DataFlow
 
             if (dataItemType == DataItemType.Protocoin)
             {
-                DataFlowInterface.Instance.RetrievedProtoCoins(Convert.ToInt32((valueAmount)));
+                DataFlowInterface.Instance.RetrievedProtoCoins(Convert.ToInt32(valueAmount));
             }
             
             // Runs for every data type, after any coin update above.
@@ -169,7 +169,7 @@ namespace RaldaLor.Scripts.GeneralSystem.PersistenceBuild.DataFlow
             switch (dataItemType)
             {
                 case DataItemType.Integer:
-                    int retValue = Convert.ToInt32(dataSave) + Convert.ToInt32(valueToCount);
+                    int retValue = Convert.ToInt32(dataSave) + valueToCount;
                     dataSave = retValue.ToString();
                     break;
                 case DataItemType.Floating:

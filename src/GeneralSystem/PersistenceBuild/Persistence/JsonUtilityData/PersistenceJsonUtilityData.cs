@@ -37,9 +37,7 @@ namespace RaldaLor.Scripts.GeneralSystem.PersistenceBuild.Persistence.JsonUtilit
                 return data;
             }
                 
-            var dataReturn = AesEncryption.ReadRecovery(GetPathFile(pathFolder + "/Recovery", pathData));
-                
-            return dataReturn;
+            return AesEncryption.ReadRecovery(GetPathFile(pathFolder + "/Recovery", pathData));
         }
         
         /// <summary>
