@@ -63,25 +63,25 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemLocalizationB
         
         public void SetSubtitle(bool state)
         {
-            var state1 = 0;
+            var storedState = 0;
             if (state)
             {
-                state1 = 1;
+                storedState = 1;
             }
             // Saved before the field is set; LocalizationInterfaceManager reads the field through
             // the getter.
-            PersistencePlayerPrefs.SavePrefsInt("_enableSubtitles",state1);
+            PersistencePlayerPrefs.SavePrefsInt("_enableSubtitles",storedState);
             _enableSubtitles = state;
         }
 
         public void SetSpeech(bool state)
         {
-            var state1 = 0;
+            var storedState = 0;
             if (state)
             {
-                state1 = 1;
+                storedState = 1;
             }
-            PersistencePlayerPrefs.SavePrefsInt("_enableSpeech",state1 );
+            PersistencePlayerPrefs.SavePrefsInt("_enableSpeech",storedState );
             _enableSpeech = state;
         }
         

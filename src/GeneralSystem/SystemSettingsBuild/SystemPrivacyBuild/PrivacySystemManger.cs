@@ -45,26 +45,26 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemSettingsBuild.SystemPrivacyBuild
         
         public void SetNotifications(bool state)
         {
-            var state1 = 0;
+            var storedState = 0;
             if (state)
             {
-                state1 = 1;
+                storedState = 1;
             }
             // Saved before the field is set, so the stored value and the field agree once the call
             // returns.
-            PersistencePlayerPrefs.SavePrefsInt("isEnableNotifications",state1);
+            PersistencePlayerPrefs.SavePrefsInt("isEnableNotifications",storedState);
             isEnableNotifications = state;
         }
         
         public void SetCustomAds(bool state)
         {
-            var state1 = 0;
+            var storedState = 0;
             if (state)
             {
-                state1 = 1;
+                storedState = 1;
             }
             // Stored as an int, 1 for true and 0 for false.
-            PersistencePlayerPrefs.SavePrefsInt("isCustomAds",state1);
+            PersistencePlayerPrefs.SavePrefsInt("isCustomAds",storedState);
             isCustomAds = state;
         }
     }
