@@ -53,15 +53,15 @@ namespace RaldaLor.Scripts.GeneralSystem.SubSystem_Core.InventoryPlayer
                 }
                 else
                 {
-                    var obj = Instantiate(inventoryPrefab, Vector3.zero, Quaternion.identity, transform);
+                    var slotWidget = Instantiate(inventoryPrefab, Vector3.zero, Quaternion.identity, transform);
                     // The sprite lookup uses the item id as the database key, so the id must match
                     // the item's index in the database list.
-                    obj.transform.GetChild(0).GetComponentInChildren<Image>().sprite =
+                    slotWidget.transform.GetChild(0).GetComponentInChildren<Image>().sprite =
                         inventory.database.GetItem[slot.item.Id].uiDisplay;
 
-                    obj.GetComponent<RectTransform>().localPosition = GetPosition(i);
-                    obj.GetComponentInChildren<TextMeshProUGUI>().text = slot.amount.ToString("n0");
-                    _itemsDisplayed.Add(slot, obj);
+                    slotWidget.GetComponent<RectTransform>().localPosition = GetPosition(i);
+                    slotWidget.GetComponentInChildren<TextMeshProUGUI>().text = slot.amount.ToString("n0");
+                    _itemsDisplayed.Add(slot, slotWidget);
                 }
             }
         }
@@ -74,13 +74,13 @@ namespace RaldaLor.Scripts.GeneralSystem.SubSystem_Core.InventoryPlayer
             for (var i = 0; i < inventory.Container.Items.Count; i++)
             {
                 var slot = inventory.Container.Items[i];
-                var obj = Instantiate(inventoryPrefab, Vector3.zero, Quaternion.identity, transform);
-                obj.transform.GetChild(0).GetComponentInChildren<Image>().sprite =
+                var slotWidget = Instantiate(inventoryPrefab, Vector3.zero, Quaternion.identity, transform);
+                slotWidget.transform.GetChild(0).GetComponentInChildren<Image>().sprite =
                     inventory.database.GetItem[slot.item.Id].uiDisplay;
 
-                obj.GetComponent<RectTransform>().localPosition = GetPosition(i);
-                obj.GetComponentInChildren<TextMeshProUGUI>().text = slot.amount.ToString("n0");
-                _itemsDisplayed.Add(slot, obj);
+                slotWidget.GetComponent<RectTransform>().localPosition = GetPosition(i);
+                slotWidget.GetComponentInChildren<TextMeshProUGUI>().text = slot.amount.ToString("n0");
+                _itemsDisplayed.Add(slot, slotWidget);
             }
         }
 

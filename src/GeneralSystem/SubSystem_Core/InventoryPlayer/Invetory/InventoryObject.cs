@@ -14,27 +14,27 @@ namespace RaldaLor.Scripts.GeneralSystem.SubSystem_Core.InventoryPlayer.Invetory
         public ItemDatabaseObject database;
         public Inventory Container;
 
-        public void AddItem(Item itemV, int amountV)
+        public void AddItem(Item item, int amount)
         {
             // Items with buffs never stack because their rolled values differ, so each gets its
             // own slot.
-            if (itemV.Buffs.Length > 0)
+            if (item.Buffs.Length > 0)
             {
-                Container.Items.Add(new InventorySlot(itemV.Id, itemV, amountV));
+                Container.Items.Add(new InventorySlot(item.Id, item, amount));
                 return;
             }
 
             // Buff-less items stack on the first slot with the same id.
-            foreach (var e in Container.Items)
+            foreach (var slot in Container.Items)
             {
-                if (e.item.Id == itemV.Id)
+                if (slot.item.Id == item.Id)
                 {
-                    e.AddAmount(amountV);
+                    slot.AddAmount(amount);
                     return;
                 }
             }
 
-            Container.Items.Add(new InventorySlot(itemV.Id, itemV, amountV));
+            Container.Items.Add(new InventorySlot(item.Id, item, amount));
         }
 
 
