@@ -186,7 +186,7 @@ namespace RaldaLor.Scripts.UtilsBuild.Debugger_Tools
 
         private ProfilerRecorder _fixedBehaviourUpdate;
 
-        private ProfilerRecorder _gcReservedMemoryText;
+        private ProfilerRecorder _gcReservedMemory;
 
         private ProfilerRecorder _gcUsedMemory;
 
@@ -308,7 +308,7 @@ namespace RaldaLor.Scripts.UtilsBuild.Debugger_Tools
             _totalUsedMemory.Dispose();
             _totalReservedMemory.Dispose();
             _gcUsedMemory.Dispose();
-            _gcReservedMemoryText.Dispose();
+            _gcReservedMemory.Dispose();
             _profilerReservedMemory.Dispose();
             _systemUsedMemory.Dispose();
 
@@ -440,17 +440,16 @@ namespace RaldaLor.Scripts.UtilsBuild.Debugger_Tools
         }
 
         /// <summary>
-        /// nameX holds the vertical key and nameY the horizontal key. They must match the key
-        /// strings passed to SaveSetPosition, or the saved choice is never found and the defaults
-        /// apply.
+        /// The keys must match the key strings passed to SaveSetPosition, or the saved choice is
+        /// never found and the defaults apply.
         /// </summary>
-        private void SetPositionCanvasGeneric(RectTransform transformUi, string nameX, string nameY)
+        private void SetPositionCanvasGeneric(RectTransform transformUi, string verticalKey, string horizontalKey)
         {
             // The saved text goes through Enum.Parse later. A stored string that is not an enum
             // name makes that call throw, and positioning stops for this panel and every panel
             // after it.
-            var possibleEnumVertical = PlayerPrefs.GetString(nameX, EnumsVertical.ToString());
-            var possibleEnumHorizontal = PlayerPrefs.GetString(nameY, EnumsHorizontal.ToString());
+            var possibleEnumVertical = PlayerPrefs.GetString(verticalKey, EnumsVertical.ToString());
+            var possibleEnumHorizontal = PlayerPrefs.GetString(horizontalKey, EnumsHorizontal.ToString());
 
             SetAnchorButton(transformUi, ConvertToEnumVertical(possibleEnumVertical),
                 ConvertToEnumHorizontal(possibleEnumHorizontal));
@@ -697,10 +696,10 @@ namespace RaldaLor.Scripts.UtilsBuild.Debugger_Tools
             if (float.TryParse(y, out var sizeY)) PlayerPrefs.SetFloat("height" + nameParam, sizeY);
         }
 
-        private static void SaveSetPosition(string nameX, string valueX, string nameY, string valueY)
+        private static void SaveSetPosition(string verticalKey, string verticalValue, string horizontalKey, string horizontalValue)
         {
-            PlayerPrefs.SetString(nameX, valueX);
-            PlayerPrefs.SetString(nameY, valueY);
+            PlayerPrefs.SetString(verticalKey, verticalValue);
+            PlayerPrefs.SetString(horizontalKey, horizontalValue);
         }
 
         private static void SaveState(string nameParam, int state)
@@ -763,7 +762,7 @@ namespace RaldaLor.Scripts.UtilsBuild.Debugger_Tools
                 totalUsedMemoryText.text = ResultConvert(_totalUsedMemory.LastValue);
                 totalReservedMemoryText.text = ResultConvert(_totalReservedMemory.LastValue);
                 gcUsedMemoryText.text = ResultConvert(_gcUsedMemory.LastValue);
-                gcReservedMemoryText.text = ResultConvert(_gcReservedMemoryText.LastValue);
+                gcReservedMemoryText.text = ResultConvert(_gcReservedMemory.LastValue);
                 profilerReservedMemoryText.text = ResultConvert(_profilerReservedMemory.LastValue);
                 systemUsedMemoryText.text = ResultConvert(_systemUsedMemory.LastValue);
             }
