@@ -788,8 +788,7 @@ namespace RaldaLor.Scripts.UtilsBuild.Debugger_Tools
                 var renderThreadValue = string.Format("{0:F1} ms",
                     GetRecorderFrameAverage(_renderThreadTimeRecorder) * (1e-6f));
 
-                renderThreadTimeRecorderText.text =
-                    renderThreadValue.ToString(CultureInfo.InvariantCulture);
+                renderThreadTimeRecorderText.text = renderThreadValue;
 
                 behaviourUpdateText.text = (_behaviourUpdate.CurrentValue / 1000000f).ToString(CultureInfo
                     .InvariantCulture) + " ms";
