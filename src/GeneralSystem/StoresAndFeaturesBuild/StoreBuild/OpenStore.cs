@@ -29,7 +29,7 @@ namespace RaldaLor.Scripts.GeneralSystem.StoresAndFeaturesBuild.StoreBuild
         {
             if (operationOnEnter == null)
             {
-                GameLog.LogMessage(("Operation Feel is empty"), gameObject);
+                GameLog.LogMessage("Operation Feel is empty", gameObject);
                 return;
             }
 
