@@ -235,10 +235,10 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
         {
             var speed = new NativeArray<float>(speedObjects.ToArray(), Allocator.TempJob);
             var distance = new NativeArray<float>(distanceToTarget.ToArray(), Allocator.TempJob);
-            var currentCounterVec3 = new NativeArray<int>(currentCounter.ToArray(), Allocator.TempJob);
+            var currentCounterArray = new NativeArray<int>(currentCounter.ToArray(), Allocator.TempJob);
             var allPositionsTransformTemp = new List<Vector3>();
 
-            var longCurveDotJob = new NativeArray<int>(longCurve.ToArray(), Allocator.TempJob);
+            var longCurveArray = new NativeArray<int>(longCurve.ToArray(), Allocator.TempJob);
 
             for (var i = 0; i < curveObjectsList.Count; i++)
             {
@@ -252,8 +252,8 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
                 SpeedCurve = speed,
                 DistanceToTarget = distance,
                 AllPositionsTransform = allPositionsTransform,
-                CurrentCounter = currentCounterVec3,
-                LongCurve = longCurveDotJob,
+                CurrentCounter = currentCounterArray,
+                LongCurve = longCurveArray,
                 TimeGame = Time.deltaTime
             };
 
@@ -263,14 +263,14 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.CurveMovement
             jobHandle.Complete();
             // Without this copy the counter increments made inside the job would be lost when the
             // native array is disposed.
-            currentCounter = currentCounterVec3.ToList();
+            currentCounter = currentCounterArray.ToList();
 
 
             allPositionsTransform.Dispose();
             speed.Dispose();
             distance.Dispose();
-            currentCounterVec3.Dispose();
-            longCurveDotJob.Dispose();
+            currentCounterArray.Dispose();
+            longCurveArray.Dispose();
             transformAccessArray.Dispose();
         }
 
