@@ -53,7 +53,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
         
         void ExecuteMovementJob()
         {
-            var positionTransformAccessArray = new NativeArray<Vector3>(positionToGo.ToArray(), Allocator.TempJob);
+            var positionToGoArray = new NativeArray<Vector3>(positionToGo.ToArray(), Allocator.TempJob);
             var speedObjectArray = new NativeArray<float>(speedObjects.ToArray(), Allocator.TempJob);
             var maxDistanceArray = new NativeArray<float>(maxDistance.ToArray(), Allocator.TempJob);
             var speedObjectRotationArray =
@@ -66,7 +66,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
                 TimeGame = Time.deltaTime,
                 SpeedMovement = speedObjectArray,
                 SpeedRotation = speedObjectRotationArray,
-                Nodes = positionTransformAccessArray, 
+                Nodes = positionToGoArray, 
                 ObjectToArrive = objectsInWaitingArray.AsParallelWriter(),
                 MaxDistance = maxDistanceArray
                 
@@ -85,7 +85,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsMoveWithJobsBuild.DirectionalMov
                 speedObjectArray.Dispose();
                 speedObjectRotationArray.Dispose();
                 transformAccessArray.Dispose();
-                positionTransformAccessArray.Dispose();
+                positionToGoArray.Dispose();
                 maxDistanceArray.Dispose();
                 objectsInWaitingArray.Dispose();
 
