@@ -373,17 +373,17 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild
         {
             if(_objectsRotation.Length == 0) return;
             
-            var canExecutesAreas = new NativeArray<bool>(_canExecutes.ToArray(), Allocator.TempJob);
-            var speedRotationAreas = new NativeArray<float>(_speedObjectExecutes.ToArray(), Allocator.TempJob);
-            var rotationPositionAreas = new NativeArray<Vector3>(_rotationPosition.ToArray(), Allocator.TempJob);
+            var canExecutesArray = new NativeArray<bool>(_canExecutes.ToArray(), Allocator.TempJob);
+            var speedRotationArray = new NativeArray<float>(_speedObjectExecutes.ToArray(), Allocator.TempJob);
+            var rotationDirectionArray = new NativeArray<Vector3>(_rotationPosition.ToArray(), Allocator.TempJob);
 
             var rotJob = new RotateObjectsJob()
             {
                 // The time since the last tick, so every tick rate turns at the same speed.
                 TimeGame = _tickTime,
-                SpeedRotation = speedRotationAreas,
-                RotationDirection = rotationPositionAreas,
-                CanExecutes = canExecutesAreas
+                SpeedRotation = speedRotationArray,
+                RotationDirection = rotationDirectionArray,
+                CanExecutes = canExecutesArray
             };
             
             var objectsInJob = new TransformAccessArray(_objectsRotation,quantityCpuUnits);
@@ -393,9 +393,9 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild
             // the main thread until the job ends.
             jobHandle.Complete();
             
-            canExecutesAreas.Dispose();
-            speedRotationAreas.Dispose();
-            rotationPositionAreas.Dispose();
+            canExecutesArray.Dispose();
+            speedRotationArray.Dispose();
+            rotationDirectionArray.Dispose();
             
             objectsInJob.Dispose();
         }
