@@ -43,26 +43,26 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveAsync
             if (_objectApplyFollow.Count < 0) return;
             
             var stopThePath = false;
-            var i = 0;
+            var stopIndex = 0;
 
             // All native containers here are TempJob allocations and are disposed within this
             // call, after the job has completed.
-            var _objectsNodeIndexes = new NativeArray<int>(_objectApplyFollow.Count, Allocator.TempJob);
+            var objectsNodeIndexes = new NativeArray<int>(_objectApplyFollow.Count, Allocator.TempJob);
             // One place per object, since worker threads add without growing the list.
-            var _objectToRemove = new NativeList<int>(_objectApplyFollow.Count, Allocator.TempJob);
-            var _nodesPositions = new NativeArray<Vector3>(_nodePositions, Allocator.TempJob);
+            var objectsToRemove = new NativeList<int>(_objectApplyFollow.Count, Allocator.TempJob);
+            var nodesPositions = new NativeArray<Vector3>(_nodePositions, Allocator.TempJob);
 
-            for (var x = 0; x < _objectsNodeIndexes.Length; x++)
-                _objectsNodeIndexes[x] = _objectApplyFollow[x].nodeIndex;
+            for (var x = 0; x < objectsNodeIndexes.Length; x++)
+                objectsNodeIndexes[x] = _objectApplyFollow[x].nodeIndex;
 
             var job = new MoveObjectsJob
             {
                 TimeGame = Time.deltaTime,
                 SpeedMovement = 1,
                 SpeedRotation = 1,
-                ObjectsNodeIndexes = _objectsNodeIndexes,
-                Nodes = _nodesPositions,
-                ObjectToRemove = _objectToRemove.AsParallelWriter()
+                ObjectsNodeIndexes = objectsNodeIndexes,
+                Nodes = nodesPositions,
+                ObjectToRemove = objectsToRemove.AsParallelWriter()
             };
             // The transforms are copied in list order, so job index x matches
             // _objectApplyFollow[x] and _objectTransforms[x].
@@ -71,32 +71,32 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveAsync
             // Completes at once, so the native data can be read back in this same step.
             jobHandle.Complete();
             // Workers add in any order; sorted, so the removal below can go from the highest index.
-            _objectToRemove.Sort();
+            objectsToRemove.Sort();
 
-            for (var x = 0; x < _objectsNodeIndexes.Length; x++)
+            for (var x = 0; x < objectsNodeIndexes.Length; x++)
             {
                 if (_objectApplyFollow[x].stopThePath)
                 {
                     stopThePath = true;
-                    i = x;
+                    stopIndex = x;
                 }
                 else 
-                    _objectApplyFollow[x].nodeIndex = _objectsNodeIndexes[x];
+                    _objectApplyFollow[x].nodeIndex = objectsNodeIndexes[x];
             }
 
             // The indexes come from job positions; removed highest first, so each removal leaves
             // the indexes still waiting in the list in place.
-            for (var x = _objectToRemove.Length - 1; x >= 0; x--) 
-                RemoveEnemy(_objectToRemove[x]);
+            for (var x = objectsToRemove.Length - 1; x >= 0; x--) 
+                RemoveEnemy(objectsToRemove[x]);
          
-            _objectsNodeIndexes.Dispose();
-            _objectToRemove.Dispose();
+            objectsNodeIndexes.Dispose();
+            objectsToRemove.Dispose();
             transformAccessArray.Dispose();
-            _nodesPositions.Dispose();
+            nodesPositions.Dispose();
             
             if (!stopThePath) return;
-            _objectApplyFollow.RemoveAt(i);
-            _objectTransforms.RemoveAt(i);
+            _objectApplyFollow.RemoveAt(stopIndex);
+            _objectTransforms.RemoveAt(stopIndex);
         }
 
         private void OnDisable()
@@ -113,10 +113,10 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveAsync
             _objectTransforms.Add(obj.transform);
         }
 
-        private void RemoveEnemy(int enemyNodeIndex)
+        private void RemoveEnemy(int objectIndex)
         {
-            _objectTransforms.RemoveAt(enemyNodeIndex);
-            _objectApplyFollow.RemoveAt(enemyNodeIndex);
+            _objectTransforms.RemoveAt(objectIndex);
+            _objectApplyFollow.RemoveAt(objectIndex);
         }
     }
     
