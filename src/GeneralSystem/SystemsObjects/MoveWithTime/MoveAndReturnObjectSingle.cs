@@ -236,12 +236,12 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
             if (_isWaiting) return;
           
             // The time since the last tick, so steps spaced further apart cover more distance.
-            var targetHeightDash =  speedMovables * _tickTime;
+            var stepDistance =  speedMovables * _tickTime;
            
             if (!_arriveToPosition)
             {
                 transform.position = Vector3.MoveTowards(transform.position,
-                    toTarget.position,targetHeightDash);
+                    toTarget.position,stepDistance);
                 // Arrival uses a 0.001 tolerance rather than exact equality, so the end point
                 // still counts as reached after small float differences.
                 if (Vector3.Distance(transform.position, toTarget.position) < 0.001f)
@@ -256,7 +256,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
             else
             {
                 transform.position = Vector3.MoveTowards(transform.position,
-                    fromTarget.position,targetHeightDash);
+                    fromTarget.position,stepDistance);
                 if (Vector3.Distance(transform.position, fromTarget.position) < 0.001f)
                 {
                     _arriveToPosition = false;

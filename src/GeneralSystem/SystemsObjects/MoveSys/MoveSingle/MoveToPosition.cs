@@ -184,12 +184,12 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
         /// </summary>
         private void ExecuteAction()
         {
-            var targetHeightDash = speedMovables * _tickTime;
+            var stepDistance = speedMovables * _tickTime;
 
             if (!_movableAction)
             {
                 transform.position = Vector3.MoveTowards(transform.position,
-                    toTarget.position,targetHeightDash);
+                    toTarget.position,stepDistance);
                 // The tolerance lets the move count as arrived even when the position is off by a
                 // tiny float amount.
                 if (Vector3.Distance(transform.position, toTarget.position) < 0.001f)
@@ -200,7 +200,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
             else
             {
                 transform.position = Vector3.MoveTowards(transform.position,
-                    fromTarget.position,targetHeightDash);
+                    fromTarget.position,stepDistance);
                 if (Vector3.Distance(transform.position, fromTarget.position) < 0.001f)
                 {
                     _movableAction = false;
