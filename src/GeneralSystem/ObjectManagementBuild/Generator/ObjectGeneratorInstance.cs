@@ -140,9 +140,9 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Generator
 
                 _currentPositionGenerate++;
 
-                Vector3 direction = positionToSpawnObject[_currentPositionGenerate].position;
+                Vector3 spawnPosition = positionToSpawnObject[_currentPositionGenerate].position;
 
-                _objectsCreate.Add(_factoryObjects.Create(objectSriptable.idInInventory, _factoryObjects, direction).ObjectPool);
+                _objectsCreate.Add(_factoryObjects.Create(objectSriptable.idInInventory, _factoryObjects, spawnPosition).ObjectPool);
 
                 objectsRemains--;
             }
