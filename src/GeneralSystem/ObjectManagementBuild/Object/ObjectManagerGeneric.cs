@@ -33,8 +33,7 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectManagementBuild.Object
 
         public EntityObjectCreate Request(ObjectScriptableObject pool, Vector3 position)
         {
-            var entity = _factory.Create(pool.idInInventory, _factory, position);
-            return entity;
+            return _factory.Create(pool.idInInventory, _factory, position);
         }
     }
 }
