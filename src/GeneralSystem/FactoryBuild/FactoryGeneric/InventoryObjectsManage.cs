@@ -174,13 +174,13 @@ namespace RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric
 
             for (var index = 0; index < objetsEntity.Count; index++)
             {
-                var tempNamesType = objetsEntity[index];
-                tempNamesType.Clean();
-                tempNamesType.Setup();
+                var pool = objetsEntity[index];
+                pool.Clean();
+                pool.Setup();
 
                 var subList = new List<ObjectEntity>();
 
-                for (var indexEntity = 0; indexEntity < tempNamesType.quantityPoolObjets; indexEntity++)
+                for (var indexEntity = 0; indexEntity < pool.quantityPoolObjets; indexEntity++)
                 {
                     // Each copy is spawned at this manager's position with no rotation.
                     var createdObject = Instantiate(objetsEntity[index].objectIdentifier.objectEntity,
@@ -193,12 +193,12 @@ namespace RaldaLor.Scripts.GeneralSystem.FactoryBuild.FactoryGeneric
 
                     subList.Add(entity);
 
-                    tempNamesType.objectIdentifier.idObject[indexEntity] = indexEntity;
-                    tempNamesType.objectIdentifier.stateObjects[indexEntity] = StateObject.NoUse;
+                    pool.objectIdentifier.idObject[indexEntity] = indexEntity;
+                    pool.objectIdentifier.stateObjects[indexEntity] = StateObject.NoUse;
                 }
 
                 // Records the entry's position in the bank so RequestObject can find its array.
-                tempNamesType.idInInventory = tempObjects.Count;
+                pool.idInInventory = tempObjects.Count;
 
                 tempObjects.Add(subList);
             }
