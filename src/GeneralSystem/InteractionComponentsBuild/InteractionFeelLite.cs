@@ -137,7 +137,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 				// on false.
 				if (state)
 				{
-					GameObject objectCreate = vfxModeGenerate switch
+					_objectVfxCreate = vfxModeGenerate switch
 					{
 						ModeInteractionLite.Global => VfxPlayerManager.Instance.RequestEffect(
 							effectPool, positionEffect.position, modeEffect, positionEffect),
@@ -147,9 +147,6 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 						
 						_ => throw new ArgumentOutOfRangeException()
 					};
-
-					_objectVfxCreate = objectCreate;
-
 				}
 			}
 			
@@ -183,7 +180,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 			{
 				if (state)
 				{
-					GameObject objectCreate = gameModeGenerated switch
+					_objectGenericCreate = gameModeGenerated switch
 					{
 						ModeInteractionLite.Global => ObjectManagerPlayer.Instance.Request(effectInvokeGameObject,
 							transform.position).ObjectPool,
@@ -193,8 +190,6 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
 						
 						_ => throw new ArgumentOutOfRangeException()
 					};
-
-					_objectGenericCreate = objectCreate;
 				}
 				else
 				{
