@@ -198,8 +198,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
             {
                 // Toggles again rather than forcing off. A FeelEvent followed by NoFeelEvent
                 // returns each object to its starting state.
-                var feelType = FeelGameObjectGenericType;
-                switch (feelType)
+                switch (FeelGameObjectGenericType)
                 {
                     case FeelGameObjectGeneric.Single:
                          feelGenericObject.gameObject.SetActive( !feelGenericObject.activeSelf);
@@ -225,8 +224,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
             //GENERIC OBJECT
             if(hasInvokeGameObjectGenericInteraction)
             {   
-                var feelType = typeInteractionGameObjectGeneric;
-                switch (feelType)
+                switch (typeInteractionGameObjectGeneric)
                 {
                     case TypeInteractionGameObjectGeneric.Single:
                         gameObjectGeneric.SetActive(!gameObjectGeneric.activeSelf);
@@ -249,8 +247,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
         {
             if(hasInvokeGameObjectGenericInteraction)
             {   
-                var feelType = typeInteractionGameObjectGeneric;
-                switch (feelType)
+                switch (typeInteractionGameObjectGeneric)
                 {
                     case TypeInteractionGameObjectGeneric.Single:
                         gameObjectGeneric.SetActive(false);
@@ -291,8 +288,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
         {
             if(hasInvokeGameObjectGenericInteraction)
             {   
-                var feelType = typeInteractionGameObjectGeneric;
-                switch (feelType)
+                switch (typeInteractionGameObjectGeneric)
                 {
                     case TypeInteractionGameObjectGeneric.Single:
                         gameObjectGeneric.SetActive(true);
@@ -406,8 +402,7 @@ namespace RaldaLor.Scripts.GeneralSystem.InteractionComponentsBuild
             if (useFeelGenericObject)
             {
                 // Same toggle as in NoFeelEvent. The two calls of a pair cancel out.
-                var feelType = FeelGameObjectGenericType;
-                switch (feelType)
+                switch (FeelGameObjectGenericType)
                 {
                     case FeelGameObjectGeneric.Single:
                         feelGenericObject.gameObject.SetActive( !feelGenericObject.activeSelf);
