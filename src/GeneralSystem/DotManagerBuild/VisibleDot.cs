@@ -10,7 +10,7 @@ namespace RaldaLor.Scripts.GeneralSystem.DotManagerBuild
     /// </summary>
     public class VisibleDot : MonoBehaviour
     {
-        const string TagPlayer = "TagDetector";
+        const string TagDetector = "TagDetector";
         public bool isMultiple;
         [ConditionalProperty("isMultiple")] public DOTweenAnimation[] animationMultiple;
         DOTweenAnimation animation;
@@ -24,7 +24,7 @@ namespace RaldaLor.Scripts.GeneralSystem.DotManagerBuild
 
         void OnTriggerEnter(Collider other)
         {
-            if (!other.gameObject.CompareTag(TagPlayer)) return;
+            if (!other.gameObject.CompareTag(TagDetector)) return;
             if (isMultiple)
                 foreach (var t in animationMultiple)
                     t.DOPlay();
@@ -34,7 +34,7 @@ namespace RaldaLor.Scripts.GeneralSystem.DotManagerBuild
 
         void OnTriggerExit(Collider other)
         {
-            if (!other.gameObject.CompareTag(TagPlayer)) return;
+            if (!other.gameObject.CompareTag(TagDetector)) return;
             if (isMultiple)
                 foreach (var t in animationMultiple)
                     t.DOPause();
