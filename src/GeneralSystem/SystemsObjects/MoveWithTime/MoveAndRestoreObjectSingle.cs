@@ -147,14 +147,14 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
 
             _currentFrameRate = frameRateOptions switch
             {
-                FrameRateOptions.UpdateFrameUnlimited => 0.001f,
-                FrameRateOptions.UpdateFrame120FPS => 0.008f,
-                FrameRateOptions.UpdateFrameRate60 => 0.0166f,
-                FrameRateOptions.UpdateFrameRate30 => 0.0333f,
-                FrameRateOptions.UpdateFrameRate15 => 0.0666f,
-                FrameRateOptions.UpdateFrameRate7 => 0.142f,
-                FrameRateOptions.UpdateFrameRate2 => 0.5f,
-                FrameRateOptions.UpdateFrameRate1 => 1f,
+                FrameRateOptions.UpdateFrameUnlimited => FrameRateTarget.UpdateFrameUnlimited,
+                FrameRateOptions.UpdateFrame120FPS => FrameRateTarget.UpdateFaster120FPS,
+                FrameRateOptions.UpdateFrameRate60 => FrameRateTarget.UpdateFaster60FPS,
+                FrameRateOptions.UpdateFrameRate30 => FrameRateTarget.UpdateFaster30FPS,
+                FrameRateOptions.UpdateFrameRate15 => FrameRateTarget.UpdateFaster15FPS,
+                FrameRateOptions.UpdateFrameRate7 => FrameRateTarget.UpdateFaster7FPS,
+                FrameRateOptions.UpdateFrameRate2 => FrameRateTarget.UpdateFaster2FPS,
+                FrameRateOptions.UpdateFrameRate1 => FrameRateTarget.UpdateFaster1FPS,
                 _ => throw new System.ArgumentOutOfRangeException()
             };
         }

@@ -99,28 +99,28 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
             switch (frameRateOptions)
             {
                 case FrameRateOptions.UpdateFrameUnlimited:
-                    _currentFrameRate = 0.001f;
+                    _currentFrameRate = FrameRateTarget.UpdateFrameUnlimited;
                     break;
                 case FrameRateOptions.UpdateFrame120FPS:
-                    _currentFrameRate = 0.008f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster120FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate60:
-                    _currentFrameRate = 0.0166f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster60FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate30:
-                    _currentFrameRate = 0.0333f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster30FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate15:
-                    _currentFrameRate = 0.0666f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster15FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate7:
-                    _currentFrameRate = 0.1420f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster7FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate2:
-                    _currentFrameRate = 0.5f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster2FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate1:
-                    _currentFrameRate = 1f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster1FPS;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
