@@ -291,32 +291,32 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild
             switch (frameRateOptions)
             {
                 case FrameRateOptions.UpdateFrameUnlimited:
-                    _currentFrameRate = 0.001f;
+                    _currentFrameRate = FrameRateTarget.UpdateFrameUnlimited;
                     break;
                 case FrameRateOptions.UpdateFrame120FPS:
-                    _currentFrameRate = 0.008f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster120FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate60:
-                    _currentFrameRate = 0.0166f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster60FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate30:
-                    _currentFrameRate = 0.0333f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster30FPS;
                     break;
                 
                 case FrameRateOptions.UpdateFrameRate15:
-                    _currentFrameRate = 0.0666f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster15FPS;
                     break;
                 
                 case FrameRateOptions.UpdateFrameRate7:
-                    _currentFrameRate = 0.142f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster7FPS;
                     break;
                 
                 case FrameRateOptions.UpdateFrameRate2:
-                    _currentFrameRate = 0.5f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster2FPS;
                     break;
                 
                 case FrameRateOptions.UpdateFrameRate1:
-                    _currentFrameRate = 1f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster1FPS;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -373,17 +373,17 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild
         {
             if(_objectsRotation.Length == 0) return;
             
-            var canExecutesAreas = new NativeArray<bool>(_canExecutes.ToArray(), Allocator.TempJob);
-            var speedRotationAreas = new NativeArray<float>(_speedObjectExecutes.ToArray(), Allocator.TempJob);
-            var rotationPositionAreas = new NativeArray<Vector3>(_rotationPosition.ToArray(), Allocator.TempJob);
+            var canExecutesArray = new NativeArray<bool>(_canExecutes.ToArray(), Allocator.TempJob);
+            var speedRotationArray = new NativeArray<float>(_speedObjectExecutes.ToArray(), Allocator.TempJob);
+            var rotationDirectionArray = new NativeArray<Vector3>(_rotationPosition.ToArray(), Allocator.TempJob);
 
             var rotJob = new RotateObjectsJob()
             {
                 // The time since the last tick, so every tick rate turns at the same speed.
                 TimeGame = _tickTime,
-                SpeedRotation = speedRotationAreas,
-                RotationDirection = rotationPositionAreas,
-                CanExecutes = canExecutesAreas
+                SpeedRotation = speedRotationArray,
+                RotationDirection = rotationDirectionArray,
+                CanExecutes = canExecutesArray
             };
             
             var objectsInJob = new TransformAccessArray(_objectsRotation,quantityCpuUnits);
@@ -393,9 +393,9 @@ namespace RaldaLor.Scripts.GeneralSystem.ObjectsRotateBuild
             // the main thread until the job ends.
             jobHandle.Complete();
             
-            canExecutesAreas.Dispose();
-            speedRotationAreas.Dispose();
-            rotationPositionAreas.Dispose();
+            canExecutesArray.Dispose();
+            speedRotationArray.Dispose();
+            rotationDirectionArray.Dispose();
             
             objectsInJob.Dispose();
         }

@@ -159,14 +159,14 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
             {
                 _currentFrameRate = frameRateOptions switch
                 {
-                    FrameRateOptions.UpdateFrameUnlimited => 0.001f,
-                    FrameRateOptions.UpdateFrame120FPS => 0.008f,
-                    FrameRateOptions.UpdateFrameRate60 => 0.0166f,
-                    FrameRateOptions.UpdateFrameRate30 => 0.0333f,
-                    FrameRateOptions.UpdateFrameRate15 => 0.0666f,
-                    FrameRateOptions.UpdateFrameRate7 => 0.1420f,
-                    FrameRateOptions.UpdateFrameRate2 => 0.5f,
-                    FrameRateOptions.UpdateFrameRate1 => 1f,
+                    FrameRateOptions.UpdateFrameUnlimited => FrameRateTarget.UpdateFrameUnlimited,
+                    FrameRateOptions.UpdateFrame120FPS => FrameRateTarget.UpdateFaster120FPS,
+                    FrameRateOptions.UpdateFrameRate60 => FrameRateTarget.UpdateFaster60FPS,
+                    FrameRateOptions.UpdateFrameRate30 => FrameRateTarget.UpdateFaster30FPS,
+                    FrameRateOptions.UpdateFrameRate15 => FrameRateTarget.UpdateFaster15FPS,
+                    FrameRateOptions.UpdateFrameRate7 => FrameRateTarget.UpdateFaster7FPS,
+                    FrameRateOptions.UpdateFrameRate2 => FrameRateTarget.UpdateFaster2FPS,
+                    FrameRateOptions.UpdateFrameRate1 => FrameRateTarget.UpdateFaster1FPS,
                     _ => throw new ArgumentOutOfRangeException()
                 };
             }
@@ -236,12 +236,12 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
             if (_isWaiting) return;
           
             // The time since the last tick, so steps spaced further apart cover more distance.
-            var targetHeightDash =  speedMovables * _tickTime;
+            var stepDistance =  speedMovables * _tickTime;
            
             if (!_arriveToPosition)
             {
                 transform.position = Vector3.MoveTowards(transform.position,
-                    toTarget.position,targetHeightDash);
+                    toTarget.position,stepDistance);
                 // Arrival uses a 0.001 tolerance rather than exact equality, so the end point
                 // still counts as reached after small float differences.
                 if (Vector3.Distance(transform.position, toTarget.position) < 0.001f)
@@ -256,7 +256,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveWithTime
             else
             {
                 transform.position = Vector3.MoveTowards(transform.position,
-                    fromTarget.position,targetHeightDash);
+                    fromTarget.position,stepDistance);
                 if (Vector3.Distance(transform.position, fromTarget.position) < 0.001f)
                 {
                     _arriveToPosition = false;

@@ -99,28 +99,28 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
             switch (frameRateOptions)
             {
                 case FrameRateOptions.UpdateFrameUnlimited:
-                    _currentFrameRate = 0.001f;
+                    _currentFrameRate = FrameRateTarget.UpdateFrameUnlimited;
                     break;
                 case FrameRateOptions.UpdateFrame120FPS:
-                    _currentFrameRate = 0.008f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster120FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate60:
-                    _currentFrameRate = 0.0166f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster60FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate30:
-                    _currentFrameRate = 0.0333f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster30FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate15:
-                    _currentFrameRate = 0.0666f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster15FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate7:
-                    _currentFrameRate = 0.1420f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster7FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate2:
-                    _currentFrameRate = 0.5f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster2FPS;
                     break;
                 case FrameRateOptions.UpdateFrameRate1:
-                    _currentFrameRate = 1f;
+                    _currentFrameRate = FrameRateTarget.UpdateFaster1FPS;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -184,12 +184,12 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
         /// </summary>
         private void ExecuteAction()
         {
-            var targetHeightDash = speedMovables * _tickTime;
+            var stepDistance = speedMovables * _tickTime;
 
             if (!_movableAction)
             {
                 transform.position = Vector3.MoveTowards(transform.position,
-                    toTarget.position,targetHeightDash);
+                    toTarget.position,stepDistance);
                 // The tolerance lets the move count as arrived even when the position is off by a
                 // tiny float amount.
                 if (Vector3.Distance(transform.position, toTarget.position) < 0.001f)
@@ -200,7 +200,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SystemsObjects.MoveSys.MoveSingle
             else
             {
                 transform.position = Vector3.MoveTowards(transform.position,
-                    fromTarget.position,targetHeightDash);
+                    fromTarget.position,stepDistance);
                 if (Vector3.Distance(transform.position, fromTarget.position) < 0.001f)
                 {
                     _movableAction = false;
