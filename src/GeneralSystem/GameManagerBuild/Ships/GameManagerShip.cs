@@ -54,7 +54,7 @@ namespace RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships
         /// False until the first LobbyGame call. It keeps the initial lobby entry from loading or
         /// unloading scenes.
         /// </summary>
-        bool temp;
+        bool hasEnteredLobby;
 
         void Awake()
         {
@@ -299,12 +299,12 @@ namespace RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships
         {
             // The first entry only sets the flag. On later entries the lobby scene is loaded
             // additively and the stored level is unloaded.
-            if (temp)
+            if (hasEnteredLobby)
             {                   
                 SceneManager.LoadScene("LobbyScene", LoadSceneMode.Additive);
             }
 
-            if (temp)
+            if (hasEnteredLobby)
             {
                 // The level name must be set first, because unloading a null or unknown scene name
                 // fails.
@@ -312,7 +312,7 @@ namespace RaldaLor.Scripts.GeneralSystem.GameManagerBuild.Ships
                 level = null;
             }
 
-            temp = true;
+            hasEnteredLobby = true;
             
             
             OnEnter();
