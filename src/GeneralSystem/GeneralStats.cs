@@ -48,14 +48,14 @@ namespace RaldaLor.Scripts.GeneralSystem
         private void Start()
         {
             // Missing keys read as "0", so a first run starts every counter at zero.
-            string c = Helpers.ReadDataFromJson(FolderEnum.PlayerDataFolder, "timePlayed") ?? "0";
+            string storedTimePlayed = Helpers.ReadDataFromJson(FolderEnum.PlayerDataFolder, "timePlayed") ?? "0";
             // Convert.ToInt32 throws on stored text that is not an integer.
             quantityTurboBootsUse = Convert.ToInt32(Helpers.ReadDataFromJson(FolderEnum.PlayerDataFolder, "quantityTurboBootsUse") ?? "0");
             quantitySlowDownUse = Convert.ToInt32(Helpers.ReadDataFromJson(FolderEnum.PlayerDataFolder, "quantitySlowDownUse") ?? "0");
             quantityObjectsDodge = Convert.ToInt32(Helpers.ReadDataFromJson(FolderEnum.PlayerDataFolder, "quantityObjectsDodge") ?? "0");
             quantityFuelUse = Convert.ToInt32(Helpers.ReadDataFromJson(FolderEnum.PlayerDataFolder, "quantityFuelUse") ?? "0");
             quantityOxygenUse = Convert.ToInt32(Helpers.ReadDataFromJson(FolderEnum.PlayerDataFolder, "quantityOxygenUse") ?? "0");
-            timePlayed = Convert.ToDouble(c);
+            timePlayed = Convert.ToDouble(storedTimePlayed);
         }
 
         private void OnEnable()
@@ -85,7 +85,7 @@ namespace RaldaLor.Scripts.GeneralSystem
             else
             {
                 // Counts the session up to the focus loss and keeps the total.
-                TempCOde(DateTime.Now);
+                AddSessionTime(DateTime.Now);
                 Helpers.SaveDataToJson(timePlayed.ToString(), FolderEnum.PlayerDataFolder, "timePlayed");
             }
         }
@@ -118,7 +118,7 @@ namespace RaldaLor.Scripts.GeneralSystem
         /// Adds the seconds between _startPlayGame and dateEnd to timePlayed; starting at 10:00:00
         /// and ending at 10:02:30 adds 150.
         /// </summary>
-        private void TempCOde(DateTime dateEnd)
+        private void AddSessionTime(DateTime dateEnd)
         {
             TimeSpan duration = dateEnd - _startPlayGame;
             double durationInSeconds = duration.TotalSeconds;
