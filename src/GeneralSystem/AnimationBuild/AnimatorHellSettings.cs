@@ -53,31 +53,31 @@ namespace RaldaLor.Scripts.GeneralSystem.AnimationBuild
 
             // Hashes are computed only for flagged interactions, so the others keep their stored
             // IDs.
-            foreach (var variable in animationConfigs)
+            foreach (var config in animationConfigs)
             {
 
-                if (variable.firstInteractionAnimation.hasFirstAnimation)
+                if (config.firstInteractionAnimation.hasFirstAnimation)
                 {
-                    variable.firstInteractionAnimation.firstIdAnimation = 
-                        Animator.StringToHash(variable.firstInteractionAnimation.firstAnimation);
+                    config.firstInteractionAnimation.firstIdAnimation = 
+                        Animator.StringToHash(config.firstInteractionAnimation.firstAnimation);
                 }
 
-                if (variable.secondInteractionAnimation.hasSecondInteraction)
+                if (config.secondInteractionAnimation.hasSecondInteraction)
                 {
-                    variable.secondInteractionAnimation.secondIdAnimator =
-                        Animator.StringToHash(variable.secondInteractionAnimation.secondNameAnimation);
+                    config.secondInteractionAnimation.secondIdAnimator =
+                        Animator.StringToHash(config.secondInteractionAnimation.secondNameAnimation);
                 }
 
-                if (variable.thirdInteractionAnimation.hasThirdInteraction)
+                if (config.thirdInteractionAnimation.hasThirdInteraction)
                 {
-                    variable.thirdInteractionAnimation.thirdIdAnimation =
-                        Animator.StringToHash(variable.thirdInteractionAnimation.thirdNameAnimation);
+                    config.thirdInteractionAnimation.thirdIdAnimation =
+                        Animator.StringToHash(config.thirdInteractionAnimation.thirdNameAnimation);
                 }
 
-                if (variable.specialInteractionAnimation.hasSpecialInteraction)
+                if (config.specialInteractionAnimation.hasSpecialInteraction)
                 {
-                    variable.specialInteractionAnimation.specialIdAnimation =
-                        Animator.StringToHash(variable.specialInteractionAnimation.specialNameAnimation);
+                    config.specialInteractionAnimation.specialIdAnimation =
+                        Animator.StringToHash(config.specialInteractionAnimation.specialNameAnimation);
                 }
             }
         }
