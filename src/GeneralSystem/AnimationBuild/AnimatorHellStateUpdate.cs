@@ -22,7 +22,7 @@ namespace RaldaLor.Scripts.GeneralSystem.AnimationBuild
         /// </summary>
         private void Awake()
         {
-            if (animatorCurrent == null!)
+            if (animatorCurrent == null)
             {
                 GameLog.LogError("The animatorCurrent is empty, please fill.", gameObject);
             }
