@@ -57,16 +57,16 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
             {
                 // Auto, Trigger and WithSceneLoad all spawn at once here.
                 case SpawnOptionsAssets.Auto:
-                    foreach (var variable in objectsToCreate)
+                    foreach (var handle in objectsToCreate)
                     {
                         // Invalid handles add null entries to objectsCreate.
-                        objectsCreate.Add(CreateAssetOperation(variable,null));
+                        objectsCreate.Add(CreateAssetOperation(handle,null));
                     }
                     break;
                 case SpawnOptionsAssets.Trigger:
-                    foreach (var variable in objectsToCreate)
+                    foreach (var handle in objectsToCreate)
                     {
-                        objectsCreate.Add(CreateAssetOperation(variable,null));
+                        objectsCreate.Add(CreateAssetOperation(handle,null));
                     }
                     
                     break;
@@ -75,16 +75,16 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
                     // list divides by zero to infinity, but the loop never runs.
                     float timeToCreate = 10f / objectsToCreate.Count;
                     float basetimeToCreate = 0f;
-                    foreach (var variable in objectsToCreate)
+                    foreach (var handle in objectsToCreate)
                     {
-                        StartCoroutine(CreateProgressive(variable, basetimeToCreate + timeToCreate));
+                        StartCoroutine(CreateProgressive(handle, basetimeToCreate + timeToCreate));
                         basetimeToCreate = basetimeToCreate + timeToCreate;
                     }
                     break;
                 case SpawnOptionsAssets.WithSceneLoad:
-                    foreach (var variable in objectsToCreate)
+                    foreach (var handle in objectsToCreate)
                     {
-                        objectsCreate.Add(CreateAssetOperation(variable,null));
+                        objectsCreate.Add(CreateAssetOperation(handle,null));
                     }
                     break;
                 default:
@@ -106,9 +106,9 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
             switch (destroyOptionsAssets)
             {
                 case DestroyOptionsAssets.Immediate:
-                    foreach (var variable in objectsToDestroy)
+                    foreach (var objectToDestroy in objectsToDestroy)
                     {
-                        Destroy(variable);
+                        Destroy(objectToDestroy);
                     }
                     break;
                 case DestroyOptionsAssets.Progressive:
@@ -117,19 +117,19 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
                     float timeToDestroy = 10f / objectsToDestroy.Count;
                     float timeToDestroyBase = 0f;
                     
-                    foreach (var variable in objectsToDestroy)
+                    foreach (var objectToDestroy in objectsToDestroy)
                     {
-                        variable.gameObject.SetActive(false);
-                        Destroy(variable, timeToDestroyBase + timeToDestroy);
+                        objectToDestroy.gameObject.SetActive(false);
+                        Destroy(objectToDestroy, timeToDestroyBase + timeToDestroy);
                         timeToDestroyBase = timeToDestroyBase + timeToDestroy;
                     }
                     break;
                 case DestroyOptionsAssets.WithSceneUnload:
-                    foreach (var variable in objectsToDestroy)
+                    foreach (var objectToDestroy in objectsToDestroy)
                     {
                         // Hidden now; destroyed later by WhenSceneSingleIsLoading.
-                        _listObjectToDownloadWhenSceneIsLoading.Add(variable);
-                        variable.gameObject.SetActive(false);
+                        _listObjectToDownloadWhenSceneIsLoading.Add(objectToDestroy);
+                        objectToDestroy.gameObject.SetActive(false);
                     }
                     break;
                 default:
@@ -210,9 +210,9 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
             if(_listObjectToDownloadWhenSceneIsLoading.Count<=0)
                 return;
 
-            foreach (var variable in _listObjectToDownloadWhenSceneIsLoading)
+            foreach (var objectToDestroy in _listObjectToDownloadWhenSceneIsLoading)
             {
-                Destroy(variable);
+                Destroy(objectToDestroy);
             }
             _listObjectToDownloadWhenSceneIsLoading.Clear();
         }
