@@ -167,11 +167,11 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
         }
 
         /// <summary>
-        /// timeToCreate is the delay before the load handle is released.
+        /// timeToUnload is the delay before the load handle is released.
         /// </summary>
-        IEnumerator UnloadAssetProgressive(AssetReference assetToUnload,AsyncOperationHandle<GameObject> assetInMemory,float timeToCreate)
+        IEnumerator UnloadAssetProgressive(AssetReference assetToUnload,AsyncOperationHandle<GameObject> assetInMemory,float timeToUnload)
         {
-            yield return new WaitForSeconds(timeToCreate);
+            yield return new WaitForSeconds(timeToUnload);
             Addressables.Release(assetInMemory);
         }
 
