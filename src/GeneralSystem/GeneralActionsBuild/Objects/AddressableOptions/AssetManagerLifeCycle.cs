@@ -73,7 +73,7 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
                 case SpawnOptionsAssets.Progressive:
                     // Spreads spawns over 10 s: 5 handles spawn at 2, 4, 6, 8 and 10 s. An empty
                     // list divides by zero to infinity, but the loop never runs.
-                    float timeToCreate = 10f / objectsToCreate.Count;
+                    float timeToCreate = GameConfiguration.TimeToSpawnAssets / objectsToCreate.Count;
                     float basetimeToCreate = 0f;
                     foreach (var handle in objectsToCreate)
                     {
@@ -114,7 +114,7 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
                 case DestroyOptionsAssets.Progressive:
                     // Hides everything now and destroys it spread over 10 s: 4 objects go at 2.5,
                     // 5, 7.5 and 10 s.
-                    float timeToDestroy = 10f / objectsToDestroy.Count;
+                    float timeToDestroy = GameConfiguration.TimeToDestroyAssets / objectsToDestroy.Count;
                     float timeToDestroyBase = 0f;
                     
                     foreach (var objectToDestroy in objectsToDestroy)
