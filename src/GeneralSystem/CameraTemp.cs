@@ -24,7 +24,6 @@ namespace RaldaLor.Scripts.GeneralSystem
         {
             if (_isInGameplay)
             {
-                float time = Time.unscaledTime;
                 // In gameplay the camera copies the parent exactly and skips the spin.
                 transform.rotation = fatherRotation.rotation;
                 return;
@@ -33,9 +32,8 @@ namespace RaldaLor.Scripts.GeneralSystem
             // Angle grows with unscaled time, so the spin continues while Time.timeScale is zero;
             // at 10 degrees per second per axis, 3 seconds gives Euler(30, 30, 30).
             var rotation = Quaternion.Euler(rotationSpeed2 * Time.unscaledTime);
-            Quaternion otherRotation = fatherRotation.rotation;
             // Parent rotation is applied first, so the spin is in the parent's local frame.
-            transform.rotation = otherRotation * rotation;
+            transform.rotation = fatherRotation.rotation * rotation;
 
         }
 
