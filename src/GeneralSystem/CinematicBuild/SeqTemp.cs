@@ -19,10 +19,10 @@ namespace RaldaLor.Scripts.GeneralSystem.CinematicBuild
         {
             // Each enable schedules its own load, so toggling the object quickly queues more than
             // one load.
-            Invoke(nameof(LoadTemp), time);
+            Invoke(nameof(LoadNextCutscene), time);
         }
 
-        private void LoadTemp()
+        private void LoadNextCutscene()
         {
             // The scene name has to match a scene in the build settings.
             SceneManager.LoadScene("Part 2 - cutscene", LoadSceneMode.Single);
