@@ -46,10 +46,10 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Interface
                 inputReaderActions.OptionMenuEvent -= OpenOptionMenu;
         }
 
-        void OpenOptionMenu(bool obj)
+        void OpenOptionMenu(bool pressed)
         {
             // The event carries a pressed flag; a false value, such as a release, does nothing.
-            if (!obj)
+            if (!pressed)
                 return;
 
             // Needs interactionWithOptionMenu assigned in the inspector, or this call fails on the
