@@ -70,10 +70,10 @@ namespace UnityEngine
             if (!(original is GameObject) && !(original is Component))
             {
                 // A ScriptableObject (or other plain engine object): a field copy that runs Awake/OnEnable.
-                var map0 = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+                var objectMap = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
                 var copy = (Object)CreateRaw(original.GetType());
-                map0[original] = copy;
-                CopyFields(original, copy, map0);
+                objectMap[original] = copy;
+                CopyFields(original, copy, objectMap);
                 copy.name = original.name + "(Clone)";
                 if (copy is ScriptableObject so) so.RunCreateMessages();
                 return (T)copy;
