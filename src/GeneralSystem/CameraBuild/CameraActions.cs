@@ -34,13 +34,13 @@ namespace RaldaLor.Scripts.GeneralSystem.CameraBuild
             }
         }
 
-        private void OnTriggerActions(CameraActionsTrigger result)
+        private void OnTriggerActions(CameraActionsTrigger trigger)
         {
             // In Continue mode isInTrigger decides the direction; being inside calls LeaveZone,
             // which points the camera at positionToLook.
-            if (result.cameraModeTrigger == CameraModeTrigger.Continue)
+            if (trigger.cameraModeTrigger == CameraModeTrigger.Continue)
             {
-                if (result.isInTrigger)
+                if (trigger.isInTrigger)
                 {
                     LeaveZone();
                 }
@@ -53,7 +53,7 @@ namespace RaldaLor.Scripts.GeneralSystem.CameraBuild
             
             // In other modes Enter calls LeaveZone and Exit calls EnterZone; these names describe
             // leaving and returning to the player view.
-            switch (result.cameraTriggerOptions)
+            switch (trigger.cameraTriggerOptions)
             {
                 case CameraTriggerOptions.Exit:
                     EnterZone();
