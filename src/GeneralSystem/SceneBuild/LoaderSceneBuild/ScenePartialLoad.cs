@@ -74,9 +74,9 @@ namespace RaldaLor.Scripts.GeneralSystem.SceneBuild.LoaderSceneBuild
             Destroy(gameObject);
         }
 
-        private void OnTriggerWithSceneSpot(ActionTriggerScene result)
+        private void OnTriggerWithSceneSpot(ActionTriggerScene action)
         {
-            switch (result)
+            switch (action)
             {
                 case ActionTriggerScene.Load:
                     EnterBoundary(true);
@@ -89,7 +89,7 @@ namespace RaldaLor.Scripts.GeneralSystem.SceneBuild.LoaderSceneBuild
                     break;
                 default:
                     // Every new ActionTriggerScene value needs a case here, or it throws.
-                    throw new ArgumentOutOfRangeException(nameof(result), result, null);
+                    throw new ArgumentOutOfRangeException(nameof(action), action, null);
             }
         }
 
