@@ -57,34 +57,34 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
             {
                 // Auto, Trigger and WithSceneLoad all spawn at once here.
                 case SpawnOptionsAssets.Auto:
-                    foreach (var variable in objectsToCreate)
+                    foreach (var handle in objectsToCreate)
                     {
                         // Invalid handles add null entries to objectsCreate.
-                        objectsCreate.Add(CreateAssetOperation(variable,null));
+                        objectsCreate.Add(CreateAssetOperation(handle,null));
                     }
                     break;
                 case SpawnOptionsAssets.Trigger:
-                    foreach (var variable in objectsToCreate)
+                    foreach (var handle in objectsToCreate)
                     {
-                        objectsCreate.Add(CreateAssetOperation(variable,null));
+                        objectsCreate.Add(CreateAssetOperation(handle,null));
                     }
                     
                     break;
                 case SpawnOptionsAssets.Progressive:
                     // Spreads spawns over 10 s: 5 handles spawn at 2, 4, 6, 8 and 10 s. An empty
                     // list divides by zero to infinity, but the loop never runs.
-                    float timeToCreate = 10f / objectsToCreate.Count;
+                    float timeToCreate = GameConfiguration.TimeToSpawnAssets / objectsToCreate.Count;
                     float basetimeToCreate = 0f;
-                    foreach (var variable in objectsToCreate)
+                    foreach (var handle in objectsToCreate)
                     {
-                        StartCoroutine(CreateProgressive(variable, basetimeToCreate + timeToCreate));
+                        StartCoroutine(CreateProgressive(handle, basetimeToCreate + timeToCreate));
                         basetimeToCreate = basetimeToCreate + timeToCreate;
                     }
                     break;
                 case SpawnOptionsAssets.WithSceneLoad:
-                    foreach (var variable in objectsToCreate)
+                    foreach (var handle in objectsToCreate)
                     {
-                        objectsCreate.Add(CreateAssetOperation(variable,null));
+                        objectsCreate.Add(CreateAssetOperation(handle,null));
                     }
                     break;
                 default:
@@ -106,30 +106,30 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
             switch (destroyOptionsAssets)
             {
                 case DestroyOptionsAssets.Immediate:
-                    foreach (var variable in objectsToDestroy)
+                    foreach (var objectToDestroy in objectsToDestroy)
                     {
-                        Destroy(variable);
+                        Destroy(objectToDestroy);
                     }
                     break;
                 case DestroyOptionsAssets.Progressive:
                     // Hides everything now and destroys it spread over 10 s: 4 objects go at 2.5,
                     // 5, 7.5 and 10 s.
-                    float timeToDestroy = 10f / objectsToDestroy.Count;
+                    float timeToDestroy = GameConfiguration.TimeToDestroyAssets / objectsToDestroy.Count;
                     float timeToDestroyBase = 0f;
                     
-                    foreach (var variable in objectsToDestroy)
+                    foreach (var objectToDestroy in objectsToDestroy)
                     {
-                        variable.gameObject.SetActive(false);
-                        Destroy(variable, timeToDestroyBase + timeToDestroy);
+                        objectToDestroy.gameObject.SetActive(false);
+                        Destroy(objectToDestroy, timeToDestroyBase + timeToDestroy);
                         timeToDestroyBase = timeToDestroyBase + timeToDestroy;
                     }
                     break;
                 case DestroyOptionsAssets.WithSceneUnload:
-                    foreach (var variable in objectsToDestroy)
+                    foreach (var objectToDestroy in objectsToDestroy)
                     {
                         // Hidden now; destroyed later by WhenSceneSingleIsLoading.
-                        _listObjectToDownloadWhenSceneIsLoading.Add(variable);
-                        variable.gameObject.SetActive(false);
+                        _listObjectToDownloadWhenSceneIsLoading.Add(objectToDestroy);
+                        objectToDestroy.gameObject.SetActive(false);
                     }
                     break;
                 default:
@@ -167,11 +167,11 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
         }
 
         /// <summary>
-        /// timeToCreate is the delay before the load handle is released.
+        /// timeToUnload is the delay before the load handle is released.
         /// </summary>
-        IEnumerator UnloadAssetProgressive(AssetReference assetToUnload,AsyncOperationHandle<GameObject> assetInMemory,float timeToCreate)
+        IEnumerator UnloadAssetProgressive(AssetReference assetToUnload,AsyncOperationHandle<GameObject> assetInMemory,float timeToUnload)
         {
-            yield return new WaitForSeconds(timeToCreate);
+            yield return new WaitForSeconds(timeToUnload);
             Addressables.Release(assetInMemory);
         }
 
@@ -210,9 +210,9 @@ namespace RaldaLor.Scripts.GeneralSystem.GeneralActionsBuild.Objects.Addressable
             if(_listObjectToDownloadWhenSceneIsLoading.Count<=0)
                 return;
 
-            foreach (var variable in _listObjectToDownloadWhenSceneIsLoading)
+            foreach (var objectToDestroy in _listObjectToDownloadWhenSceneIsLoading)
             {
-                Destroy(variable);
+                Destroy(objectToDestroy);
             }
             _listObjectToDownloadWhenSceneIsLoading.Clear();
         }
